@@ -1,0 +1,192 @@
+using EASYBUSKonfiguratorSettings;
+using System;
+using System.IO;
+using System.Resources;
+using System.Runtime;
+using System.Runtime.Remoting.Messaging;
+using System.Configuration.Assemblies;
+using Microsoft.Win32;
+
+
+namespace StubPathSetter
+{
+    internal class Program
+    {
+        private static void Main(string[] args)
+        {
+            // The file name is relative, so it resolves against the working directory. Nothing
+            // happens unless the settings assembly sits there.
+            if (File.Exists("EASYBUSKonfiguratorSettings.dll"))
+            {
+                try
+                {
+                    RegistryKey subKey = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Active Setup\\Installed Components\\" + INFO.GUID);
+                    if (subKey != null)
+                    {
+                        // A missing IsInstalled value converts to false and leads to the removal
+                        // branch. A string that is neither "True" nor "False" throws, and the
+                        // outer handler catches it.
+                        bool flag = Convert.ToBoolean(subKey.GetValue("IsInstalled"));
+                        if (flag)
+                        {
+                            try
+                            {
+                                // This opens and closes the machine key only to probe it. If the
+                                // key is absent, Close throws on null, the inner handler catches
+                                // it, and nothing is copied or created.
+                                RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
+                                registryKey.Close();
+                                // On the first logon for this user, every machine-wide value is
+                                // copied into the new user key.
+                                if (Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY) == null)
+                                {
+                                    Registry.CurrentUser.CreateSubKey(INFO.LOCALREGISTRYENTRY);
+                                    registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
+                                    RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY, true);
+                                    string[] valueNames = registryKey.GetValueNames();
+                                    string[] array = valueNames;
+                                    for (int i = 0; i < array.Length; i++)
+                                    {
+                                        string name = array[i];
+                                        registryKey2.SetValue(name, registryKey.GetValue(name));
+                                    }
+                                    registryKey.Close();
+                                    registryKey2.Close();
+                                }
+                                // Installed and Version must exist in both keys. If either is
+                                // missing, ToString throws on null and the remaining steps are
+                                // skipped.
+                                registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
+                                string text = registryKey.GetValue("Installed").ToString();
+                                string text2 = registryKey.GetValue("Version").ToString();
+                                registryKey.Close();
+                                RegistryKey registryKey3 = Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY);
+                                string text3 = registryKey3.GetValue("Installed").ToString();
+                                string text4 = registryKey3.GetValue("Version").ToString();
+                                registryKey3.Close();
+                                // When either value differs from the machine copy, all values are
+                                // copied again. For example, Version "2.1" against a user value of
+                                // "2.0" triggers the refresh.
+                                if (text != text3 || text2 != text4)
+                                {
+                                    registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
+                                    RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY, true);
+                                    string[] valueNames = registryKey.GetValueNames();
+                                    string[] array = valueNames;
+                                    for (int i = 0; i < array.Length; i++)
+                                    {
+                                        string name2 = array[i];
+                                        registryKey2.SetValue(name2, registryKey.GetValue(name2));
+                                    }
+                                    registryKey.Close();
+                                    registryKey2.Close();
+                                }
+                                // The user data folder is created even when there is no shared
+                                // folder to copy from.
+                                string text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                                text5 = text5 + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA";
+                                if (!Directory.Exists(text5))
+                                {
+                                    Directory.CreateDirectory(text5);
+                                }
+                                if (Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA"))
+                                {
+                                    string[] files = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA");
+                                    string[] array = files;
+                                    for (int i = 0; i < array.Length; i++)
+                                    {
+                                        string text6 = array[i];
+                                        // The user target keeps the same relative path, with only
+                                        // the common application data root swapped for the local
+                                        // one.
+                                        string text7 = text6.Replace(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
+                                        // The tooltip file is never overwritten, so an existing
+                                        // user copy is kept. The match is case-sensitive.
+                                        if (!text7.Contains("GERMAN_TOOLTIPS.XML"))
+                                        {
+                                            // File.Copy without overwrite throws if the target
+                                            // exists, so the old file is removed first.
+                                            if (File.Exists(text7))
+                                            {
+                                                File.Delete(text7);
+                                            }
+                                            File.Copy(text6, text7);
+                                        }
+                                    }
+                                }
+                            }
+                            catch (Exception exception)
+                            {
+                                Console.WriteLine(exception.Message.ToString());
+                            }
+                        }
+                        else
+                        {
+                            // This branch runs when the product is registered but not installed.
+                            // It removes this user's whole settings tree.
+                            if (Registry.CurrentUser.OpenSubKey(INFO.MANUFACTURERENTRY + INFO.GUID) != null)
+                            {
+                                Registry.CurrentUser.DeleteSubKeyTree(INFO.MANUFACTURERENTRY + INFO.GUID);
+                            }
+                            string text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                            text5 = text5 + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA";
+                            if (Directory.Exists(text5))
+                            {
+                                string[] files2 = Directory.GetFiles(text5);
+                                string[] array = files2;
+                                for (int i = 0; i < array.Length; i++)
+                                {
+                                    string text8 = array[i];
+                                    // The match is case-sensitive. Files with a lowercase ".xml"
+                                    // extension or other names remain, and that keeps the folder
+                                    // from being deleted.
+                                    if (text8.Contains(".XML") && File.Exists(text8))
+                                    {
+                                        File.Delete(text8);
+                                    }
+                                }
+                                // The folder is listed again after the deletions. Only files are
+                                // counted, so a folder holding just subfolders counts as empty and
+                                // is removed recursively, subfolders included.
+                                files2 = Directory.GetFiles(text5);
+                                if (files2.Length == 0)
+                                {
+                                    Directory.Delete(text5, true);
+                                }
+                                // The parent folder and the GUID folder are checked only when
+                                // XML_DATA existed. Each is removed only if it holds no files
+                                // directly.
+                                text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                                text5 = text5 + "\\" + DIRECTORYINFOS.GetLocalApplicationPath;
+                                if (Directory.Exists(text5))
+                                {
+                                    files2 = Directory.GetFiles(text5);
+                                    if (files2.Length == 0)
+                                    {
+                                        Directory.Delete(text5, true);
+                                    }
+                                }
+                                text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                                text5 = text5 + "\\" + INFO.GUID;
+                                if (Directory.Exists(text5))
+                                {
+                                    files2 = Directory.GetFiles(text5);
+                                    if (files2.Length == 0)
+                                    {
+                                        Directory.Delete(text5, true);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // All failures are printed to the console and never rethrown, so the logon
+                    // step always ends without an error.
+                    Console.WriteLine(ex.Message.ToString());
+                }
+            }
+        }
+    }
+}
