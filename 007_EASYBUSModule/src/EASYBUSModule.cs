@@ -3,7 +3,7 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using NeedfulThings;
 using EASYBUSCommands;
-using EASYBUSFunctions;
+using EASYBUSFunctions; using Conversions = EASYBUSFunctions.Conversions;
 using ThreadSafeAccess;
 
 
@@ -822,119 +822,6 @@ namespace EASYBUSModule
                             base.ModuleName = value;
                         }
                     }
-                }
-            }
-        }
-
-        public class cl_ModuleName : cl_Eigenschaft
-        {
-            public cl_ModuleName()
-            {
-                InitializeComponents();
-            }
-
-            private void InitializeComponents()
-            {
-                Lesefunktion    = (EBTransmitFunktion)EBCommandsValues.GetModuleName;            // 23;
-                Schreibfunktion = (EBTransmitFunktion)EBCommandsValues.SetModuleName;            //103;
-                o_Value = "";
-            }
-
-            /// <summary>
-            /// The bus is read when the property is readable or has never been read. IsRead is set
-            /// before the result is known, so a failed read still counts as read.
-            /// </summary>
-            public override Int16 GetValueViaEasyBus(Int16 i16_Address)
-            {
-                if (IsReadable || IsRead == false)
-                {
-                    String TmpDevDest;
-                    Error = EASYBUSFunctions.Functions.GetDeviceDesignator(i16_Address, out TmpDevDest);
-                    IsRead = true;
-                    if (Error >= 0)
-                    {
-                        IsReadable = IsWritten = IsWriteable = true;
-                        Value = TmpDevDest;
-                        if (IsWritten == false)
-                        {
-                            SetValueViaEasyBus(i16_Address);
-                        }
-                    }
-                    else
-                    {
-                        // A -38 marks the name as neither readable nor writeable. Because IsRead
-                        // is already true, later calls return -38 without touching the bus.
-                        WasReadSuccessfully = false;
-                        if (Error == -38)
-                        {
-                            IsReadable = false;
-                            IsWritten = true;
-                            IsWriteable = false;
-                        }
-                    }
-                    return Error;
-                }
-                else
-                {
-                    // This path reports -38 without a bus call and clears IsRead, so the next call
-                    // goes to the bus again.
-                    IsRead = false; 
-                    Error = -38;
-                    return Error;
-                }
-
-            }
-
-            /// <summary>
-            /// The bus is written when the property is writeable or has never been written. Both
-            /// IsWritten and IsRead are set whatever the result.
-            /// </summary>
-            public override Int16 SetValueViaEasyBus(Int16 i16_Address)
-            {
-                if (IsWriteable || IsWritten == false)
-                {
-                    String TmpDestName = this.Value;
-                    Error = EASYBUSFunctions.Functions.SetDeviceDesignator(i16_Address, ref TmpDestName);
-                    IsWritten = true;
-                    IsRead = true;
-                    if (Error >= 0)
-                    {
-                        IsWriteable = true;
-                    }
-                    else if (Error == -38)
-                    {
-                        IsWriteable = false;
-                    }
-                    else if(Error == -44)
-                    {
-                        // On -44 the local value takes the string that the call handed back
-                        // through its ref parameter.
-                        Value = TmpDestName;
-                    }
-                    return Error;
-                }
-                else
-                {
-                    Error = -38;
-                    return Error;
-                }
-
-            }
-
-            public string Value
-            {
-                get
-                {
-                    if (o_Value != null)
-                    {
-                        return Convert.ToString(o_Value);
-                    }
-                    else
-                        return "";
-                }
-                set
-                {
-                    o_Value = value;
                 }
             }
         }

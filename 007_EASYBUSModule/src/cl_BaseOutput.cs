@@ -1,5 +1,4 @@
 using NeedfulThings;
-using NeedfulThings.XML;
 
 namespace EASYBUSModule
 {

@@ -19,7 +19,9 @@ namespace EASYBUSModule
 
         void InitializeComponents()
         {
-
+            Lesefunktion    = (EBTransmitFunktion)EBCommandsValues.GetModuleName;            // 23;
+            Schreibfunktion = (EBTransmitFunktion)EBCommandsValues.SetModuleName;            //103;
+            o_Value = "";
         }
 
         public override short GetValueViaEasyBus(short i16_Address)

@@ -8,7 +8,7 @@ namespace EASYBUSModule
         /// </summary>
         NPN             = 1,    // if switching output
         PNP             = 2,    // if switching output
-        PushPull        = 3,    // if switching output
+        PushPull        = 3,    Switch_NPN = 4, Switch_NPN_PNP_PushPull = 5,    // if switching output
         Relais          = 10,
         SolidStateRelais= 11,
         Analog_0_20mA   = 100,  // if analog output

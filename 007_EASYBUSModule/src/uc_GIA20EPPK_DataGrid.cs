@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using EASYBUSCommands;
 using EASYBUSFunctions;
-using NeedfulThings;
+using NeedfulThings; using Functions = NeedfulThings.Functions;
 using ThreadSafeAccess;
 using XML_Helper;
 

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Display;
 using EASYBUSCommands;
 using EASYBUSFunctions;
-using GIA20EB;
+using Functions = NeedfulThings.Functions; using Conversions = EASYBUSModule.GIA20EB.Conversions;
 using NeedfulThings;
 using XML_Helper;
 using ErrorLogging;
@@ -488,7 +488,7 @@ namespace EASYBUSModule
         {
             //Raise an event
             ComboBox control = (ComboBox)sender;
-            string OutputModeString = Conversions.GetOutputConfigurationString(control.SelectedItem.ToString(), XMLPath + @"HauptMenü.XML", ecs_Language);
+            string OutputModeString = Conversions.GetOutputConfigurationString(control.SelectedItem.ToString(), XMLPath + @"HauptMenü.XML", ecs_Language).ToString();
             // SelectedItem must be non-null here. The displayed label is turned back into the
             // configuration name through the XML file of the current language, so it must match
             // the language the items were built in.
