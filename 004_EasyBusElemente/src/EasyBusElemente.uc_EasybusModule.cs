@@ -8,8 +8,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Resources;
 
-using Language = EASYBUS_Configurator.Language;
-
 using NeedfulThings;
 using EASYBUSCommands;
 
@@ -18,7 +16,6 @@ using EASYBUSFunctions;
 using EASYBUSModule;
 
 using Display;
-using EASYBUSErrorControl;
 
 namespace EasyBusElemente
 {

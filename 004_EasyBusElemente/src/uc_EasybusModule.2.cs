@@ -6,7 +6,7 @@ using Display;
 using EASYBUSCommands;
 using EASYBUSFunctions;
 using NeedfulThings;
-using XML_Helper;
+using XML_Helper; using Functions = EASYBUSFunctions.Functions; using Conversions = NeedfulThings.Conversions;
 
 namespace EasyBusElemente
 {

@@ -6,7 +6,6 @@ using EASYBUSFunctions;
 using EASYBUSModule;
 using NF = NeedfulThings;
 using EASYBUSCommands;
-using DnDH;
 using Display;
 
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using EASY_BUS_Konfigurator;
+using Functions = EASYBUSFunctions.Functions;
 using NeedfulThings;
 using EASYBUSFunctions;
 using EASYBUSCommands;
@@ -606,8 +606,10 @@ namespace EasyBusElemente
             
             
             da_MaxAlarm.Digits = Digits;
-            da_MaxAlarm.Text = Module.AlarmMax.Value.ToString();
+            // The decimal point goes first: setting it reads the text as a row of digits, so a
+            // text "10" set before it would turn into 1,0.
             da_MaxAlarm.DecimalPointPosition = Module.AlarmMax.EASYBusDecimalPointPosition;
+            da_MaxAlarm.Text = Module.AlarmMax.Value.ToString();
             // A control is shown only if its value was read successfully. It can be edited only if
             // the parameter is writeable.
             da_MaxAlarm.Visible = Module.AlarmMax.WasReadSuccessfully;
@@ -617,8 +619,8 @@ namespace EasyBusElemente
             da_MaxAlarm.Enabled = Module.AlarmMax.IsWriteable;
 
             da_MinAlarm.Digits = Digits;
-            da_MinAlarm.Text = Module.AlarmMin.Value.ToString();
             da_MinAlarm.DecimalPointPosition = Module.AlarmMin.EASYBusDecimalPointPosition;
+            da_MinAlarm.Text = Module.AlarmMin.Value.ToString();
             da_MinAlarm.Visible = Module.AlarmMin.WasReadSuccessfully;
 
             l_Display_Unit3.Visible = Module.AlarmMin.WasReadSuccessfully;
@@ -658,15 +660,16 @@ namespace EasyBusElemente
             // from the cached value.
             dA_MaxAnzeigebereich.Visible = (Module.GetDisplayValueMax(out b_tmp_double) < 0) ? false : true;
             dA_MaxAnzeigebereich.Digits = Digits;
-            dA_MaxAnzeigebereich.Text = Module.DisplayValueMax.Value.ToString();
+            // Decimal point before text, as in ReadAlarmSettings.
             dA_MaxAnzeigebereich.DecimalPointPosition = Module.DisplayValueMax.EASYBusDecimalPointPosition;
+            dA_MaxAnzeigebereich.Text = Module.DisplayValueMax.Value.ToString();
 
             dA_MinAnzeigebereich.Visible = (Module.GetDisplayValueMin(out b_tmp_double) < 0) ? false : true;
             dA_MinAnzeigebereich.Digits = Digits;
-            dA_MinAnzeigebereich.Text = Module.DisplayValueMin.Value.ToString();
             // Min takes the decimal point position of the max field, so both limits use the same
             // position.
             dA_MinAnzeigebereich.DecimalPointPosition = dA_MaxAnzeigebereich.DecimalPointPosition;
+            dA_MinAnzeigebereich.Text = Module.DisplayValueMin.Value.ToString();
 
 
 
