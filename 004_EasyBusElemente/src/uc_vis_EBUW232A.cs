@@ -619,7 +619,7 @@ namespace EasyBusElemente
                         String ModuleName = "";
                         short error = Functions.GetType(_i32_ModuleIDNumber, out ModuleName);
                         if (error >= 0)
-                            if (ModuleName.Contains("EBB-Out"))
+                            if (ModuleName.Contains("EBB-OUT"))
                             {
                                 cb_AlarmOutputModule.Text = EASYBUSFunctions.Conversions.GetIDNumberAsString(_i32_ModuleIDNumber);
                                 RaiseEvent(ev_ItemDropped, _i32_ModuleIDNumber.ToString(), ((short)11).ToString());
@@ -648,7 +648,7 @@ namespace EasyBusElemente
                     short error = Functions.GetType(_i32_ModuleIDNumber, out ModuleName);
                     if (error >= 0)
                     {
-                        if (ModuleName.Contains("EBB-Out"))
+                        if (ModuleName.Contains("EBB-OUT"))
                             e.Effect = DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link | DragDropEffects.Scroll;
                         else
                             e.Effect = DragDropEffects.None;
@@ -684,7 +684,7 @@ namespace EasyBusElemente
                     short error = Functions.GetType(_i32_ModuleIDNumber, out ModuleName);
                     if (error >= 0)
                     {
-                        if (ModuleName.Contains("EBB-Out"))
+                        if (ModuleName.Contains("EBB-OUT"))
                             e.Effect = DragDropEffects.Copy | DragDropEffects.Move | DragDropEffects.Link | DragDropEffects.Scroll;
                         else
                             e.Effect = DragDropEffects.None;

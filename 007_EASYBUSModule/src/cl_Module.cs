@@ -123,7 +123,7 @@ namespace EASYBUSModule
             {  
                 // Output modules always get the fixed key "SWITCH"; no unit or measuring kind is
                 // looked at for them.
-                if (this.ModuleType != "EBB-Out")
+                if (this.ModuleType != "EBB-OUT")
                 {
                     // "?" is the marker Conversions returns for no match; every step below falls
                     // through while it is still "?".

@@ -46,7 +46,7 @@ namespace EASYBUSFunctions
             GUI_Converter_Busy = -1005,
             GUI_No_Module_On_Device = -1006,
             GUI_SubModule_Address_To_Low_So_Deleting = -1007,
-            GUI_Submodule_IdMismatch = -1008,
+            GUI_Submodule_IdMismatch = -65535,
             THREAD_BUSSCAN_USER_ABORT = -1009,
             Info_Msg_Kommunikationssuche_ohne_Alarmstatus = -1010,
             Error_Msg_YesNo_Alarmstatus = -1011,

@@ -7,23 +7,23 @@ using System.Xml.XPath;
 using System.Xml.Schema;
 using System.Diagnostics;
 using System.IO;
-using NX.EASYBUS;
+
 using System.Reflection.Emit;
-using EasybusKonfigurator.Properties;
+using EASYBUSKonfigurator.Properties;
 using InfoPanel;
-using DragTreeNode;
+
 using EASYBusStruktur;
-using xmlk = EASYBUSFunctions.XMLHelperFunctions;
-using TB = EasybusKonfigurator.cl_TreeNodeContainer;
-using DiaDSB = EASYBUSFunctions.cl_EASYBUSEinstellungenDialog;
+
+
+
 using fnc = EASYBUSFunctions.Functions;
-using acg = NX.EasyBus.Commands.AlgemeineBefehle;
-using cpg = NX.EasyBus.Commands.ConfigParameterProtokolle;
-using sag = NX.EasyBus.Commands.SteuerungsAnahmen;
-using lgk = NX.EasyBus.Commands.LangBefehle;
-using acr = EASYBUSFunctions.cl_EasyBusModuleStructure;
-using acm = NX.EASYBus.Modules;
-using cmc = NX.EasyBus.Commands;
+
+
+
+
+
+
+
 
 namespace EasybusKonfigurator
 {
@@ -294,7 +294,6 @@ namespace EasybusKonfigurator
 
       public delegate short      AddModule( int ModuleID , short ModuleAddress , String ModuleName );
       public delegate short      AddTreeNode( short ComPortNumber , int ModuleIDNumber , short ModuleAddress );
-      private delegate Boolean   BooleanInvoker( Boolean BooleanToInvoke , Form1 MainApplicationForm );
       public delegate TreeNode[] FindNode( String NodeKey , Boolean SearchAllChilds );
       public delegate void       UpdateStruktur( String ComPortName );
       public delegate  void      CallBackDelegate( UInt32 IDNUmber );

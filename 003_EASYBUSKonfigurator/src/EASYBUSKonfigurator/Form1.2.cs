@@ -13,7 +13,7 @@ using EASYBUSFunctions;
 using InfoPanel;
 using EASYBUSCommands;
 using NeedfulThings;
-using static EASYBUSKonfiguratorSettings.EasyBusKonfiguratorSettings;
+using Functions = EASYBUSFunctions.Functions;
 
 
 namespace EasybusKonfigurator

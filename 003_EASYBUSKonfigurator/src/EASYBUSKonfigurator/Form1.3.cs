@@ -10,8 +10,8 @@ using ErrorLogging;
 using Microsoft.Win32;
 using EASYBUS_XML_Parser;
 
-using EASYBUSFunctions;
-using EASYBUSFunctions.BackGroundProcesses;
+using EASYBUSFunctions; using Functions = EASYBUSFunctions.Functions;
+using static EASYBUSFunctions.BackGroundProcesses;
 using EasyBusElemente;
 using EasybusKonfigurator;
 using EASYBUSModule;
@@ -375,6 +375,9 @@ namespace EasybusKonfigurator
           case "EBB-OUT":
             this.__EBBOUT_Selected();
             break;
+          case "GIA20EB":
+            this.__GIA20EB_Selected();
+            break;
           case "HAUPTMODUL":
             this.__HAUPTMODUL_Selected();
             break;
@@ -433,6 +436,10 @@ namespace EasybusKonfigurator
       if (!(this.vis_EBBOUT == null))
       {
         this.vis_EBBOUT.Visible = false;
+      }
+      if (!(this.vis_GIA20EB == null))
+      {
+        this.vis_GIA20EB.Visible = false;
       }
     }
 

@@ -1,6 +1,6 @@
 using EasyBusElemente;
 using EASYBUSCommands;
-using EASYBUSFunctions;
+using EASYBUSFunctions; using Functions = EASYBUSFunctions.Functions;
 using EASYBUSKonfiguratorSettings;
 using EASYBUSModule;
 using ErrorLogging;

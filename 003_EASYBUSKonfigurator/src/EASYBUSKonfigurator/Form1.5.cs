@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using XML_Helper;
 using ErrorLogging;
-using DDHandler;
+using Functions = EASYBUSFunctions.Functions;
 using EASYBUSCommands;
 using EASYBUSFunctions;
 using System.Reflection;
@@ -15,7 +15,7 @@ using EASYBUS_XML_Parser;
 using EasyBusElemente;
 using EASYBUSKonfiguratorSettings;
 using NeedfulThings;
-using NeedfulThings.Strings;
+using Conversions = EASYBUSFunctions.Conversions;
 
 namespace EasybusKonfigurator
 {
@@ -300,7 +300,7 @@ namespace EasybusKonfigurator
                     this.EasyBusStruktur.ViewSettingsDetailed("");
                 }
 
-                ProgrammInformation.ViewSettings = EASYBUS_XML_Parser.ViewSettings.Detailed;
+                ProgrammInformation.ViewSettings = EasybusKonfigurator.ViewSettings.Detailed;
             }
         }
 
@@ -322,7 +322,7 @@ namespace EasybusKonfigurator
                     this.EasyBusStruktur.ViewSettingsMinimal("");
                 }
 
-                ProgrammInformation.ViewSettings = EASYBUS_XML_Parser.ViewSettings.Minimal;
+                ProgrammInformation.ViewSettings = EasybusKonfigurator.ViewSettings.Minimal;
             }
         }
 
@@ -344,7 +344,7 @@ namespace EasybusKonfigurator
                     this.EasyBusStruktur.ViewSettingsRecommended("");
                 }
 
-                ProgrammInformation.ViewSettings = EASYBUS_XML_Parser.ViewSettings.Recommended;
+                ProgrammInformation.ViewSettings = EasybusKonfigurator.ViewSettings.Recommended;
             }
         }
 
@@ -368,7 +368,7 @@ namespace EasybusKonfigurator
                     this.EasyBusStruktur.ViewSettingsUser("", true, true, true, true);
                 }
 
-                ProgrammInformation.ViewSettings = EASYBUS_XML_Parser.ViewSettings.UserDefined;
+                ProgrammInformation.ViewSettings = EasybusKonfigurator.ViewSettings.UserDefined;
             }
         }
 
@@ -883,7 +883,8 @@ namespace EasybusKonfigurator
 
                             short ModulAddress = EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].Address;
                             ID = (short)this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].DisplayMeasurementUnit.GetValueViaEasyBus(ModulAddress);
-                            if (ID < 0)
+                            // -38: a module without a display unit (EBB-OUT); the property marks itself unreadable.
+                            if (ID < 0 && ID != -38)
                             {
                                 return ID;
                             }

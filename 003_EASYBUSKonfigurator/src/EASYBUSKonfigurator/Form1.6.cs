@@ -11,7 +11,7 @@ using System.Diagnostics;
 using EASYBusStruktur;
 using EasyBusElemente;
 using EASYBUSModule;
-using EASYBUSFunctions;
+using EASYBUSFunctions; using Functions = EASYBUSFunctions.Functions;
 using EASYBUSCommands;
 
 using DragAndDropHelper;

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.IO;
 using Microsoft.Win32;
-using EasybusKonfigurator.EasyBusFirmware;
-using EasybusKonfigurator.EasyBusHardware;
+
+
 using EASYBUS_XML_Parser;
 using EASYBUSCommands;
 using EASYBUSFunctions;

@@ -17,7 +17,7 @@ using EASYBusStruktur;
 using EasyBusElemente;
 using EASYBUSFunctions;
 using EASYBUS_XML_Parser;
-using EASYBUSModbus;
+
 using EASYBUSKonfiguratorSettings;
 using InfoPanel;
 using XML_Helper;
@@ -743,6 +743,11 @@ namespace EasybusKonfigurator
                 vis_EBBOUT.evh_ModuleNameChanged -= new System.EventHandler(this.ModuleNameChanged);
                 vis_EBBOUT.Dispose();
                 vis_EBBOUT = null;
+            }
+            if (vis_GIA20EB != null)
+            {
+                vis_GIA20EB.Dispose();
+                vis_GIA20EB = null;
             }
 
         }

@@ -1800,7 +1800,7 @@ namespace EasybusKonfigurator
 
 
                 //Version einlesen
-                Int16 Version = Modules[ModuleIndex].ModuleVersion;
+                Int16 Version = (Int16)Modules[ModuleIndex].ModuleVersion;
                 System.Windows.Forms.Application.DoEvents();
 
                 if (!Modules[ModuleIndex].MeasurementValueMin.IsInitialized)
@@ -2633,7 +2633,7 @@ namespace EasybusKonfigurator
                     CloseCom();
                     return ret;
                 }
-                short Version = Modules[ModuleIndex].ModuleVersion;               
+                short Version = (short)Modules[ModuleIndex].ModuleVersion;               
                 CloseCom();                
                 return ret;
             }

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Enums;
 
-using LogFile;
+
+
 using EasyBusElemente;
 using EASYBUSModule;
 

@@ -862,6 +862,9 @@ namespace EasybusKonfigurator
                                 {
                                     this.AddImagesToImageList(NormalIcons, NormalIcons);
                                 }
+                                // AddImagesToImageList attaches the handlers again, so AfterSelect
+                                // is taken off once more for the rebuild.
+                                AfterSelect -= new TreeViewEventHandler(__AfterSelect);
 
                                 short ComPortIndex = param_i16_ComPortIndex;
                                 ComPorts[ComPortIndex].ViewSettingsUser(TreeViewSettings.ShowDesignator, TreeViewSettings.ShowType);
@@ -1686,7 +1689,7 @@ namespace EasybusKonfigurator
                             // A module with more than one attached module can only be dragged when
                             // it belongs to a bus node, and not through its group node. Other
                             // modules must not be node members, and their type name must contain
-                            // "EBB-Out".
+                            // "EBB-OUT".
                             if (ComPorts[_i16_ComPortIndex].Modules[_i16_attachedModuleIndex].AttatchedModules > 1)
                             {
                                 if (ComPorts[_i16_ComPortIndex].Modules[_i16_attachedModuleIndex].IsKnotenMember)
@@ -1707,7 +1710,7 @@ namespace EasybusKonfigurator
                                 {
                                     string TypeName = "";
                                     EASYBUSFunctions.Functions.GetType(NewNodeID, out TypeName);
-                                    if (!TypeName.Contains("EBB-Out"))
+                                    if (!TypeName.Contains("EBB-OUT"))
                                     {
                                         NewNodeID = 0;
                                     }
@@ -1919,9 +1922,9 @@ namespace EasybusKonfigurator
                 if (b_Untergrenze && SelectedItemChanged != null)
                 {
                     object sender1 = new object();
-                    // For "EBB-OUT" items, Device is set to the type name, so receivers can tell
-                    // them apart from ordinary modules.
-                    if (Selected.ItemType == "EBB-OUT")
+                    // For "EBB-OUT" and "GIA20EB" items, Device is set to the type name, so receivers
+                    // can tell them apart from ordinary modules.
+                    if (Selected.ItemType == "EBB-OUT" || Selected.ItemType == "GIA20EB")
                     {
                         Selected.Device = Selected.ItemType;
                     }

@@ -1,7 +1,7 @@
 using System;
 
 using EasyBusElemente;
-using Enums;
+
 
 namespace EasybusKonfigurator
 {

@@ -395,7 +395,7 @@ namespace EASYBUS_XML_Parser
 		{
 			// Versionsnummern des Programms und der DLL's
 			String[] tmpProgrammInformationStrings =
-										ComputerSytem.GetSystemFileInformation(ProgrammName);
+										Form1.ComputerSytem.GetSystemFileInformation(ProgrammName);
 
 			param_XmlWriter.WriteStartElement( "PROGRAMM_INFORMATION" );
 			for ( Int16 i=0; i < tmpProgrammInformationStrings.Length; i++ )
@@ -1338,7 +1338,7 @@ namespace EASYBUS_XML_Parser
 		{
 			// Versionsnummern des Programms und der DLL's
 			String[] tmpProgrammInformationStrings =
-										ComputerSytem.GetSystemFileInformation( ProgrammName );
+										Form1.ComputerSytem.GetSystemFileInformation( ProgrammName );
 
 			Int16 COM_PortNumber = -1;
 
