@@ -942,7 +942,7 @@ namespace EasyBusElemente
         {
             // Alt+Shift+1 toggles the count editor. Its KeyDown handler is attached only while it
             // is visible.
-            if (e.Alt == true && e.Shift == true && e.KeyValue == (Int32)49)
+            if (e.Alt == true && e.Shift == true && e.KeyCode == Keys.D1)
             {
                 da_Modul.Visible = !da_Modul.Visible;
                 if (da_Modul.Visible == true)

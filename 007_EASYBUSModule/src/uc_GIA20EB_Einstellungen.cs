@@ -279,6 +279,11 @@ namespace EASYBUSModule
 
         #region Name, save and reset
 
+        /// <summary>
+        /// The module took a new name: sender = { ID-Nummer, Name } (Form1 renames the tree item).
+        /// </summary>
+        public event EventHandler evh_ModuleNameChanged;
+
         private void tb_ModulName_Leave(object sender, EventArgs e)
         {
             String str_Name = tb_ModulName.Text;
@@ -286,6 +291,7 @@ namespace EASYBUSModule
             {
                 priv_GIA20EB.SetModuleName(ref str_Name);
                 tb_ModulName.Text = str_Name;
+                NeedfulThings.Functions.RaiseEvent(evh_ModuleNameChanged, priv_GIA20EB.ID_Number, str_Name);
             }
         }
 

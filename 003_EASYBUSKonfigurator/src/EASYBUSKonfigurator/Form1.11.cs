@@ -24,6 +24,7 @@ namespace EasybusKonfigurator
             this.vis_GIA20EB.Name = "vis_GIA20EB";
             this.vis_GIA20EB.TabIndex = 8;
             this.splitContainer2.Panel2.Controls.Add(this.vis_GIA20EB);
+            this.vis_GIA20EB.evh_ModuleNameChanged += new EventHandler(this.ModuleNameChanged);
         }
 
         /// <summary>
