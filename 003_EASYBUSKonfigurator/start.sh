@@ -16,5 +16,6 @@ cp -r "$HERE/XML_DATA" "$HERE/ICONS" "$HERE/eb3vc" "$DATA/"
 export MONO_IOMAP=all                  # the program joins its paths with '\'
 export SystemRoot="$STUB"              # %SystemRoot%\system32\EASYB32E.dll: the driver's version file
 export EASYBUS_SIM_CONFIG="$DEVICES"   # the devices on the simulated bus
+export MONO_EVENTLOG_TYPE="${MONO_EVENTLOG_TYPE:-local:$HOME/.local/share/EASYBus-Configurator-EventLog}"  # the event log in files
 cd "$HERE/bin/Debug"
 exec mono EASYBus-Configurator.exe
