@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using EASYBUSCommands;
 using Xunit;
 
-// the stand-in driver holds one bus for the whole process
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace EASYBUSFunctions.Tests
 {
     public class BackGroundProcessesTests

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using EASYBUSFunctions;
 using Xunit;
 
-// One simulated bus and one port for all panels: the tests must not run at the same time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace EasyBusElemente.Tests
 {
     /// <summary>
