@@ -350,7 +350,7 @@ namespace EASYBUSKonfigurator.Tests
 
         #region J6-J9 Language, views, program mode, EB3000 handling
         [Fact]
-        public void Language_MenusAndPanelUnitsFollow_FrenchEntryGivesSpanish()
+        public void Language_MenusAndPanelUnitsFollow_FrenchEntryGivesFrench()
         {
             Form1 form = Program1.Start(OneModule);
             Click(form, "tbb_ModuleSuchen");
@@ -372,7 +372,7 @@ namespace EASYBUSKonfigurator.Tests
 
             languages.SelectedItem = "French";
             Raise(languages, "OnDropDownClosed");
-            Assert.Equal(Program1.Label("HM_SystemInit", "Spanish"), init.Text);
+            Assert.Equal(Program1.Label("HM_SystemInit", "Français"), init.Text);
         }
 
         [Fact]

@@ -38,9 +38,9 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         /// <summary>
-        /// Runs the user's action; a file dialog it opens gets the file name and its OK button, a
-        /// message box the next answer (OK when none is left), a print preview is closed. Returns
-        /// "caption: text" of each box and "PREVIEW" for a preview.
+        /// Runs the user's action; a file dialog it opens gets the file name and its OK button (Cancel
+        /// when there is none), a message box the next answer (OK when none is left), a print
+        /// preview is closed. Returns "caption: text" of each box and "PREVIEW" for a preview.
         /// </summary>
         static List<string> Answer(Action param_Action, string param_str_File = null, params DialogResult[] param_Answers)
         {
@@ -61,7 +61,7 @@ namespace EASYBUSKonfigurator.Tests
                         {
                             object dialog = Private<object>(box, "owner");
                             Private<ComboBox>(dialog, "fileNameComboBox", typeof(FileDialog)).Text = param_str_File;
-                            Private<Button>(dialog, "openSaveButton", typeof(FileDialog)).PerformClick();
+                            Private<Button>(dialog, param_str_File == null ? "cancelButton" : "openSaveButton", typeof(FileDialog)).PerformClick();
                         }
                         else if (box.GetType().Name == "MessageBoxForm")
                         {
@@ -297,6 +297,18 @@ namespace EASYBUSKonfigurator.Tests
                 "EB-RH                01100201  \"Halle Feuchte   \" V2",
                 "EB-T                 01000123  \"Kessel 1        \" V2.1" },
                 Private<System.Collections.ArrayList>(form, "priv_TextZumAusdrucken").ToArray());
+            form.Dispose();
+        }
+
+        [Fact]
+        public void Print_Cancelled_NextSaveIsAPlainSave()
+        {
+            Form1 form = Searched();
+            Assert.Empty(Menu(form, "HM_SystemDrucken", null));
+            string file = TempFile();
+
+            Assert.DoesNotContain("PREVIEW", Menu(form, "HM_SystemSpeichern", file));
+            Assert.True(File.Exists(file));
             form.Dispose();
         }
         #endregion

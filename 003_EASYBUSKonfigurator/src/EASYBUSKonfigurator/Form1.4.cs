@@ -637,22 +637,22 @@ namespace EasybusKonfigurator
                         }
                     case "Französisch":
                         {
-                            NewLanguage = Sprache.Spanish;
+                            NewLanguage = Sprache.Français;
                             break;
                         }
                     case "French":
                         {
-                            NewLanguage = Sprache.Spanish;
+                            NewLanguage = Sprache.Français;
                             break;
                         }
                     case "Spanisch":
                         {
-                            NewLanguage = Sprache.Français;
+                            NewLanguage = Sprache.Spanish;
                             break;
                         }
                     case "Spanish":
                         {
-                            NewLanguage = Sprache.Français;
+                            NewLanguage = Sprache.Spanish;
                             break;
                         }
                     case "Tschechisch":

@@ -388,6 +388,10 @@ namespace EasybusKonfigurator
                     toolStripStatusLabel1.Visible = false;
                 }
             }
+            else
+            {
+                this.priv_b_DruckenAktiviert = false;
+            }
         }
 
         /// <summary>
