@@ -67,7 +67,7 @@ namespace EASYBUSModule
             InitializeImages();
             // The designer code does not place the combo box in the table. Row 0, the fixed
             // 25-pixel row, is for it.
-            tableLayoutPanel1.Controls.Add(this.cb_AusgangsArt, 1, 0);
+            tableLayoutPanel1.Controls.Add(this.cb_AusgangsArt, 0, 0);
 
             uc_Ausgang1.evh_AusgangsArtVerändert += new EventHandler(uc_Ausgang_evh_AusgangsArtVerändert);
             uc_Ausgang1.evh_AusschaltPunktVerändert += new EventHandler(uc_Ausgang_evh_AusschaltPunktVerändert);
@@ -418,7 +418,7 @@ namespace EASYBUSModule
             // Clear also removes the combo box, which is why it is added back first.
             tableLayoutPanel1.Controls.Clear();
 
-            tableLayoutPanel1.Controls.Add(cb_AusgangsArt, 1, 0);
+            tableLayoutPanel1.Controls.Add(cb_AusgangsArt, 0, 0);
 
             // Reset on every rebuild. Only the switching-with-alarm and common-alarm modes set it
             // to 2 again.

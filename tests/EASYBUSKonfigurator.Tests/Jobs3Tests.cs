@@ -288,7 +288,11 @@ namespace EASYBUSKonfigurator.Tests
         {
             Form1 form = Start(Head + Temp + Gia);
             Control panel = Select(form, Key("02000300"), "vis_GIA20EB");
-            Assert.Equal("25.0", Find<DigitAnzeige>(Find<Control>(panel, "uc_Ausgang1"), "da_EinschaltPunkt").Text);
+            Control output1 = Find<Control>(panel, "uc_Ausgang1");
+            Assert.Equal("25.0", Find<DigitAnzeige>(output1, "da_EinschaltPunkt").Text);
+            // the editor's column of the output table has room
+            TableLayoutPanel outputs = Find<TableLayoutPanel>(Find<Control>(panel, "uc_Ausgänge"), "tableLayoutPanel1");
+            Assert.True(outputs.GetColumnWidths()[outputs.GetColumn(output1)] > 0);
             TextBox name = Find<TextBox>(panel, "tb_ModulName");
             Assert.Equal("Pegel", name.Text);
 
@@ -323,7 +327,7 @@ namespace EASYBUSKonfigurator.Tests
             Form1 form = Start(Head + Temp + Gia);
             Control panel = Select(form, Key("02000300"), "vis_GIA20EB");
             TableLayoutPanel outputs = Find<TableLayoutPanel>(Find<Control>(panel, "uc_Ausgänge"), "tableLayoutPanel1");
-            ComboBox mode = (ComboBox)outputs.GetControlFromPosition(1, 0);
+            ComboBox mode = (ComboBox)outputs.GetControlFromPosition(0, 0);
             Assert.Null(outputs.GetControlFromPosition(0, 2));
 
             foreach (object item in mode.Items)
@@ -336,23 +340,48 @@ namespace EASYBUSKonfigurator.Tests
             Close(form);
         }
 
-        [Fact]
-        public void J22_GIA20EB_PK_UserTableReadFromTheModule()
+        /// <summary>The user presses the button of the PK user table and waits for the module; returns the table's grid.</summary>
+        static DataGridView Table(Control param_Table, string param_str_Button)
         {
-            Form1 form = Start(Head + Temp + Gia.Replace("gia20eb", "gia20eb-pk") + "table = 0:0 100:500 200:1000\n");
-            Control panel = Select(form, Key("02000300"), "vis_GIA20EB");
-            Control table = Find<Control>(panel, "uc_UserTabelle");
-
-            Find<Button>(table, "btn_TabelleEinlesen").PerformClick();
-            for (int i = 0; i < 100 && !table.Enabled; i++)
+            Find<Button>(param_Table, param_str_Button).PerformClick();
+            for (int i = 0; i < 100 && !param_Table.Enabled; i++)
             {
                 System.Threading.Thread.Sleep(50);
                 Application.DoEvents();
             }
+            Assert.True(param_Table.Enabled);
+            return Find<DataGridView>(param_Table, "dgv_TabellenAnsicht");
+        }
 
-            DataGridView grid = Find<DataGridView>(table, "dgv_TabellenAnsicht");
-            Assert.True(table.Enabled);
+        const string GiaPK = "[device]\nkind = gia20eb-pk id = 0x02000300 address = 2 name = Pegel p = 5:1 6:0 7:1000 11:1 table = 0:0 100:500 200:1000\n";
+
+        [Fact]
+        public void J22_GIA20EB_PK_UserTableReadFromTheModule()
+        {
+            Form1 form = Start(Head + Temp + GiaPK);
+            Control table = Find<Control>(Select(form, Key("02000300"), "vis_GIA20EB"), "uc_UserTabelle");
+
+            DataGridView grid = Table(table, "btn_TabelleEinlesen");
+
             Assert.Equal("50", grid.Rows[1].Cells[1].FormattedValue.ToString());
+            Close(form);
+        }
+
+        [Fact]
+        public void J22_GIA20EB_PK_EditedOutputValue_ProgrammedIntoTheModule()
+        {
+            Form1 form = Start(Head + Temp + GiaPK);
+            Control table = Find<Control>(Select(form, Key("02000300"), "vis_GIA20EB"), "uc_UserTabelle");
+            DataGridView grid = Table(table, "btn_TabelleEinlesen");
+
+            grid.CurrentCell = grid.Rows[1].Cells[1];
+            Assert.True(grid.BeginEdit(true));
+            grid.EditingControl.Text = "60";
+            grid.EndEdit();
+            Table(table, "btn_TabelleProgrammieren");
+
+            // read anew from the module
+            Assert.Equal("60", Table(table, "btn_TabelleEinlesen").Rows[1].Cells[1].FormattedValue.ToString());
             Close(form);
         }
 
