@@ -29,6 +29,7 @@
  *              measuring = <code>  measurings = <allowed codes, first = measuring kind>
  *              display = <min> <max> <dp>  range = <min> <max> <dp>  alarm = <min> <max> <delay min>
  *              flags = <n>[:<0|1>] ...  fixdp = yes  pulses = <n>  formula = <x>  work = <offset> <scale>
+ *              (formula: the pulse logger's time span; on any other module its offset, one value with work's)
  *              logger = idle|running|stopped <records>  relays = <n>  settings = <word>  state = <mask>
  *              p = <i>:<v> ... (GIA20EB)  table = <in>:<out> ... (GIA20EB-PK)
  *              slots = <a> ...  ports = <a> ...  chan = <a> ...  outputs = <ch> ... (EB3000)
@@ -217,14 +218,14 @@ static void device_key(easydev_t *x, const char *k, char *v)
     else if (!strcmp(k, "unit")) x->unit = (int)num(v);
     else if (!strcmp(k, "units")) { memset(x->units, 0, sizeof x->units); intlist(v, x->units, 9); }
     else if (!strcmp(k, "measuring")) x->meas = (int)num(v);
-    else if (!strcmp(k, "measurings")) { memset(x->meass, 0, sizeof x->meass); intlist(v, x->meass, 5); }
+    else if (!strcmp(k, "measurings")) { memset(x->meass, 0, sizeof x->meass); intlist(v, x->meass, 5); x->meas = x->meass[0]; }
     else if (!strcmp(k, "display") && nums(v, d, 3) == 3) { x->dmin = d[0]; x->dmax = d[1]; x->dp = (int)d[2]; x->p[5] = (uint16_t)x->dp; }
     else if (!strcmp(k, "range") && nums(v, d, 3) == 3) { x->rmin = d[0]; x->rmax = d[1]; x->rdp = (int)d[2]; }
     else if (!strcmp(k, "alarm") && nums(v, d, 3) == 3) { x->amin = d[0]; x->amax = d[1]; x->adelay = (int)d[2]; }
     else if (!strcmp(k, "fixdp")) x->fixdp = !strcmp(v, "yes");
     else if (!strcmp(k, "pulses")) { x->has_pulse = 1; x->pulses = (int)num(v); }
     else if (!strcmp(k, "formula")) { x->has_pulse = 1; x->formula = atof(v); }
-    else if (!strcmp(k, "work") && nums(v, d, 2) == 2) { x->has_work = 1; x->woffset = d[0]; x->wscale = d[1]; }
+    else if (!strcmp(k, "work") && nums(v, d, 2) == 2) { x->has_work = 1; *(x->kind == K_IMP ? &x->woffset : &x->formula) = d[0]; x->wscale = d[1]; }
     else if (!strcmp(k, "relays")) x->relays = (int)num(v);
     else if (!strcmp(k, "settings")) x->relsettings = (int)num(v);
     else if (!strcmp(k, "state")) x->relstate = (int)num(v);
@@ -525,7 +526,7 @@ static int store_int(int *cell, int32_t *d, int ok)
 static int measuring(easydev_t *x, int code, double *v, int32_t *d)
 {
     int i, r;
-    double n;
+    double n, *o;
     switch (code) {
     case 20: case 21:
         *v = rnd(clampd(x->value, x->dmin, x->dmax), x->dp);
@@ -556,7 +557,7 @@ static int measuring(easydev_t *x, int code, double *v, int32_t *d)
     case 28: *v = x->rmin; *d = x->rdp; return 0;
     case 29: *v = x->rmax; *d = x->rdp; return 0;
     case 30: *d = x->units[0]; return 0;
-    case 31: *d = x->meass[0]; return 0;
+    case 31: *d = x->meas; return 0;
     case 32: *d = x->rdp; return 0;
     case 33: *v = x->amin; *d = x->dp; return 0;
     case 34: *v = x->amax; *d = x->dp; return 0;
@@ -581,7 +582,7 @@ static int measuring(easydev_t *x, int code, double *v, int32_t *d)
         }
         return 0;
     case 39: case 119: case 40: case 120:
-        if (!x->has_pulse) return -38;
+        if (!x->has_pulse && (code == 39 || code == 119 || !x->has_work)) return -38;
         if (code == 39) *d = x->pulses;
         else if (code == 119) return store_int(&x->pulses, d, *d >= 1 && *d <= 65535);
         else if (code == 40) { *v = x->formula; *d = x->dp; }
@@ -589,8 +590,9 @@ static int measuring(easydev_t *x, int code, double *v, int32_t *d)
         return 0;
     case 41: case 121: case 42: case 122:
         if (!x->has_work) return -38;
-        if (code == 41 || code == 42) { *v = code == 41 ? x->woffset : x->wscale; *d = x->dp; }
-        else *(code == 121 ? &x->woffset : &x->wscale) = *v;
+        o = x->kind == K_IMP ? &x->woffset : &x->formula;   /* a measuring module's one offset, that of 40/120 */
+        if (code == 41 || code == 42) { *v = code == 41 ? *o : x->wscale; *d = x->dp; }
+        else *(code == 121 ? o : &x->wscale) = *v;
         return 0;
     }
     return -38;

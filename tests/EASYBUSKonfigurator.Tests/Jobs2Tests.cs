@@ -378,6 +378,42 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
+        public void ModuleSettings_ChangedMeasuringKind_ShownAfterSelectingTheModuleAnew()
+        {
+            Form1 form = Searched("[port 1]\nconverter = 6\n[device]\nkind = norm id = 0x01300010 address = 1 name = Druck A measurings = 6 7\n" +
+                                  "[device]\nkind = temp id = 0x01000123 address = 2 name = Kessel\n");
+            Click(form, "Druck A");
+            ComboBox kind = Field<ComboBox>(Panel(form), "cb_DisplayMeasuringKind");
+            string other = Functions.GetMeasurmentString(7, Sprache.Deutsch);
+
+            Enter(kind, () => kind.SelectedItem = other);
+            Click(form, "Kessel");
+            Click(form, "Druck A");
+
+            Assert.Equal(other, Field<ComboBox>(Panel(form), "cb_DisplayMeasuringKind").SelectedItem);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void ModuleSettings_ChangedOffset_ShownAfterSelectingTheModuleAnew()
+        {
+            Form1 form = Searched();
+            Click(form, "Kessel 1");
+            uc_EasybusModule panel = Panel(form);
+            Answer(() => Field<TabControl>(panel, "tc_Settings").SelectedTab = Field<TabPage>(panel, "tp_OffsetAndScale"));
+            Enter(Field<DigitAnzeige>(panel, "da_Offset"), () => Field<DigitAnzeige>(panel, "da_Offset").Value = 1.5);
+
+            Click(form, "Halle Feuchte");
+            Click(form, "Kessel 1");
+            panel = Panel(form);
+            Answer(() => Field<TabControl>(panel, "tc_Settings").SelectedTab = Field<TabPage>(panel, "tp_OffsetAndScale"));
+
+            Assert.Equal(1.5, Field<DigitAnzeige>(panel, "da_Offset").Value);
+            Assert.True(Field<DigitAnzeige>(panel, "da_Offset").Enabled);
+            form.Dispose();
+        }
+
+        [Fact]
         public void ModuleSettings_AlarmLimitOutOfRange_ModuleKeepsItsLimit()
         {
             Form1 form = Searched();
