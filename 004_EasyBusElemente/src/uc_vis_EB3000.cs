@@ -12,7 +12,8 @@ namespace EasyBusElemente {
     /// Diese Klasse enthält die Visualisierung eines EASYBUS-Knotens vom Typ EB3000: seine
     /// Anzeigekanäle (Modul, LED, Hilfsanzeige, TimeOut, Anzeigedauer), seine vier Schaltausgänge,
     /// seine beiden virtuellen Kanäle, Name und Adresse. Alles wird über cl_EB3000 gelesen und
-    /// geschrieben. Ein Modul, das aus dem Baum auf einen Kanal gezogen wird, wird dem Kanal zugewiesen.
+    /// geschrieben, die virtuellen Kanäle über EB3000_SpecialFunctions. Ein Modul, das aus dem
+    /// Baum auf einen Kanal gezogen wird, wird dem Kanal zugewiesen.
     /// </summary>
     public partial class uc_vis_EB3000 : UserControl {
 
@@ -372,16 +373,15 @@ namespace EasyBusElemente {
                     priv_EB3000.ReadOutputInformation(i);
                     ShowOutput(i);
                 }
-                CloseCom();
 
                 for (short i = 0; i < vfar_VirtualChannel.Length; i++) {
                     RaiseEvent(evh_ReadSettings, new object[] { "VirtuellerKanal", (short)(i + 1) });
-                    if (priv_EB3000.VirtualChannels[i] == null)
-                        priv_EB3000.VirtualChannels[i] = new cl_EB3000.cl_EB3000VirtualChannels((short)(i16_DisplayChannelCount + i));
+                    ReadVirtualChannel(i);
                     // VirtuelleFunktion takes the channel number from its caption, so FunctionNumber comes first
                     vfar_VirtualChannel[i].FunctionNumber = (short)(i + 1);
                     vfar_VirtualChannel[i].FileHeader = priv_EB3000.VirtualChannels[i].vch_VirtualFunction;
                 }
+                CloseCom();
                 RaiseEvent(evh_Finished, new object[] { 0, "EB3000" });
             }
         }
@@ -644,22 +644,63 @@ namespace EasyBusElemente {
 
         #region Virtual channels
         /// <summary>
-        /// Takes the function chosen in VirtuelleFunktion, with the parameter values the user
-        /// entered, into the node's virtual channel.
+        /// Renews the entry of the virtual channel from the node: the function number the node keeps
+        /// finds its file in eb3vc, which gives the header, and the node gives the parameter values.
+        /// A function without a valid file leaves the entry without function.
+        /// </summary>
+        private void ReadVirtualChannel(short param_i16_VirtualChannel) {
+            priv_EB3000.VirtualChannels[param_i16_VirtualChannel] = new cl_EB3000.cl_EB3000VirtualChannels((short)(i16_DisplayChannelCount + param_i16_VirtualChannel));
+            // the folder as VirtuelleFunktion builds it
+            string str_Directory = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + EASYBUSKonfiguratorSettings.DIRECTORYINFOS.GetLocalApplicationPath + "\\eb3vc\\";
+            short i16_Function;
+            string str_FileName;
+            EB3000_SpecialFunctions.VirtualChannel_Header l_Header;
+            if (EB3000_SpecialFunctions.GetVirtualChannelFunction(priv_EB3000.Address, param_i16_VirtualChannel, out i16_Function) < 0
+                || EB3000_SpecialFunctions.VirtualChannel_GetFileName((short)(param_i16_VirtualChannel + 1), i16_Function, out str_FileName, str_Directory) < 0
+                || !EB3000_SpecialFunctions.IsVirtualChannelFileValid(str_Directory + str_FileName + ".csc", out l_Header))
+                return;
+            for (short i = 0; i < l_Header.vcp_Parameter.Length; i++) {
+                int i32_Value;
+                EB3000_SpecialFunctions.GetVirtualChannelParameter(priv_EB3000.Address, param_i16_VirtualChannel, i, out i32_Value);
+                l_Header.vcp_Parameter[i].Value = (double)i32_Value;
+            }
+            priv_EB3000.VirtualChannels[param_i16_VirtualChannel].vch_VirtualFunction = l_Header;
+        }
+
+        /// <summary>
+        /// Writes the function chosen in VirtuelleFunktion, then the parameter values the user
+        /// entered, into the node's virtual channel, and shows the channel as the node keeps it.
         /// </summary>
         private void ProgrammVirtualChannel(short param_i16_VirtualChannel) {
-            RaiseEvent(evh_ProgressUpdate, new object[] { 0 });
-            priv_EB3000.VirtualChannels[param_i16_VirtualChannel].vch_VirtualFunction = vfar_VirtualChannel[param_i16_VirtualChannel].FileHeader;
+            EB3000_SpecialFunctions.VirtualChannel_Header l_Header = vfar_VirtualChannel[param_i16_VirtualChannel].FileHeader;
+            i16_Error = 0;
+            OpenCom();
+            // step 0 is the function, step i the parameter i - 1
+            for (short i = 0; i <= l_Header.vcp_Parameter.Length && i16_Error >= 0; i++) {
+                RaiseEvent(evh_ProgressUpdate, new object[] { i * 100 / (l_Header.vcp_Parameter.Length + 1) });
+                if (i == 0)
+                    i16_Error = EB3000_SpecialFunctions.SetVirtualChannelFunction(priv_EB3000.Address, param_i16_VirtualChannel, (short)l_Header.Function);
+                else
+                    i16_Error = EB3000_SpecialFunctions.SetVirtualChannelParameter(priv_EB3000.Address, param_i16_VirtualChannel, (short)(i - 1), Convert.ToInt32(l_Header.vcp_Parameter[i - 1].Value));
+            }
+            ReadVirtualChannel(param_i16_VirtualChannel);
+            CloseCom();
+            vfar_VirtualChannel[param_i16_VirtualChannel].FileHeader = priv_EB3000.VirtualChannels[param_i16_VirtualChannel].vch_VirtualFunction;
             RaiseEvent(evh_ProgressUpdate, new object[] { 100 });
-            RaiseEvent(evh_Finished, new object[] { 0, "VirtuellerKanal" });
+            ReportError(i16_Error);
+            RaiseEvent(evh_Finished, new object[] { i16_Error, "VirtuellerKanal" });
         }
 
         /// <summary>
         /// The node's virtual channel gets no function.
         /// </summary>
         private void DeleteVirtualChannel(short param_i16_VirtualChannel) {
-            priv_EB3000.VirtualChannels[param_i16_VirtualChannel] = new cl_EB3000.cl_EB3000VirtualChannels((short)(i16_DisplayChannelCount + param_i16_VirtualChannel));
+            OpenCom();
+            i16_Error = EB3000_SpecialFunctions.DeleteVirtualChannel(priv_EB3000.Address, param_i16_VirtualChannel);
+            ReadVirtualChannel(param_i16_VirtualChannel);
+            CloseCom();
             vfar_VirtualChannel[param_i16_VirtualChannel].FileHeader = priv_EB3000.VirtualChannels[param_i16_VirtualChannel].vch_VirtualFunction;
+            ReportError(i16_Error);
         }
         #endregion
 

@@ -144,6 +144,11 @@ namespace EASYBUSCommands
             public const int ADR_RepeaterKanal1 = 0x12000;
             public const int ADR_LeseSchaltausgangKanal1 = 0x3000;
             public const int ADR_SetzeSchaltausgangKanal1 = 0x13000;
+            // virtual channel v = 0..1: its function (0 = none) at + v, its parameter p = 0..7 at + 8 v + p
+            public const int ADR_LeseFunktionVirtuellerKanal1 = 0x1700;
+            public const int ADR_SetzeFunktionVirtuellerKanal1 = 0x11700;
+            public const int ADR_LeseParameterVirtuellerKanal1 = 0x1800;
+            public const int ADR_SetzeParameterVirtuellerKanal1 = 0x11800;
         }
     }
 

@@ -61,6 +61,49 @@ namespace EASYBUSFunctions
             return l_i16_Result;
         }
 
+        /// <summary>
+        /// Function number (0 = none) of virtual channel 0..1 of a node.
+        /// </summary>
+        public static short GetVirtualChannelFunction(short param_i16_NodeAddress, short param_i16_VirtualChannel, out short out_i16_Function)
+        {
+            int l_i32_Value = 0;
+            short l_i16_Result = Functions.EB3000Parameter(param_i16_NodeAddress, GerätespezifischeCodes.EB3000.ADR_LeseFunktionVirtuellerKanal1 + param_i16_VirtualChannel, ref l_i32_Value);
+            out_i16_Function = (short)l_i32_Value;
+            return l_i16_Result;
+        }
+
+        public static short SetVirtualChannelFunction(short param_i16_NodeAddress, short param_i16_VirtualChannel, short param_i16_Function)
+        {
+            return Write(param_i16_NodeAddress, EBTransmitFunktion.au8_EB3000Parameter, GerätespezifischeCodes.EB3000.ADR_SetzeFunktionVirtuellerKanal1 + param_i16_VirtualChannel, param_i16_Function);
+        }
+
+        /// <summary>
+        /// Value of parameter 0..7 of virtual channel 0..1 of a node.
+        /// </summary>
+        public static short GetVirtualChannelParameter(short param_i16_NodeAddress, short param_i16_VirtualChannel, short param_i16_Parameter, out int out_i32_Value)
+        {
+            out_i32_Value = 0;
+            return Functions.EB3000Parameter(param_i16_NodeAddress, GerätespezifischeCodes.EB3000.ADR_LeseParameterVirtuellerKanal1 + 8 * param_i16_VirtualChannel + param_i16_Parameter, ref out_i32_Value);
+        }
+
+        public static short SetVirtualChannelParameter(short param_i16_NodeAddress, short param_i16_VirtualChannel, short param_i16_Parameter, int param_i32_Value)
+        {
+            return Write(param_i16_NodeAddress, EBTransmitFunktion.au8_EB3000Parameter, GerätespezifischeCodes.EB3000.ADR_SetzeParameterVirtuellerKanal1 + 8 * param_i16_VirtualChannel + param_i16_Parameter, param_i32_Value);
+        }
+
+        /// <summary>
+        /// Empties virtual channel 0..1 of a node: no function, its eight parameters 0.
+        /// </summary>
+        public static short DeleteVirtualChannel(short param_i16_NodeAddress, short param_i16_VirtualChannel)
+        {
+            short l_i16_Result = SetVirtualChannelFunction(param_i16_NodeAddress, param_i16_VirtualChannel, 0);
+            for (short i = 0; i < 8 && l_i16_Result >= 0; i++)
+            {
+                l_i16_Result = SetVirtualChannelParameter(param_i16_NodeAddress, param_i16_VirtualChannel, i, 0);
+            }
+            return l_i16_Result;
+        }
+
         private static short Write(short param_i16_Address, EBTransmitFunktion param_Function, double param_dbl_Float, int param_i32_Integer)
         {
             short l_i16_Priority = 0;

@@ -496,7 +496,7 @@ namespace EASYBUSFunctions
 
         #region EB3000 Kanäle
         // one parameter of a node: command 208 with the selector in Float, the value in Integer
-        private static Int16 EB3000Parameter(Int16 param_i16_NodeAddress, int param_i32_Selector, ref int ref_i32_Value)
+        internal static Int16 EB3000Parameter(Int16 param_i16_NodeAddress, int param_i32_Selector, ref int ref_i32_Value)
         {
             double l_dbl_Selector = param_i32_Selector;
             return Transmit(param_i16_NodeAddress, EBTransmitFunktion.au8_EB3000Parameter, ref l_dbl_Selector, ref ref_i32_Value);

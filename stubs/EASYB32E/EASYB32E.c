@@ -17,6 +17,9 @@
  * Status codes: -1 port not open, -23 no answer, -14 two devices on one address, -29 not an EBW64E,
  * -38 code not supported by the device, -44 value out of range (the stored value is handed back).
  * Codes and selectors are those of EASYBUSCommands.EBTransmitFunktion (design: BUS.md §2, Appendix A).
+ * EB3000 code 208 also keeps the two virtual channels v = 0..1 (write selector = read selector + 0x10000):
+ *   0x1700+v       function number: 0 none, 1 difference of two channels; any other is refused with -44
+ *   0x1800+8v+p    parameter p = 0..7 of the function, 0..0xFFFFF (20 bits)
  *
  * Device file: $EASYBUS_SIM_CONFIG, else easybus-sim.conf in the working directory. It is read again at
  * EBOpenCom (no port open) or EBEnumComPorts when it has changed, which resets all device state.
@@ -52,6 +55,7 @@
 #define MAXPORTS 16
 #define MAXDEVS 256
 #define ADR_PARK_NODE 0x0FFC
+#define VC_FUNCTIONS 1          /* highest virtual channel function number an EB3000 knows */
 
 enum { K_TEMP, K_RH, K_PRESS, K_NORM, K_IMP, K_LOGGER, K_GIA, K_GIAPK, K_RELAY, K_EB3000 };
 enum { M_NONE, M_EBUW232A, M_EBUW232, M_EB2000 };
@@ -95,7 +99,7 @@ typedef struct {
     /* EB3000 node */
     int repeater, supervision;
     int ch_addr[20], ch_led[22], ch_aux[22], ch_tmo[22], ch_disp[22], ch_serlo[20], ch_serhi[20];
-    int rep[25], slot[26], out_ch[4], out_fn[4], sysparam[16];
+    int rep[25], slot[26], out_ch[4], out_fn[4], sysparam[16], vc_fn[2], vc_par[16];
     double out_on[4], out_off[4], out_delay[4];
 } easydev_t;
 
@@ -661,6 +665,8 @@ static int node_param(easydev_t *x, double *v, int32_t *d)
     case 0x1400: if (i < 22) cell = &x->ch_disp[i]; break;
     case 0x1500: if (i < 20) cell = &x->ch_serlo[i]; break;
     case 0x1600: if (i < 20) cell = &x->ch_serhi[i]; break;
+    case 0x1700: if (i < 2) cell = &x->vc_fn[i]; break;
+    case 0x1800: if (i < 16) cell = &x->vc_par[i]; break;
     case 0x2000: if (i < 25) cell = &x->rep[i]; break;
     case 0x2400: if (i >= 1 && i <= 26) cell = &x->slot[i - 1]; break;
     case 0x3000: if (i < 4) cell = &x->out_ch[i]; break;
@@ -670,6 +676,8 @@ static int node_param(easydev_t *x, double *v, int32_t *d)
     switch (sel & 0xFF00) {
     case 0x1000: case 0x2000: case 0x2400: ok = (*d >= 1 && *d <= 251) || *d == 255; break;
     case 0x3000: ok = (*d >= 0 && *d <= 22) || *d == 255; break;
+    case 0x1700: ok = *d >= 0 && *d <= VC_FUNCTIONS; break;
+    case 0x1800: ok = *d >= 0 && *d <= 0xFFFFF; break;
     default: ok = *d >= 0 && *d <= 0xFFFF;
     }
     return store_int(cell, d, ok);

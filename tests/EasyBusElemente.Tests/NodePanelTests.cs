@@ -63,5 +63,64 @@ namespace EasyBusElemente.Tests
                 Assert.Equal(1, address);
             }
         }
+
+        /// <summary>Node 09000001 read afresh by the node panel as Form1 builds it; its virtual channel 1.</summary>
+        static VirtuelleFunktion VirtualChannel1(Form param_Form, List<object[]> param_Finished)
+        {
+            uc_vis_EB3000 panel = new uc_vis_EB3000();
+            panel.XML_Path = Path.GetTempPath();
+            panel.SetOpenCom = SimBus.OpenCom;
+            panel.SetCloseCom = SimBus.CloseCom;
+            panel.evh_Finished += (sender, e) => param_Finished.Add((object[])sender);
+            param_Form.Controls.Add(panel);
+            panel.ConnectedEB3000 = new cl_EB3000(0x09000001, 508, "Halle 1", "EB3000");
+            return SimBus.Find<VirtuelleFunktion>(panel, "vf_VirtualChannel1");
+        }
+
+        /// <summary>The user chooses "Differenz", enters channel B and presses the program button.</summary>
+        static void Programm(VirtuelleFunktion param_Channel, string param_str_ChannelB)
+        {
+            SimBus.Find<ComboBox>(param_Channel, "cb_VirtualChannelFunction").SelectedItem = "Differenz";
+            SimBus.Find<DigitAnzeige>(param_Channel, "ParameterInputBoxes1").Text = param_str_ChannelB;
+            SimBus.Raise(SimBus.Find<Button>(param_Channel, "b_Programm"), "OnClick");
+        }
+
+        [Fact]
+        public void NodePanel_FunctionProgrammedIntoVirtualChannel1_ReadBackByAFreshPanel_DeleteClearsIt()
+        {
+            using (Form form = new Form())
+            {
+                List<object[]> finished = new List<object[]>();
+                form.Show();
+                Programm(VirtualChannel1(form, finished), "5");
+
+                VirtuelleFunktion channel = VirtualChannel1(form, finished);
+                Assert.Equal("Differenz", SimBus.Find<ComboBox>(channel, "cb_VirtualChannelFunction").Text);
+                Assert.Equal("5", SimBus.Find<DigitAnzeige>(channel, "ParameterInputBoxes1").Text);
+
+                SimBus.Raise(SimBus.Find<Button>(channel, "b_Delete"), "OnClick");
+                Assert.Equal(0, SimBus.Find<ComboBox>(VirtualChannel1(form, finished), "cb_VirtualChannelFunction").SelectedIndex);
+            }
+        }
+
+        [Fact]
+        public void NodePanel_VirtualChannelFunctionUnknownToTheNode_RefusedAndTheNodesFunctionShown()
+        {
+            using (Form form = new Form())
+            {
+                List<object[]> finished = new List<object[]>();
+                form.Show();
+                VirtuelleFunktion channel = VirtualChannel1(form, finished);
+                Programm(channel, "7");
+
+                // a function file with a number the node does not know
+                channel.FileHeader.Function = 9;
+                SimBus.Raise(SimBus.Find<Button>(channel, "b_Programm"), "OnClick");
+
+                Assert.Equal(new object[] { (short)-44, "VirtuellerKanal" }, finished[finished.Count - 1]);
+                Assert.Equal("Differenz", SimBus.Find<ComboBox>(channel, "cb_VirtualChannelFunction").Text);
+                Assert.Equal("7", SimBus.Find<DigitAnzeige>(channel, "ParameterInputBoxes1").Text);
+            }
+        }
     }
 }

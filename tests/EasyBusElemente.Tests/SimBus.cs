@@ -25,6 +25,11 @@ namespace EasyBusElemente.Tests
                 "[device]\nkind = relay id = 0x03000007 address = 2 relays = 4 settings = 0x0001 state = 0x0002\n" +
                 "[device]\nkind = eb3000 id = 0x09000001 address = 508 name = Halle 1\n");
             Environment.SetEnvironmentVariable("EASYBUS_SIM_CONFIG", file);
+            // the virtual channel functions, installed beside XML_DATA as start.sh does
+            string eb3vc = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "{08B2EFFD-6CAD-45B8-829F-F5649E195CB0}/EASYBus-Configurator/eb3vc");
+            Directory.CreateDirectory(eb3vc);
+            foreach (string function in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "eb3vc")))
+                File.Copy(function, Path.Combine(eb3vc, Path.GetFileName(function)), true);
         }
 
         public static short OpenCom()
