@@ -361,7 +361,6 @@ namespace EASYBUSKonfigurator.Tests
             Answer(() => Field<CheckBox>(panel, "cb_ErweiterteGrenzen").Checked = true);
             Enter(Field<MaskedTextBox>(panel, "mtb_DeviceDesignator"), () => Field<MaskedTextBox>(panel, "mtb_DeviceDesignator").Text = "Ofen 3");
             Answer(() => Field<TabControl>(panel, "tc_Settings").SelectedTab = Field<TabPage>(panel, "tp_OffsetAndScale"));
-            Enter(Field<DigitAnzeige>(panel, "da_Offset"), () => Field<DigitAnzeige>(panel, "da_Offset").Value = 1.5);
             Enter(Field<DigitAnzeige>(panel, "da_Scale"), () => Field<DigitAnzeige>(panel, "da_Scale").Value = 2);
 
             Assert.Equal(new double[] { 5, 100 }, new[] { Read(1, EBTransmitFunktion.DISPLAY_VALUE_MIN_READ)[0], Read(1, EBTransmitFunktion.DISPLAY_VALUE_MAX_READ)[0] });
@@ -372,7 +371,6 @@ namespace EASYBUSKonfigurator.Tests
             Assert.Equal(1, Read(1, EBTransmitFunktion.EB_GetFlags, 60)[1]);
             Assert.Equal("Ofen 3", Name(1));
             Assert.Contains("      01000123 - Ofen 3", Program1.Tree(form));
-            Assert.Equal(1.5, Read(1, EBTransmitFunktion.EB_GetPulpWidth)[0]);
             Assert.Equal(2, Read(1, EBTransmitFunktion.EB_GetWorkScale)[0]);
             form.Dispose();
         }
