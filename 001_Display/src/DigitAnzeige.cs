@@ -297,6 +297,11 @@ namespace Display
                         this.OnLeave(eventfluss);
                         break;
                     case '-': //Negativ
+                        if (!b_AllowNegativeValues)
+                        {
+                            e.KeyChar = '\0';
+                            break;
+                        }
                         int pos1 = this.SelectionStart;
 
                         // Minus toggles the sign wherever the caret is and does not insert a
@@ -407,7 +412,9 @@ namespace Display
             {
                 try
                 {
-                    if (Convert.ToDouble(Text.Replace(",", ".")) >= int_MaxValue)
+                    // MaxValue counts the digits without the separator, as DigitValue does in every
+                    // culture: 200 with two decimal places is 2.00.
+                    if (DigitValue >= int_MaxValue)
                     {
                         if (DecimalPointPosition != 0)
                         {
