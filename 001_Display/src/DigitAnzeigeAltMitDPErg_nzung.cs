@@ -93,6 +93,9 @@ namespace Display {
                 // The value is rebuilt from the integer and fractional parts, not read from Text.
                 // Example: Vorkomma 12, Nachkomma 34, position 2 gives 12 + 34 * 0.01 = 12.34.
                 double d = int_Nachkomma * Math.Pow(10, (-1 * int_DecimalPointPosition));
+                if (int_Vorkomma < 0) {
+                    d = -d;
+                }
                 d += int_Vorkomma;
                 d = Math.Round(d, Digits);
                 // When the integer part is 0, a "-0.5" entry loses its sign in Vorkomma, so the
@@ -229,7 +232,7 @@ namespace Display {
                                     else if (i_SelStart == DecimalPointPositionInString &&
                                         !Text.Contains(DecimalPointSeperatorString)) {
                                         Text += DecimalPointSeperatorString;
-                                        SelectionStart = i_SelStart + 1;
+                                        SelectionStart = Text.Contains("-") ? i_SelStart + 2 : i_SelStart + 1;
                                     }
                                 }
 
@@ -345,8 +348,8 @@ namespace Display {
                     }
                     else {
                         // In integer mode, MaxLength is the digit count of MaxValue. A candidate
-                        // text above MaxValue is refused. Convert.ToInt16 limits this to values
-                        // that fit in a short.
+                        // text above MaxValue is refused. The short parse limits this to values
+                        // that fit in a short, and text that is not a number is refused.
                         MaxLength = int_MaxValue.ToString().Length;
                         if (e.KeyChar != 8) // Sonderzeichen= backspace
                         {
@@ -354,7 +357,8 @@ namespace Display {
                                 e.KeyChar = (char)0;
                             }
                             else {
-                                if (Convert.ToInt16(Text + e.KeyChar.ToString()) > int_MaxValue) {
+                                short i16_Neu;
+                                if (!short.TryParse(Text + e.KeyChar.ToString(), out i16_Neu) || i16_Neu > int_MaxValue) {
                                     e.KeyChar = (char)0; ;
                                 }
                             }
@@ -466,7 +470,7 @@ namespace Display {
 
                     // The integer part is cut to the allowed leading digits, plus one place for
                     // the minus. Example: 2 digits before the point and "123.4" keeps "12".
-                    int i_AnzahlVorKommaStellen = int_DigitsBeforeDecimalPoint;
+                    int i_AnzahlVorKommaStellen = Digits - int_DecimalPointPosition;
                     if (int_Vorkomma < 0) {
                         i_AnzahlVorKommaStellen++;
                     }
@@ -489,10 +493,13 @@ namespace Display {
 
             if (int_DecimalPointPosition > 0) {
                 short i16_Index = (short)Text.IndexOf(DecimalPointSeperatorString);
-                // Everything after the separator is parsed as an integer, so leading zeros are
-                // lost. Example: "1.05" gives 5, and the Value getter then reads 0.05 only with
-                // position 2.
+                // Everything after the separator, padded with trailing zeros to the position, is
+                // parsed as an integer. Example: with position 2, "1.5" gives 50 and "1.05" gives
+                // 5, which the Value getter reads as 0.50 and 0.05.
                 str = str.Remove(0, i16_Index + 1);
+                while (str.Length < int_DecimalPointPosition) {
+                    str += "0";
+                }
                 try {
                     int_Nachkomma = Convert.ToInt32(str);
                 } catch {
