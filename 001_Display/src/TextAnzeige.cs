@@ -165,11 +165,10 @@ namespace Display {
         /// <returns></returns>
         public string SetDecimalValueOfText(short param_i16_DecimalValue) {
             Text = "";
-            string str_Hex = param_i16_DecimalValue.ToString("x");
+            string str_Hex = param_i16_DecimalValue.ToString("x4");
             char[] ch_Char = new char[2];
             short i16_Char;
-            // This needs exactly four hex digits. Values from 0x1000 to 0x7FFF work. Shorter hex
-            // strings or negative values make Remove or Parse throw.
+            // This needs exactly four hex digits, so the hex string is padded to four digits.
             i16_Char = short.Parse(str_Hex.Remove(2, 2), System.Globalization.NumberStyles.HexNumber);
             ch_Char[0] = Convert.ToChar(i16_Char);
             i16_Char = short.Parse(str_Hex.Remove(0, 2), System.Globalization.NumberStyles.HexNumber);
