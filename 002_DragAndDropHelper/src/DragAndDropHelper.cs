@@ -7,6 +7,15 @@ namespace DragAndDropHelper
 	public static class WithImageCursor
 	{
     #region S U P P O R T  F U N C T I O N S
+    // The cursors built by the last drag start; Dispose destroys the icon handle a Cursor made
+    // from a handle owns (user32's DestroyIcon is not there under Mono).
+    private static Cursor csr_CustomAllow, csr_CustomNoAllow;
+
+    private static void ReleaseCustomCursors()
+    {
+      if (csr_CustomAllow != null) csr_CustomAllow.Dispose();
+      if (csr_CustomNoAllow != null) csr_CustomNoAllow.Dispose();
+    }
     /// <summary>
     /// With a null font the width falls back to 8 point italic Microsoft Sans Serif, the same font
     /// used to draw the cursor text.
@@ -189,9 +198,14 @@ namespace DragAndDropHelper
         Cursors.No.Draw(form2G, new Rectangle(bm2.Width / 2, 3, 30, bm2.Height));
 
         // GetHicon creates a native icon handle that the Cursor wraps; each drag start builds a
-        // new pair and replaces the previous ones.
-        csr_AllowDragAndDrop = new Cursor(bm.GetHicon());
-        csr_DoNotAllowDragAndDrop = new Cursor(bm2.GetHicon());
+        // new pair, then releases the previous ones.
+        Cursor csr_NewAllow = new Cursor(bm.GetHicon());
+        Cursor csr_NewNoAllow = new Cursor(bm2.GetHicon());
+        ReleaseCustomCursors();
+        csr_CustomAllow = csr_NewAllow;
+        csr_CustomNoAllow = csr_NewNoAllow;
+        csr_AllowDragAndDrop = csr_CustomAllow;
+        csr_DoNotAllowDragAndDrop = csr_CustomNoAllow;
 
         formG.Dispose();
         form2G.Dispose();
