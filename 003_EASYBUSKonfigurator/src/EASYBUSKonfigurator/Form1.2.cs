@@ -49,7 +49,7 @@ namespace EasybusKonfigurator
 
             // These lines overwrite the defaults set just above with the user's current menu
             // choices. The defaults only take effect if this block is removed.
-            this.vis_EB3000.DeleteDisplayTimeWhenDeletingModule = this.HM_EB3000_KeepDisplayTime.Checked;
+            this.vis_EB3000.DeleteDisplayTimeWhenDeletingModule = !this.HM_EB3000_KeepDisplayTime.Checked;
             this.vis_EB3000.AskWhenOverwritingAttachedModule = this.HM_EB3000_AskWhenOverwriting.Checked;
             this.vis_EB3000.AutomaticallyOverwriteAttachedModule = this.HM_EB3000_AllowOverwrite.Checked;
             this.vis_EB3000.XML_Path = this.XMLPath;
@@ -457,6 +457,7 @@ namespace EasybusKonfigurator
         /// <param name="e">The <see cref="System.EventArgs" /> instance containing the event data.</param>
         private void bIcon_Scan_Click(object sender, System.EventArgs e)
         {
+            short COM = -1;
             try
             {
                 ErrorReport.XMLPathAndFileName = XMLPath + "HauptMenü.XML";
@@ -464,7 +465,7 @@ namespace EasybusKonfigurator
                 System.Windows.Forms.Application.DoEvents();
                 // A selected COM port is required. With no selection, or an index of -1, the calls
                 // below throw and end up in the catch block's log.
-                short COM = this.EasyBusStruktur.GetComPortIndex(HM_EinstellungenCOMPortSelection.SelectedItem.ToString());
+                COM = this.EasyBusStruktur.GetComPortIndex(HM_EinstellungenCOMPortSelection.SelectedItem.ToString());
                 EasyBusStruktur.ComPorts[COM].DeleteAll();
                 this.DestroyAllVisibleEASYBusComponents();
 
@@ -656,6 +657,20 @@ namespace EasybusKonfigurator
                 EventLogging.WriteEventLog("Function: " + st.GetFrame(0).GetMethod().ToString()
                                    + "in File: " + st.GetFrame(0).GetFileName() + " in Line: " + st.GetFrame(0).GetFileLineNumber().ToString()
                                    + " failed...\n", Assembly.GetExecutingAssembly(), e1, EventLogEntryType.Error);
+                if (this.toolStrip1.Enabled != true)
+                {
+                    cl_SystemProgress tempSystemProgress = new cl_SystemProgress();
+                    tempSystemProgress.IsFinished = true;
+                    tempSystemProgress.IsRunning = false;
+                    this.__evh_ProgressFinished(tempSystemProgress, null);
+                }
+                this.UserControls(true);
+                this.Cursor = Cursors.Default;
+                if (COM >= 0)
+                {
+                    EasyBusStruktur.ComPorts[COM].evh_AddedNewModule -= new EventHandler(this.AddedNewModule);
+                }
+                MessageBox.Show(e1.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
