@@ -509,7 +509,7 @@ namespace EasybusKonfigurator
             if (this.vis_EB3000 != null)
             {
                 // The "delete display time" setting is taken from the keep-display-time menu item.
-                this.vis_EB3000.DeleteDisplayTimeWhenDeletingModule = HM_EB3000_KeepDisplayTime.Checked;
+                this.vis_EB3000.DeleteDisplayTimeWhenDeletingModule = !HM_EB3000_KeepDisplayTime.Checked;
                 this.vis_EB3000.AskWhenOverwritingAttachedModule = HM_EB3000_AskWhenOverwriting.Checked;
                 this.vis_EB3000.AutomaticallyOverwriteAttachedModule = HM_EB3000_AllowOverwrite.Checked;
             }
