@@ -80,7 +80,11 @@ namespace EasybusKonfigurator
             }
             pb_ProgressBar.Visible = false;
             UserControls(true);
-            l_Progress.Text = "";
+            // Only an error text stays; null or a code of 0 or more ("no error") is cleared.
+            if (String.IsNullOrEmpty(sBeVal) || Convert.ToInt16(sBeVal) >= 0)
+            {
+                l_Progress.Text = "";
+            }
             // Puts the bar back to Continuous with a range of 0 to 100, so the next job starts
             // from a known state.
             pb_ProgressBar.Style = ProgressBarStyle.Continuous;
