@@ -114,9 +114,14 @@ namespace EasybusKonfigurator
             /// <param name="e"></param>
             void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
             {
-                if (!e.Cancelled && e.Result != null)
+                if (!e.Cancelled && e.Error == null && e.Result != null)
                 {
 
+                }
+                if (e.Error != null)
+                {
+                    priv_out_ListeDerNichtGefundenenIDNummern = null;
+                    EventLogging.WriteEventLog("Function: RunWorkerCompleted failed...\n", Assembly.GetExecutingAssembly(), e.Error, EventLogEntryType.Error);
                 }
                 _b_ProcessRunning = false;
                 _b_ProcessFinished = true;
