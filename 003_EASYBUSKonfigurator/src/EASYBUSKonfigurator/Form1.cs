@@ -321,12 +321,15 @@ namespace EasybusKonfigurator
                     InitializeToolTips();
                     InitializeImages();
                     // A first COM port list is only filled when the designer left the list empty.
-                    // SelectedIndex = 0 throws if FillComPortComboBox finds no ports.
+                    // With no ports found nothing is selected; the list is filled again on drop-down.
                     if (HM_EinstellungenCOMPortSelection.SelectedIndex < 0 &&
                         HM_EinstellungenCOMPortSelection.Items.Count == 0)
                     {
                         FillComPortComboBox();
-                        HM_EinstellungenCOMPortSelection.SelectedIndex = 0;
+                        if (HM_EinstellungenCOMPortSelection.Items.Count > 0)
+                        {
+                            HM_EinstellungenCOMPortSelection.SelectedIndex = 0;
+                        }
                     }
 
                     String s_TempString = this.Text.Replace(" ", "");
@@ -404,6 +407,8 @@ namespace EasybusKonfigurator
                                             Assembly.GetExecutingAssembly(),
                                             ex,
                                             EventLogEntryType.Error);
+                ExitApplication = true;
+                Process.GetCurrentProcess().Kill();
             }
 
         }
