@@ -126,6 +126,7 @@ namespace EasybusKonfigurator
         private bool b_InUse;
 
         private BackgroundWorker SysInitInBackground = new BackgroundWorker();
+        private ManualResetEvent SysInitFinished = new ManualResetEvent(false);
 
         
         #endregion
@@ -147,6 +148,7 @@ namespace EasybusKonfigurator
         public cl_COMPort(string param_str_Name)
         {
             Name = param_str_Name;
+            BaudRate = 4800;
             IsInUse = false;
             InitializeClasses();
         }
@@ -181,6 +183,7 @@ namespace EasybusKonfigurator
         public cl_COMPort(Int16 param_i16_Number)
         {
             Number = param_i16_Number;
+            BaudRate = 4800;
             IsInUse = false;
             InitializeClasses();
         }
@@ -1738,12 +1741,12 @@ namespace EasybusKonfigurator
             CloseCom();
             SysInitInBackground = new BackgroundWorker();
             SysInitInBackground.DoWork += new DoWorkEventHandler(SysInitInBackground_DoWork);
+            SysInitFinished.Reset();
             SysInitInBackground.RunWorkerAsync();
 
             // This waits on the caller's thread until the worker has finished, so __SysInit is
             // effectively synchronous.
-            while(SysInitInBackground.IsBusy)
-                Thread.Sleep(0);
+            SysInitFinished.WaitOne();
             OpenCom();
 
             return 0;
@@ -1763,8 +1766,8 @@ namespace EasybusKonfigurator
             // The bus result is handed back through e.Result. The public method always returns 0.
             object o = new object();
             o = (object)Ret;
-            SysInitInBackground.RunWorkerCompleted += new RunWorkerCompletedEventHandler(SysInitInBackground_RunWorkerCompleted);
             e.Result = o;
+            SysInitFinished.Set();
         }
 
         private void SysInitInBackground_efwsefRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -2687,6 +2690,7 @@ namespace EasybusKonfigurator
                 {
                     return ret;
                 }
+                return 0;
             }
 
             return -1;
@@ -3231,6 +3235,7 @@ namespace EasybusKonfigurator
         public short ScanEasybusForAttachedNodes(bool param_b_BreakAfterAddressHadNotRespond)
         {
             short Index = 0;
+            short NodesFound = 0;
             short ret = OpenCom();
             if (ret < 0)
             {
@@ -3265,6 +3270,7 @@ namespace EasybusKonfigurator
                     Progress_Update(sRes2 + " " + Conversions.GetIDNumberAsString(NewID) + " " + sRes + 
                                                     "(" + (Index + 1).ToString() + ")", 3);
                     AddNode(NewID, (short)(Index + 507));
+                    NodesFound++;
                 }
                 else
                 {
@@ -3287,9 +3293,8 @@ namespace EasybusKonfigurator
                 return ret;
             }
 
-            // Index has already been incremented past the last address probed. Subtracting 1 gives
-            // the number of loop passes minus one.
-            return (short)(Index - 1);
+            // The number of nodes found during the scan is returned.
+            return NodesFound;
         }
         #endregion
 
