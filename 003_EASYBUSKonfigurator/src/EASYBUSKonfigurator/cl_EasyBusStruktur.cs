@@ -395,8 +395,9 @@ namespace EasybusKonfigurator
             }
             try
             {
-                // Setting ColorDepth or ImageSize on an ImageList that already holds images clears
-                // them, so each call starts with an empty list before adding.
+                // Setting ColorDepth or ImageSize to a new value clears the images. The list is also
+                // cleared explicitly, so each call starts with an empty list before adding.
+                StrukturImageList.Images.Clear();
                 StrukturImageList.ColorDepth = ColorDepth.Depth32Bit;
                 System.Drawing.Size size;
                 size = new System.Drawing.Size();
@@ -549,9 +550,16 @@ namespace EasybusKonfigurator
             object[] argument = (object[])sender;
             var param_i32_ModuleID = (int)argument[0];
             var param_str_ModuleName = (string)argument[1];
-            // This assumes a node keyed with the module ID exists. If none is found, indexing the
-            // empty result throws.
-            Nodes.Find(param_i32_ModuleID.ToString(), true)[0].Text = Conversions.GetIDNumberAsString(param_i32_ModuleID) + " " + param_str_ModuleName;
+            // The label is rebuilt by ChangeName for the port that holds the module. ChangeName
+            // does nothing when no matching node is shown.
+            for (short i = 0; i < i16_ComPortCount; i++)
+            {
+                if (ComPorts[i].IsModuleAttached(param_i32_ModuleID) >= 0 || ComPorts[i].IsNodeAttached(param_i32_ModuleID) >= 0)
+                {
+                    ChangeName(i, param_i32_ModuleID, param_str_ModuleName);
+                    break;
+                }
+            }
         }
         #endregion ComPort
 
@@ -954,10 +962,13 @@ namespace EasybusKonfigurator
                                                         Name = attachedModuleID.ToString();
                                                         Text = Conversions.GetIDNumberAsString(attachedModuleID);
                                                         short attachedModuleIndex1 = ComPorts[param_i16_ComPortIndex].IsModuleAttached(attachedModuleID);
-                                                        Text = GetModuleText(param_i16_ComPortIndex, ComPorts[param_i16_ComPortIndex].IsModuleAttached(attachedModuleID));
-                                                        SelectedNode.Nodes[NodeIndex].Nodes[subModulIndex].Nodes.Add(Name, Text, ComPorts[param_i16_ComPortIndex].Modules[attachedModuleIndex1].ImageKey, ComPorts[param_i16_ComPortIndex].Modules[attachedModuleIndex1].SelectedImageKey);
-                                                        Update();
-                                                        AddedNewModuleToStructureEvent(attachedModuleID);
+                                                        if (attachedModuleIndex1 >= 0)
+                                                        {
+                                                            Text = GetModuleText(param_i16_ComPortIndex, ComPorts[param_i16_ComPortIndex].IsModuleAttached(attachedModuleID));
+                                                            SelectedNode.Nodes[NodeIndex].Nodes[subModulIndex].Nodes.Add(Name, Text, ComPorts[param_i16_ComPortIndex].Modules[attachedModuleIndex1].ImageKey, ComPorts[param_i16_ComPortIndex].Modules[attachedModuleIndex1].SelectedImageKey);
+                                                            Update();
+                                                            AddedNewModuleToStructureEvent(attachedModuleID);
+                                                        }
                                                     }
                                                 }
                                                 else
@@ -1732,11 +1743,12 @@ namespace EasybusKonfigurator
                                     SelectedNode = dragNode;
                                     // The cursor image is taken from the tree's image list by the
                                     // node's key. A key that is not loaded gives null.
-                                    var CursorImage = ImageList.Images[SelectedNode.ImageKey];
+                                    var CursorImage = ImageList != null ? ImageList.Images[SelectedNode.ImageKey] : null;
                                     DragAndDropHelper.WithImageCursor.StartDragging(SelectedNode, CursorImage, new DragAndDropHelper.WithImageCursor.dlg_DoDragDrop(this.DoDragDrop));
                                     // The cursor image is disposed as soon as StartDragging
-                                    // returns.
-                                    CursorImage.Dispose();
+                                    // returns. Without one the cursor shows the text only.
+                                    if (CursorImage != null)
+                                        CursorImage.Dispose();
                                 }
                                 else
                                 {
