@@ -131,7 +131,7 @@ namespace EASYBUS_XML_Parser
 
 
 						XmlWriter.WriteElementString( "KNOTEN_VERSION",
-						                              ((cl_SubModule)param_EBStruktur.ComPorts[i16_ComPort].Nodes[i16_Node]).ModuleVersion.ToString() );
+						                              XmlConvert.ToString( ((cl_SubModule)param_EBStruktur.ComPorts[i16_ComPort].Nodes[i16_Node]).ModuleVersion ) );
 
 						XmlWriter.WriteElementString( "KNOTEN_MODULANZAHL", i16_tmpAttatchedModules.ToString() );
 
@@ -157,7 +157,7 @@ namespace EASYBUS_XML_Parser
 
 									// A negative index means no module with this ID is on the
 									// port; nothing is written for it.
-									if ( i16_ModuleIndex >= 0 )
+									if ( i16_ModuleIndex >= 0 && !((cl_BusModule)param_EBStruktur.ComPorts[i16_ComPort].Modules[i16_ModuleIndex]).IsContainerMember )
 									{
 										// A module that has modules attached is written as a
 										// container together with its members.
@@ -578,8 +578,8 @@ namespace EASYBUS_XML_Parser
 						String tmpString = (XmlReader.ReadContentAsString()).Replace( ".", ",");
 						// Drops everything up to and including the first comma, leaving only the
 						// fractional digits; with "1,25" this keeps "25". If there is no comma,
-						// IndexOf gives -1 and the whole string is kept.
-						String sTmpFarkus = tmpString.Remove( 0, 1 + tmpString.IndexOf( "," ));
+						// no digits are kept.
+						String sTmpFarkus = tmpString.Contains( "," ) ? tmpString.Remove( 0, 1 + tmpString.IndexOf( "," )) : "";
 						// Ten to the power of the fractional digit count, so "25" gives 100 and
 						// "5" gives 10.
 						Int16 tmpFarkus = (Int16)(Math.Pow( 10, sTmpFarkus.Length ));
@@ -1385,6 +1385,10 @@ namespace EASYBUS_XML_Parser
 
 			// On the path that this code expects, the reader stands at the end tag of
 			// PROGRAMM_INFORMATION, which is consumed here, and -1 is returned.
+			while ( param_XmlReader.IsStartElement() )
+			{
+				param_XmlReader.Skip();
+			}
 			if ( param_XmlReader.IsStartElement() )
 			{
 				// aktuell aktive COM-Schnittstelle
