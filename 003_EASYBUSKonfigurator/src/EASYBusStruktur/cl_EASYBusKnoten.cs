@@ -606,15 +606,15 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
 	{
 	  short s16_Fehler=0;
 	  // The time is converted to the bus integer format with the parameter 1, and it is converted
-	  // back from the value the device returns. Note that the cache then stores the raw integer as
-	  // a double and not the converted value, which is different from what the read method stores.
+	  // back from the value the device returns. The cache then stores the converted value, the
+	  // same as the read method stores.
 	  int i32 = EASYBUSFunctions.Conversions.ConvertToEASYBusInteger(ref_dbl_TimeOut, 1);
 	  double d32 = Convert.ToInt32(GerätespezifischeCodes.EB3000.ADR_SetzeKanalTimeOut1 + param_ui16_KanalIndex);
     short s16_Erg = EASYBUSFunctions.Functions.Transmit(Convert.ToInt16(this.PhysikalischeAdresse), EBTransmitFunktion.ProduktspezifischeFunktionen, ref s16_Fehler, ref d32, ref i32);
 	  if (s16_Erg >= (short)Fehlermeldungen.FelhlerCodes.Bereich.OK  )
 	  {
       ref_dbl_TimeOut = EASYBUSFunctions.Conversions.ConvertFromEASYBusInteger((ushort)i32);
-      this.Kanäle[param_ui16_KanalIndex].TimeOut = Convert.ToUInt16(i32);
+      this.Kanäle[param_ui16_KanalIndex].TimeOut = ref_dbl_TimeOut;
 	  }
 		else
     {
@@ -652,15 +652,15 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
 	public short KanalAnzeigeDauerZuweisen(ushort param_ui16_KanalIndex, ref double ref_dbl_AnzeigeDauer)
 	{
 	  short s16_Fehler=0;
-	  // This works the same way as the timeout setting. The cache receives the raw bus integer,
-	  // while the ref argument receives the converted value.
+	  // This works the same way as the timeout setting. The cache and the ref argument both
+	  // receive the converted value.
 	  int i32 = EASYBUSFunctions.Conversions.ConvertToEASYBusInteger(ref_dbl_AnzeigeDauer, 1);
 	  double d32 = Convert.ToInt32(GerätespezifischeCodes.EB3000.ADR_SetzeKanalAnzeigeDauer1 + param_ui16_KanalIndex);
     short s16_Erg = EASYBUSFunctions.Functions.Transmit(Convert.ToInt16(this.PhysikalischeAdresse), EBTransmitFunktion.ProduktspezifischeFunktionen, ref s16_Fehler, ref d32, ref i32);
 	  if (s16_Erg >= (short)Fehlermeldungen.FelhlerCodes.Bereich.OK  )
 	  {
       ref_dbl_AnzeigeDauer = EASYBUSFunctions.Conversions.ConvertFromEASYBusInteger((ushort)i32);
-      this.Kanäle[param_ui16_KanalIndex].AnzeigeDauer = Convert.ToUInt16(i32);
+      this.Kanäle[param_ui16_KanalIndex].AnzeigeDauer = ref_dbl_AnzeigeDauer;
 	  }
 		else
     {
@@ -1290,7 +1290,7 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
 		  XMLDaten +=  "Type=\"" + str_Type + "\" ";
 		  XMLDaten +=  "Version=\"" + this.VersionsNummer.ToString("0.00") + "\" ";
 		  XMLDaten +=  "Adresse=\"" + this.Adresse.ToString("000") + "\" ";
-		  XMLDaten +=  "Bezeichner=\"" + this.Bezeichner.ToString() + "\">";
+		  XMLDaten +=  "Bezeichner=\"" + System.Security.SecurityElement.Escape(this.Bezeichner.ToString()) + "\">";
 	
 		  XMLDaten += "\n\t<RepeaterKanaele>\n";
 		  short i = 0;
@@ -1322,7 +1322,7 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
 		      XMLDaten +=  "ModulAdresse=\""			+ aKanal.Adresse.ToString("000") + "\" ";
 		      XMLDaten +=  "AnzeigeDauer=\""			+ aKanal.AnzeigeDauer.ToString() + "\" ";
 		      XMLDaten +=  "TimeOut=\""						+ aKanal.TimeOut.ToString() + "\" ";
-		      XMLDaten +=  "HilfsAnzeige=\""			+ aKanal.HilfsAnzeige + "\" ";
+		      XMLDaten +=  "HilfsAnzeige=\""			+ System.Security.SecurityElement.Escape(aKanal.HilfsAnzeige) + "\" ";
 		      XMLDaten +=  "EinheitenLEDs=\""			+ aKanal.EinheitenLEDs.ToString("00") + "\"/>\n";
 		    }
 		    i++;
