@@ -120,8 +120,8 @@ namespace EASYBusStruktur
         #endregion
         #region XML
         /// <summary>
-        /// Attribute values are not escaped, so a name with a quote or an ampersand gives XML that
-        /// cannot be read back. If an exception occurs, the element is closed with whatever
+        /// Text attribute values are escaped, so a name with a quote or an ampersand still gives
+        /// XML that can be read back. If an exception occurs, the element is closed with whatever
         /// attributes were written up to that point.
         /// </summary>
         public string XMLDescribtion
@@ -131,13 +131,13 @@ namespace EASYBusStruktur
                 string XMLString = "<Modul ";
                 try{
                 //Modul DATEN
-                    XMLString = XMLString + "Seriennummer=\"" + str_SerienNummer + "\" ";
+                    XMLString = XMLString + "Seriennummer=\"" + System.Security.SecurityElement.Escape(str_SerienNummer) + "\" ";
                     XMLString = XMLString + "KanalZahl=\"" + KanalZahl.ToString() + "\" ";
-                    XMLString = XMLString + "Type=\"" + str_Type + "\" ";
+                    XMLString = XMLString + "Type=\"" + System.Security.SecurityElement.Escape(str_Type) + "\" ";
                     XMLString = XMLString + "Version=\"" + VersionsNummer.ToString("0.00") + "\" ";
                     XMLString = XMLString + "Adresse=\"" + Adresse.ToString("000") + "\" ";
                     XMLString = XMLString + "AnzeigeEinheit=\"" + AnzeigeEinheit.ToString() + "\" ";                    
-                    XMLString = XMLString + "Bezeichner=\"" + Bezeichner.ToString() + "\" ";
+                    XMLString = XMLString + "Bezeichner=\"" + System.Security.SecurityElement.Escape(Bezeichner.ToString()) + "\" ";
                 }
                 catch (Exception)
                 {
