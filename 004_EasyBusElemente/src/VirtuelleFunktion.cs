@@ -419,8 +419,12 @@ namespace EasyBusElemente
         /// </summary>
         private void b_Programm_Click(object sender, EventArgs e)
         {
-            // Requires FileHeader, and throws without one. Every parameter value, including those
+            // Does nothing without a FileHeader. Every parameter value, including those
             // of hidden rows, is replaced by its box value, boxed as object.
+            if (this.vch_FileHeader == null)
+            {
+                return;
+            }
             for (short i = 0; i < this.vch_FileHeader.vcp_Parameter.Length; i++)
             {
                 vch_FileHeader.vcp_Parameter[i].Value = (object)ParameterInputBoxes[i].Value;
@@ -500,7 +504,10 @@ namespace EasyBusElemente
                                 {
                                     // Uses the header still held at this point. NameDynamicLabels
                                     // below sets this text again from the newly loaded header.
-                                    this.l_VirtualChannelDescription.Text = this.vch_FileHeader.GetChannelDescription(this.ecs_Language);
+                                    if (this.vch_FileHeader != null)
+                                    {
+                                        this.l_VirtualChannelDescription.Text = this.vch_FileHeader.GetChannelDescription(this.ecs_Language);
+                                    }
                                     str_FileName = str_FileNameList[i] + ".csc";
                                     break;
                                 }
