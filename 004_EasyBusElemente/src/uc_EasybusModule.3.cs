@@ -32,7 +32,8 @@ namespace EasyBusElemente
 					Error = OpenCom();
 
 					Error = Functions.Transmit(Module.Address, EBTransmitFunktion.SET_FORMULA2, ref iComSpec, ref floatingPointValue, ref decimalPointPosition);
-					if (Error < 0)
+					// Taken, or refused with -44: the offset the module keeps is read back and shown.
+					if (Error >= 0 || Error == -44)
 					{
 						Error = Functions.Transmit(Module.Address, EBTransmitFunktion.SET_FORMULA1, ref iComSpec, ref floatingPointValue, ref decimalPointPosition);
 						if (Error >= 0)
