@@ -451,6 +451,7 @@ namespace EasyBusElemente
                         // zero or positive, or -512 and below, counts as success.
                         if (errorcode < 0 && errorcode > -512)
                         {
+                            CloseCom();
                             if (errorcode == -25 || errorcode == -26)
                             {
                                 RaiseEvent(evh_Finished, (Int16) errorcode, "MODUL");
@@ -464,8 +465,8 @@ namespace EasyBusElemente
                         }
                         else
                         {
-                            // The port is closed only on this success path. On the error branch
-                            // above, the port opened by OpenCom is left open.
+                            // The port is closed on this success path, and on the error branch
+                            // above as well.
                             tmp = CloseCom();
 
                             if (tmp < 0)
