@@ -558,7 +558,7 @@ namespace EasyBusElemente {
         /// </summary>
         private void Name_ModuleArt_Labels() {
             // zunächst ermitteln, ober Alarmausgabe
-            if(OpenCom != null) {
+            if(OpenCom != null && Modul != null) {
                 Error = OpenCom();
 
                 int i32_Settings = 0;
