@@ -471,7 +471,7 @@ namespace EasyBusElemente
                 {
                     // Text that does not parse, such as the "%phyModuleVersion%" placeholder,
                     // returns 0.
-                    return Convert.ToDouble(l_EBUWVersion.Text.ToString());
+                    return Convert.ToDouble(l_EBUWVersion.Text.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
