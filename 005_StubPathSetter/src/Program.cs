@@ -155,12 +155,12 @@ namespace StubPathSetter
                                 }
                                 // The parent folder and the GUID folder are checked only when
                                 // XML_DATA existed. Each is removed only if it holds no files
-                                // directly.
+                                // and no subfolders.
                                 text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                                 text5 = text5 + "\\" + DIRECTORYINFOS.GetLocalApplicationPath;
                                 if (Directory.Exists(text5))
                                 {
-                                    files2 = Directory.GetFiles(text5);
+                                    files2 = Directory.GetFileSystemEntries(text5);
                                     if (files2.Length == 0)
                                     {
                                         Directory.Delete(text5, true);
@@ -170,7 +170,7 @@ namespace StubPathSetter
                                 text5 = text5 + "\\" + INFO.GUID;
                                 if (Directory.Exists(text5))
                                 {
-                                    files2 = Directory.GetFiles(text5);
+                                    files2 = Directory.GetFileSystemEntries(text5);
                                     if (files2.Length == 0)
                                     {
                                         Directory.Delete(text5, true);
