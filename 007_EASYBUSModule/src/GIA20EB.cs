@@ -1870,7 +1870,7 @@ namespace EASYBUSModule
     /// <summary>
     /// Limits the value to the display range before writing. For example, with a display of -1999
     /// to 9999, 12000 is sent as 9999. The two display reads each open and close the port, and
-    /// failures there leave bounds of 0, which would force the value to 0.
+    /// a failure there is returned without writing.
     /// </summary>
     public Int16 SetMaxOutputValue(ref int ref_i32_MaxOutputValue, Int16 param_i16_ChannelNumber)
     {
@@ -1891,8 +1891,16 @@ namespace EASYBUSModule
 
       Int32 i32_MaxValue;
       Int32 i32_MinValue;
-      GetDisplayHigh(out i32_MaxValue);
-      GetDisplayLow(out i32_MinValue);
+      Int16 i16_DisplayHighStatus = GetDisplayHigh(out i32_MaxValue);
+      Int16 i16_DisplayLowStatus = GetDisplayLow(out i32_MinValue);
+      if (i16_DisplayHighStatus < 0)
+      {
+        return i16_DisplayHighStatus;
+      }
+      if (i16_DisplayLowStatus < 0)
+      {
+        return i16_DisplayLowStatus;
+      }
 
       if (ref_i32_MaxOutputValue > i32_MaxValue)
       {
@@ -2986,7 +2994,7 @@ namespace EASYBUSModule
                 int integerOutputValue;
                 // A table shorter than 30 rows repeats its last row for the remaining slots. An
                 // empty table throws here; the exception is caught and logged, and the result
-                // reflects the last ErrorCode.
+                // reports a failure.
                 if (DataSource.Length > i16_NumberOfProgrammingSteps)
                 {
                     integerInputValue = Conversions.CalculateDigitValue(
@@ -3074,6 +3082,10 @@ namespace EASYBUSModule
         }
         catch (Exception ex)
         {
+          if (ErrorCode >= 0)
+          {
+            ErrorCode = (Int16)ErrorReport.ProgrammErrors.GENERALERROR;
+          }
           StackTrace m_Methode = new StackTrace(true);
           String str_Msg = String.Format("{0}{1}{2}{3}{4}{5}", "Function: ", m_Methode.GetFrame(0).GetMethod(), "in File: ",
                              m_Methode.GetFrame(0).GetFileName(), " in Line: ",
@@ -3293,10 +3305,11 @@ namespace EASYBUSModule
                 i++;
               }
             }
-            // These two fixed commands are sent whatever the input writes returned, and each
-            // overwrites ErrorCode. An earlier failure is therefore lost if they succeed.
+            // These two fixed commands are sent only while every earlier write succeeded, so an
+            // earlier failure is kept in ErrorCode.
             double dbl_Value = 378;
             int i32_Value32 = 253;
+            if (ErrorCode >= 0)
             ErrorCode = Functions.Transmit(_i16_Address,
                                             EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                             ref _i16_Priority,
@@ -3305,6 +3318,7 @@ namespace EASYBUSModule
 
             dbl_Value = 496;
             i32_Value32 = 253;
+            if (ErrorCode >= 0)
             ErrorCode = Functions.Transmit(_i16_Address,
                                             EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                             ref _i16_Priority,
@@ -3600,8 +3614,8 @@ namespace EASYBUSModule
               str_Sign = str_Sign.Replace("-", "");
             }
             // Pads to at least 4 digits, then inserts the separator. For example, raw 5 with 2
-            // digits becomes "0005", then "00.05", which is 0.05; raw -12 becomes "-00.12". Digits
-            // beyond the padded length make Insert throw.
+            // digits becomes "0005", then "00.05", which is 0.05; raw -12 becomes "-00.12". The
+            // separator goes before the last i16_CountDigits digits.
             while (str_Sign.Length < 4)
             {
               str_Sign = "0" + str_Sign;
@@ -3610,7 +3624,7 @@ namespace EASYBUSModule
             {
               // Uses the system's decimal separator so that the culture-aware conversion reads the
               // string back correctly.
-              str_Sign = str_Sign.Insert(i16_CountDigits, NeedfulThings.SystemInfo.DecimalPointSeperator);
+              str_Sign = str_Sign.Insert(str_Sign.Length - i16_CountDigits, NeedfulThings.SystemInfo.DecimalPointSeperator);
             }
             if (bln_Neg == true)
             {
@@ -3647,10 +3661,10 @@ namespace EASYBUSModule
           {
             dbl_Funktionswert = dbl_Funktionswert + (Int16)param_Funktion + 0x100;
 
-            // Removes both separator characters to get the digit integer. For example, 12.5
-            // becomes 125. This assumes the value already has the device's number of decimals;
-            // 12.50 also gives 125 because ToString drops trailing zeros.
-            String str_Text = ref_dbl_Value.ToString();
+            // Formats the value with the device's number of decimals, then removes both separator
+            // characters to get the digit integer. For example, 12.5 with two decimals becomes
+            // 1250.
+            String str_Text = ref_dbl_Value.ToString("F" + i32_Funktionswert);
             str_Text = str_Text.Replace(".", "");
             str_Text = str_Text.Replace(",", "");
             //
@@ -3932,9 +3946,9 @@ namespace EASYBUSModule
       public override Int16 SetOutputDelay(ref double ref_dbl_OutputDelay)
       {
         Int16 i16_Return = -38;
-        // Removes the separators to get the raw integer. For example, 1.23 becomes 123. A value
-        // such as 1.2 becomes 12, not 120.
-        Int32 i32_OutputDelay = Convert.ToInt32(Convert.ToString(ref_dbl_OutputDelay).Replace(".", "").Replace(",", ""));
+        // Formats with two decimals, then removes the separators to get the raw integer. For
+        // example, 1.23 becomes 123 and 1.2 becomes 120.
+        Int32 i32_OutputDelay = Convert.ToInt32(ref_dbl_OutputDelay.ToString("F2").Replace(".", "").Replace(",", ""));
 
         e_GIA20EB_GerätespezifischeFunktionen e_Function;
         if (priv_i16_OutputNumber == 1)//Out1
