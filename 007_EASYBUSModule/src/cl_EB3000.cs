@@ -548,7 +548,7 @@ namespace EASYBUSModule
         public Int16 AddModuleToOutput(Int16 param_i16_ChannelNumber, Int16 param_i16_OutputNumber)
         {
             // maximum channel value "22" can be found at EB3000 interface cell E17 on page 36 of the documentation
-            if (param_i16_ChannelNumber <= 22)
+            if (param_i16_ChannelNumber <= 22 && param_i16_OutputNumber <= 3)
             {
                 Int16 i16_Error;
                 Int16 i16_Priority = 0;
@@ -559,9 +559,11 @@ namespace EASYBUSModule
                 i16_Error = (Functions.Transmit(this.Address, EBTransmitFunktion.au8_EB3000Parameter, ref i16_Priority, ref f_Float, ref i32_Integer));
                 if (i16_Error >= 0)
                 {
-                    // Outputs[param_i16_OutputNumber] must already exist, which
-                    // ReadOutputInformation ensures; the local channel is only updated after the
-                    // device accepted it.
+                    // Outputs[param_i16_OutputNumber] is created here if ReadOutputInformation has
+                    // not built it yet; the local channel is only updated after the device
+                    // accepted it.
+                    if (Outputs[param_i16_OutputNumber] == null)
+                        Outputs[param_i16_OutputNumber] = new cl_EB3000Outputs(param_i16_OutputNumber);
                     Outputs[param_i16_OutputNumber].Channel = param_i16_ChannelNumber;
                 }
                 return (i16_Error);
@@ -591,6 +593,8 @@ namespace EASYBUSModule
                 i16_Error = (Functions.Transmit(this.Address, EBTransmitFunktion.au8_EB3000Parameter, ref i16_Priority, ref f_Float, ref i32_Integer));
                 if (i16_Error >= 0)
                 {
+                    if (Outputs[param_i16_OutputNumber] == null)
+                        Outputs[param_i16_OutputNumber] = new cl_EB3000Outputs(param_i16_OutputNumber);
                     Outputs[param_i16_OutputNumber].Channel = 255;
                 }
                 return (i16_Error);
@@ -927,7 +931,7 @@ namespace EASYBUSModule
             /// <summary>
             /// Description        : Channel Number
             /// </summary>
-            private static Int16 i16_ChannelNumber;
+            private Int16 i16_ChannelNumber;
             /// <summary>
             /// Description        : Mychannelnumber
             /// </summary>
@@ -951,6 +955,15 @@ namespace EASYBUSModule
                 InitializeComponents();
                 i16_ChannelNumber = param_i16_ChannelNumber;
                 i16_MyChannelNumber = param_i16_ChannelNumber;
+                ApplyChannelNumber();
+            }
+
+            private void ApplyChannelNumber()
+            {
+                this.LED.i16_ChannelNumber = i16_ChannelNumber;
+                this.AuxDisplay.i16_ChannelNumber = i16_ChannelNumber;
+                this.TimeOut.i16_ChannelNumber = i16_ChannelNumber;
+                this.DisplayTime.i16_ChannelNumber = i16_ChannelNumber;
             }
 
 
@@ -998,6 +1011,7 @@ namespace EASYBUSModule
                     {
                         i16_ChannelNumber = value;
                         i16_MyChannelNumber = value;
+                        ApplyChannelNumber();
                     }
                 }
             }
@@ -1024,6 +1038,7 @@ namespace EASYBUSModule
 
             public class cl_EB3000ChannelsLED : cl_Eigenschaft
             {
+                internal Int16 i16_ChannelNumber = 255;
                 #region "Constructors"
                 /// <summary>
                 /// Name           : cl_EB3000ChannelsLED
@@ -1136,6 +1151,7 @@ namespace EASYBUSModule
 
             public class cl_EB3000ChannelsAuxDisplay : cl_Eigenschaft
             {
+                internal Int16 i16_ChannelNumber = 255;
                 #region "Constructors"
                 /// <summary>
                 /// Name           : cl_EB3000ChannelsAuxDisplay
@@ -1240,6 +1256,7 @@ namespace EASYBUSModule
 
             public class cl_EB3000ChannelsTimeOut : cl_Eigenschaft
             {
+                internal Int16 i16_ChannelNumber = 255;
                 #region "Constructors"
                 /// <summary>
                 /// Name           : cl_EB3000ChannelsTimeOut
@@ -1345,6 +1362,7 @@ namespace EASYBUSModule
 
             public class cl_EB3000ChannelsDisplayTime : cl_Eigenschaft
             {
+                internal Int16 i16_ChannelNumber = 255;
                 #region "Constructors"
                 /// <summary>
                 /// Name           : cl_EB3000ChannelsDisplayTime
@@ -1501,7 +1519,7 @@ namespace EASYBUSModule
             /// <summary>
             /// Description        : Output number
             /// </summary>
-            private static Int16 i16_OutputNumber;
+            private Int16 i16_OutputNumber;
             private Int16 MyOutputNumber;
 
             /// <summary>
@@ -1527,6 +1545,15 @@ namespace EASYBUSModule
                 InitializeComponents();
                 i16_OutputNumber = param_i16_OutputNumber;
                 MyOutputNumber = param_i16_OutputNumber;
+                ApplyOutputNumber();
+            }
+
+            private void ApplyOutputNumber()
+            {
+                this.TurnOnPoint.i16_OutputNumber = i16_OutputNumber;
+                this.TurnOffPoint.i16_OutputNumber = i16_OutputNumber;
+                this.Delay.i16_OutputNumber = i16_OutputNumber;
+                this.Function.i16_OutputNumber = i16_OutputNumber;
             }
 
 
@@ -1573,6 +1600,7 @@ namespace EASYBUSModule
                     {
                         i16_OutputNumber = value;
                         MyOutputNumber = value;
+                        ApplyOutputNumber();
                     }
                 }
             }
@@ -1610,6 +1638,7 @@ namespace EASYBUSModule
             /// </summary>
             public class cl_EB3000OutputsTurnOnPoint : cl_Eigenschaft
             {
+                internal Int16 i16_OutputNumber = 255;
                 /// <summary>
                 /// Name           : cl_EB3000OutputsTurnOnPoint
                 /// Description    : Class constructor
@@ -1769,6 +1798,7 @@ namespace EASYBUSModule
             /// </summary>
             public class cl_EB3000OutputsTurnOffPoint : cl_Eigenschaft
             {
+                internal Int16 i16_OutputNumber = 255;
                 /// <summary>
                 /// Name           : cl_EB3000OutputsTurnOffPoint
                 /// Description    : Class constructor
@@ -1921,6 +1951,7 @@ namespace EASYBUSModule
             /// </summary>
             public class cl_EB3000OutputsDelay : cl_Eigenschaft
             {
+                internal Int16 i16_OutputNumber = 255;
                 /// <summary>
                 /// Name           : cl_EB3000OutputsDelay
                 /// Description    : Class constructor
@@ -2070,6 +2101,7 @@ namespace EASYBUSModule
             /// </summary>
             public class cl_EB3000OutputsFunction : cl_Eigenschaft
             {
+                internal Int16 i16_OutputNumber = 255;
                 /// <summary>
                 /// Name           : cl_EB3000OutputsFunction
                 /// Description    : Class constructor
