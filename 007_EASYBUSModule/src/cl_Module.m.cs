@@ -512,7 +512,7 @@ namespace EASYBUSModule{
                     else if (i16_Err == -44)
                     {
                         // Wert ausserhalb des Bereichs. Gültigen Typen holen.
-                        Value = Integer;
+                        Value = Float;
                     }
 
                     // A limit is only restored if its read returned exactly 0; a positive status
@@ -670,7 +670,7 @@ namespace EASYBUSModule{
                     else if (i16_Err == -44)
                     {
                         // Wert ausserhalb des Bereichs. Gültigen Typen holen.
-                        Value = Integer;
+                        Value = Float;
                     }
 
                     if (i16_ErrMin == 0)
@@ -1537,6 +1537,7 @@ namespace EASYBUSModule{
                         if (!IsWritten)
                         {
                             SetValueViaEasyBus(i16_Address);
+                            Error = 0;
                         }
                     }
                     else
