@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using DragAndDropHelper;
 using Xunit;
@@ -15,6 +16,17 @@ namespace Display.Tests
             string text = anzeige.SetValue(123.45, 2);
             Assert.Equal(123.45.ToString("000.00"), text);
             Assert.Equal(text, anzeige.Text);
+        }
+
+        [Fact]
+        public void DigitAnzeige_MinusKeyKeepsTheSignOffWhenNegativeValuesAreRefused()
+        {
+            // as the output delay box of uc_AusgangsKonfiguration
+            DigitAnzeige anzeige = new DigitAnzeige();
+            anzeige.AllowNegativeValues = false;
+            anzeige.Text = "12";
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(anzeige, new object[] { new KeyPressEventArgs('-') });
+            Assert.Equal("12", anzeige.Text);
         }
 
         [Fact]
