@@ -1,5 +1,7 @@
 using System.Drawing;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DragAndDropHelper;
 using Xunit;
@@ -27,6 +29,33 @@ namespace Display.Tests
             anzeige.Text = "12";
             typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(anzeige, new object[] { new KeyPressEventArgs('-') });
             Assert.Equal("12", anzeige.Text);
+        }
+
+        [Theory]
+        [InlineData("de-DE")]
+        [InlineData("en-US")]
+        public void DigitAnzeige_MaxValueCountsDigitsInEveryCulture(string culture)
+        {
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                // the switching delay of uc_AusgangsKonfiguration: three digits, two decimals, maximum 200 = 2.00
+                DigitAnzeige anzeige = new DigitAnzeige();
+                anzeige.MaxValue = 200;
+                anzeige.Digits = 3;
+                anzeige.DecimalPointPosition = 2;
+                anzeige.Value = 1.5;
+                typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(anzeige, new object[] { System.EventArgs.Empty });
+                Assert.Equal(150, anzeige.DigitValue);
+                anzeige.Value = 2.5;
+                typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(anzeige, new object[] { System.EventArgs.Empty });
+                Assert.Equal(200, anzeige.DigitValue);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+            }
         }
 
         [Fact]
