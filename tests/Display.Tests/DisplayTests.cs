@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -72,6 +74,31 @@ namespace Display.Tests
             object dropped;
             Assert.True(WithImageCursor.GetData(e, out dropped));
             Assert.Same(node, dropped);
+        }
+
+        [Fact]
+        public void WithImageCursor_NextDragReleasesTheCursorsWithoutAnErrorBox()
+        {
+            // the tree builds the cursors anew on every drag start
+            List<string> boxes = new List<string>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (box.GetType().Name == "MessageBoxForm" && box.Visible)
+                        {
+                            boxes.Add(box.Text);
+                            box.DialogResult = DialogResult.OK;
+                        }
+                    }
+                };
+                timer.Start();
+                for (int i = 0; i < 3; i++)
+                    WithImageCursor.StartDragging(new TreeNode("Modul " + i), null, (data, effects) => DragDropEffects.All);
+            }
+            Assert.Empty(boxes);
         }
     }
 }
