@@ -146,9 +146,9 @@ namespace Display {
                     short i16_Char1 = Convert.ToInt16(ch_Char[0]);
                     short i16_Char2 = Convert.ToInt16(ch_Char[1]);
                     // The second character's hex code comes first, so the first character is the
-                    // low byte. Example: "AB" is 0x41, 0x42, which gives "4241" and 0x4241. Codes
-                    // below 0x10 give one hex digit and shift the result.
-                    string str_Hex = i16_Char2.ToString("x") + i16_Char1.ToString("x");
+                    // low byte. Example: "AB" is 0x41, 0x42, which gives "4241" and 0x4241. Each
+                    // code is padded to two hex digits, as SetDecimalValueOfText splits them.
+                    string str_Hex = i16_Char2.ToString("x2") + i16_Char1.ToString("x2");
                     short i16_Temp = short.Parse(str_Hex, System.Globalization.NumberStyles.HexNumber);
                     return i16_Temp;
 
