@@ -307,7 +307,12 @@ namespace EasybusKonfigurator
                   Application.DoEvents();
                 }
                 this.EasyBusStruktur.ComPorts[Port].evh_AddedNewModule -= AddedNewModule;
-                ProgressFinished("", null);
+                // After a background error ProgressFinished above already ended the job; its error
+                // text stays in the status bar.
+                if (SysInit.Error >= 0)
+                {
+                  ProgressFinished("", null);
+                }
               }
             }
           }
