@@ -683,11 +683,12 @@ namespace EasybusKonfigurator
         /// <param name="e">The <see cref="System.EventArgs" /> instance containing the event data.</param>
         private void bIcon_Scan1_10_Click(object sender, System.EventArgs e)
         {
+            short COM = -1;
             try
             {
                 ErrorReport.XMLPathAndFileName = XMLPath + "HauptMenü.XML";
 
-                short COM = this.EasyBusStruktur.GetComPortIndex(HM_EinstellungenCOMPortSelection.SelectedItem.ToString());
+                COM = this.EasyBusStruktur.GetComPortIndex(HM_EinstellungenCOMPortSelection.SelectedItem.ToString());
                 EasyBusStruktur.ComPorts[COM].DeleteAll();
                 this.DestroyAllVisibleEASYBusComponents();
 
@@ -842,6 +843,20 @@ namespace EasybusKonfigurator
                 EventLogging.WriteEventLog("Function: " + st.GetFrame(0).GetMethod().ToString()
                                    + "in File: " + st.GetFrame(0).GetFileName() + " in Line: " + st.GetFrame(0).GetFileLineNumber().ToString()
                                    + " failed...\n", Assembly.GetExecutingAssembly(), e1, EventLogEntryType.Error);
+                if (this.toolStrip1.Enabled != true)
+                {
+                    cl_SystemProgress tempSystemProgress = new cl_SystemProgress();
+                    tempSystemProgress.IsFinished = true;
+                    tempSystemProgress.IsRunning = false;
+                    this.__evh_ProgressFinished(tempSystemProgress, null);
+                }
+                this.UserControls(true);
+                this.Cursor = Cursors.Default;
+                if (COM >= 0)
+                {
+                    EasyBusStruktur.ComPorts[COM].evh_AddedNewModule -= new EventHandler(this.AddedNewModule);
+                }
+                MessageBox.Show(e1.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
