@@ -31,6 +31,7 @@ namespace EasybusKonfigurator
       // ErrorReport reads its messages from this file in the selected language, so both are set
       // before the first message box.
       EASYBUSFunctions.ErrorReport.XMLPathAndFileName = XMLPath + "HauptMenü.XML";
+      short Port = -1;
       try
       {
         Application.DoEvents();
@@ -41,7 +42,6 @@ namespace EasybusKonfigurator
         if (ModulWirklichLoeschenErgebnis == DialogResult.Yes)
         {
           Cursor = Cursors.WaitCursor;
-          short Port;
           bool BusValid;
           // Repeats until the bus is valid or the user answers anything other than Retry. Each
           // pass re-reads the selected port and clears its old tree first, so a port changed
@@ -324,6 +324,13 @@ namespace EasybusKonfigurator
         // Frame 0 of a trace built here is this method, so the log names the handler rather than
         // the callee that threw.
         EventLogging.WriteEventLog("Function: " + Stack.GetFrame(0).GetMethod().ToString() + "in File: " + Stack.GetFrame(0).GetFileName() + " in Line: " + Stack.GetFrame(0).GetFileLineNumber().ToString() + " failed...\n", Assembly.GetExecutingAssembly(), ex, EventLogEntryType.Error);
+        // The controls locked for the job are given back and the user is told.
+        if (Port >= 0)
+        {
+          this.EasyBusStruktur.ComPorts[Port].evh_AddedNewModule -= AddedNewModule;
+        }
+        ProgressFinished("", null);
+        MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
       // Placed outside the try so the cursor is reset even after an exception.
       this.Cursor = Cursors.Default;
