@@ -142,6 +142,33 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
+        public void J16_EB3000Channel_KeepDisplayTimeTicked_RemovedModuleLeavesTheDisplayTime()
+        {
+            // channel 1 shows the module behind the node, channel 2 Kessel
+            Form1 form = Start(Head + Temp + Node.Replace("chan = 2", "chan = 2 1"));
+            Control panel = Select(form, Key("09000001"), "vis_EB3000");
+            Enter(Find<DigitAnzeige>(panel, "da_ChannelDisplayTime0"), "5");
+            Enter(Find<DigitAnzeige>(panel, "da_ChannelDisplayTime1"), "5");
+            double displayTime = Read(508, EBTransmitFunktion.au8_EB3000Parameter, 0x1400)[1];
+            Assert.NotEqual(0, displayTime);
+
+            // ticked while the node is shown, then for the node shown anew
+            Program1.Get<ToolStripMenuItem>(form, "HM_EB3000_KeepDisplayTime").PerformClick();
+            ComboBox module = Find<ComboBox>(panel, "cb_ChannelModule0");
+            module.SelectedIndex = 1;
+            Program1.Answering(() => Raise(module, "OnSelectionChangeCommitted", EventArgs.Empty));
+            Select(form, "COM1Converter", "vis_EBW");
+            module = Find<ComboBox>(Select(form, Key("09000001"), "vis_EB3000"), "cb_ChannelModule1");
+            module.SelectedIndex = 1;
+            Program1.Answering(() => Raise(module, "OnSelectionChangeCommitted", EventArgs.Empty));
+
+            Assert.Equal(255, Read(508, EBTransmitFunktion.au8_EB3000Parameter, 0x1001)[1]);
+            Assert.Equal(displayTime, Read(508, EBTransmitFunktion.au8_EB3000Parameter, 0x1400)[1]);
+            Assert.Equal(displayTime, Read(508, EBTransmitFunktion.au8_EB3000Parameter, 0x1401)[1]);
+            Close(form);
+        }
+
+        [Fact]
         public void J16_EB3000Output_DelayOutOfRange_NodeKeepsItsMaximum()
         {
             Form1 form = Start(Head + Temp + Node);
