@@ -58,5 +58,25 @@ namespace EASYBUSKonfigurator.Tests
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", jobsHome);
             }
         }
+
+        [Fact]
+        public void Start_NoComPort_StartsWithTheStoredSettings_PortChosenLater()
+        {
+            Form1 form = Program1.Start("");
+
+            Assert.Equal(Program1.Label("HM_Einstellungen"), Program1.Get<ToolStripMenuItem>(form, "HM_Einstellungen").Text);
+            ToolStripComboBox ports = Program1.Get<ToolStripComboBox>(form, "HM_EinstellungenCOMPortSelection");
+            Assert.Empty(ports.Items);
+
+            // the adapter is plugged in after the start
+            File.WriteAllText(Environment.GetEnvironmentVariable("EASYBUS_SIM_CONFIG"), "[port 3]\nconverter = 6\n[device]\nkind = temp id = 0x01000123 address = 1 name = Kessel\n");
+            typeof(ToolStripComboBox).GetMethod("OnDropDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ports, new object[] { EventArgs.Empty });
+            ports.SelectedItem = "COM3";
+            typeof(ToolStripComboBox).GetMethod("OnDropDownClosed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ports, new object[] { EventArgs.Empty });
+            Program1.Answering(() => Program1.Get<ToolStripButton>(form, "tbb_ModuleSuchen").PerformClick());
+
+            Assert.Contains("    01000123 - Kessel", Program1.Tree(form));
+            form.Dispose();
+        }
     }
 }
