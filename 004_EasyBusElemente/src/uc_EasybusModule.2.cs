@@ -815,9 +815,9 @@ namespace EasyBusElemente
                     this.Error = this.OpenCom();
 
                     this.Error = Functions.Transmit(this.Module.Address, EBTransmitFunktion.EB_SetWorkScale, ref tempShort, ref tempDouble, ref tempInt1);
-                    // When the module refuses the new scale, its stored scale and decimal point
-                    // are read and shown instead.
-                    if (this.Error < 0)
+                    // Whether the module takes the new scale or refuses it with -44, its stored
+                    // scale and decimal point are read and shown.
+                    if (this.Error >= 0 || this.Error == -44)
                     {
                         this.Error = Functions.Transmit(this.Module.Address, EBTransmitFunktion.EB_GetWorkScale, ref tempShort, ref tempDouble, ref tempInt1);
                         if (this.Error >= 0)
