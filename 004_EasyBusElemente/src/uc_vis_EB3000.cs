@@ -298,7 +298,7 @@ namespace EasyBusElemente {
         public double VersionNumber {
             get {
                 try {
-                    return Convert.ToDouble(l_ModuleVersion.Text);
+                    return Convert.ToDouble(l_ModuleVersion.Text, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch {
                     return 0;

@@ -428,7 +428,7 @@ namespace EasyBusElemente {
             get {
                 try {
                     // Any text that does not parse yields 0.
-                    return Convert.ToDouble(l_ModuleVersion.Text.ToString());
+                    return Convert.ToDouble(l_ModuleVersion.Text.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch {
                     return 0;
