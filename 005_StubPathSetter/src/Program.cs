@@ -145,10 +145,9 @@ namespace StubPathSetter
                                         File.Delete(text8);
                                     }
                                 }
-                                // The folder is listed again after the deletions. Only files are
-                                // counted, so a folder holding just subfolders counts as empty and
-                                // is removed recursively, subfolders included.
-                                files2 = Directory.GetFiles(text5);
+                                // The folder is listed again after the deletions. It is removed
+                                // only if it holds no files and no subfolders.
+                                files2 = Directory.GetFileSystemEntries(text5);
                                 if (files2.Length == 0)
                                 {
                                     Directory.Delete(text5, true);
