@@ -74,6 +74,18 @@ namespace StubPathSetter.Tests
             Assert.False(Directory.Exists(Path.Combine(home, ".mono", "registry", "CurrentUser", "software", "northwind instruments", INFO.GUID.ToLower())));
         }
 
+        [Fact]
+        public void NotInstalled_KeepsAFolderTheUserMadeInTheSettingsFolder()
+        {
+            SetMachine("False");
+            string own = Path.Combine(UserData, "Eigene");
+            Directory.CreateDirectory(own);
+            File.WriteAllText(Path.Combine(own, "Anlage.XEC"), "<EASYBus/>");
+
+            Assert.Equal("", RunLogonStep());
+            Assert.Equal("<EASYBus/>", File.ReadAllText(Path.Combine(own, "Anlage.XEC")));
+        }
+
         public void Dispose()
         {
             Registry.LocalMachine.DeleteSubKeyTree(ActiveSetup, false);
