@@ -211,6 +211,21 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
+        public void Save_NamesWithAmpersand_FileRestoresModuleAndNode()
+        {
+            Form1 form = Searched(Bus.Replace("name = Kessel 1", "name = Kessel & Sohn").Replace("name = Halle 1", "name = Halle 1 & 2"));
+            string file = TempFile();
+            Menu(form, "HM_SystemSpeichern", file);
+
+            Assert.Empty(Menu(form, "HM_SystemWiederHerstellen", file));
+            // the node's module is in the tree only when the node was read from the file too
+            List<string> tree = Program1.Tree(form);
+            Assert.Contains("    01000123 - Kessel & Sohn", tree);
+            Assert.Contains("      01200300 - Druck", tree);
+            form.Dispose();
+        }
+
+        [Fact]
         public void Save_ModuleNoLongerAnswers_ListsItAndWritesNoFile()
         {
             Form1 form = Searched();
