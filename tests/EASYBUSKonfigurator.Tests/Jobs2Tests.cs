@@ -427,6 +427,26 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
+        public void ModuleSettings_OffsetAndScaleChangedAndSetBack_ModuleHoldsTheFormerValues()
+        {
+            Form1 form = Searched();
+            Click(form, "Kessel 1");
+            uc_EasybusModule panel = Panel(form);
+            Answer(() => Field<TabControl>(panel, "tc_Settings").SelectedTab = Field<TabPage>(panel, "tp_OffsetAndScale"));
+            DigitAnzeige offset = Field<DigitAnzeige>(panel, "da_Offset");
+            DigitAnzeige scale = Field<DigitAnzeige>(panel, "da_Scale");
+
+            Enter(offset, () => offset.Value = 1.5);
+            Enter(offset, () => offset.Value = 0);
+            Enter(scale, () => scale.Value = 2);
+            Enter(scale, () => scale.Value = 1);
+
+            Assert.Equal(0, Read(1, EBTransmitFunktion.EB_GetWorkOffset)[0]);
+            Assert.Equal(1, Read(1, EBTransmitFunktion.EB_GetWorkScale)[0]);
+            form.Dispose();
+        }
+
+        [Fact]
         public void ModuleSettings_AlarmLimitOutOfRange_ModuleKeepsItsLimit()
         {
             Form1 form = Searched();
