@@ -2002,8 +2002,16 @@ namespace EASYBUSModule
 
       Int32 i32_MaxValue;
       Int32 i32_MinValue;
-      GetDisplayHigh(out i32_MaxValue);
-      GetDisplayLow(out i32_MinValue);
+      Int16 i16_DisplayHighStatus = GetDisplayHigh(out i32_MaxValue);
+      Int16 i16_DisplayLowStatus = GetDisplayLow(out i32_MinValue);
+      if (i16_DisplayHighStatus < 0)
+      {
+        return i16_DisplayHighStatus;
+      }
+      if (i16_DisplayLowStatus < 0)
+      {
+        return i16_DisplayLowStatus;
+      }
 
       if (ref_i32_MinOutputValue > i32_MaxValue)
       {
