@@ -3420,6 +3420,10 @@ namespace EASYBUSModule
         }
         catch (Exception ex)
         {
+          if (ErrorCode >= 0)
+          {
+            ErrorCode = (Int16)ErrorReport.ProgrammErrors.GENERALERROR;
+          }
           StackTrace m_Methode = new StackTrace(true);
           String str_Msg = String.Format("{0}{1}{2}{3}{4}{5}", "Function: ", m_Methode.GetFrame(0).GetMethod(), "in File: ",
                              m_Methode.GetFrame(0).GetFileName(), " in Line: ",
