@@ -44,6 +44,7 @@ namespace EASYBUSModule
                         // false; SetValueViaEasyBus then sets IsWritten, so this happens at most
                         // once.
                         SetValueViaEasyBus(i16_Address);
+                        Error = 0;
                     }
                 }
                 else if (Error == -38)
