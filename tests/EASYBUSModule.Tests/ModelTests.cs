@@ -29,7 +29,8 @@ namespace EASYBUSModule.Tests
                 "[device]\nkind = gia20eb-pk id = 0x02000301 address = 4 p = 0:0 1:0 5:1\n" +
                 "[device]\nkind = gia20eb-pk id = 0x02000302 address = 5 p = 5:1\n" +
                 "[device]\nkind = gia20eb id = 0x02000303 address = 6\n" +
-                "[device]\nkind = eb3000 id = 0x09000001 address = 508\n");
+                "[device]\nkind = eb3000 id = 0x09000001 address = 508\n" +
+                "[device]\nkind = temp id = 0x01000124 address = 7 display = 0 120 1\n");
             Environment.SetEnvironmentVariable("EASYBUS_SIM_CONFIG", file);
         }
 
@@ -68,6 +69,27 @@ namespace EASYBUSModule.Tests
                 Assert.False(relay.AlarmMin.IsReadable);
                 Assert.False(relay.AlarmMin.IsWriteable);
                 Assert.Equal(-38, relay.GetAlarmMin(out min));
+            }
+            finally
+            {
+                Functions.CloseCom(Port);
+            }
+        }
+
+        [Fact]
+        public void ModuleDisplayRange_OutOfRange_KeepsTheLimitTheDeviceHandsBack()
+        {
+            Assert.True(Functions.OpenCom(Port, 4800, 1) > 0);
+            try
+            {
+                // beyond the measuring range (-50 to 150) the device keeps its limit and hands it back
+                cl_Module module = new cl_Module(0x01000124, 7);
+                double min = -500;
+                Assert.Equal(-44, module.SetDisplayValueMin(ref min));
+                Assert.Equal(-50, min);
+                module.DisplayValueMax.Value = 500;
+                Assert.Equal(-44, module.DisplayValueMax.SetValueViaEasyBus(module.Address));
+                Assert.Equal(150, module.DisplayValueMax.Value);
             }
             finally
             {
