@@ -129,6 +129,33 @@ namespace EASYBUSModule.Tests
             }
         }
 
+        [Fact]
+        public void EB3000_ValuesOfAnEarlierChannelAndOutput_GoToThatChannelAndOutput()
+        {
+            cl_EB3000 node = new cl_EB3000(0x09000001, 508, "Halle", "EB3000");
+            Assert.True(Functions.OpenCom(Port, 4800, 1) > 0);
+            try
+            {
+                // all channels and outputs read, then values of the first ones written
+                node.ReadChannelInformation();
+                node.Channels[20].LED.Value = 2;
+                Assert.True(node.Channels[20].LED.SetValueViaEasyBus(node.Address) >= 0);
+                node.ReadOutputInformation();
+                Assert.Equal(0, node.AddModuleToOutput(5, 0));
+                node.Outputs[0].TurnOnPoint.Value = 40;
+                Assert.Equal(0, node.Outputs[0].TurnOnPoint.SetValueViaEasyBus(node.Address));
+
+                node.ReadChannelInformation(20);
+                Assert.Equal(2, node.Channels[20].LED.Value);
+                node.ReadOutputInformation(0);
+                Assert.Equal(40, node.Outputs[0].TurnOnPoint.Value);
+            }
+            finally
+            {
+                Functions.CloseCom(Port);
+            }
+        }
+
         static GIA20EB Gia(int id, short address)
         {
             GIA20EB gia = new GIA20EB(id, address);
