@@ -30,7 +30,8 @@ namespace EASYBUSModule.Tests
                 "[device]\nkind = gia20eb-pk id = 0x02000302 address = 5 p = 5:1\n" +
                 "[device]\nkind = gia20eb id = 0x02000303 address = 6\n" +
                 "[device]\nkind = eb3000 id = 0x09000001 address = 508\n" +
-                "[device]\nkind = temp id = 0x01000124 address = 7 display = 0 120 1\n");
+                "[device]\nkind = temp id = 0x01000124 address = 7 display = 0 120 1\n" +
+                "[device]\nkind = gia20eb id = 0x02000304 address = 8\n");
             Environment.SetEnvironmentVariable("EASYBUS_SIM_CONFIG", file);
         }
 
@@ -186,6 +187,47 @@ namespace EASYBUSModule.Tests
             Assert.True(gia.SettingsChanged);
             Assert.True(gia.SaveSettingsAndReset() >= 0);
             Assert.False(gia.SettingsChanged);
+        }
+
+        [Fact]
+        public void GIA20EBSwitchingOutput_PointAndDelayKeepTheDeviceDecimals()
+        {
+            GIA20EB gia = Gia(0x02000304, 8);
+            short dp = 2;
+            Assert.Equal(0, gia.SetDecimalPointPosition(ref dp));
+            GIA20EB.cl_GIA20EB_SwitchingOutput output = new GIA20EB.cl_GIA20EB_SwitchingOutput(8, 1);
+            double on = 12.5;
+            double delay = 1.2;
+            Assert.True(Functions.OpenCom(Port, 4800, 1) > 0);
+            try
+            {
+                Assert.Equal(0, output.SetTurnOnPoint(ref on));
+                Assert.Equal(0, output.SetOutputDelay(ref delay));
+            }
+            finally
+            {
+                Functions.CloseCom(Port);
+            }
+            Assert.Equal(12.5, on);
+            int raw;
+            Assert.Equal(0, gia.GetMinOutputValue(out raw, 1));
+            Assert.Equal(1250, raw);
+            Assert.Equal(0, gia.GetVerzögerungsValue(out raw, 1));
+            Assert.Equal(120, raw);
+
+            // with one decimal the same raw 1250 reads as 125.0
+            dp = 1;
+            Assert.Equal(0, gia.SetDecimalPointPosition(ref dp));
+            Assert.True(Functions.OpenCom(Port, 4800, 1) > 0);
+            try
+            {
+                Assert.Equal(0, output.GetTurnOnPoint(out on));
+            }
+            finally
+            {
+                Functions.CloseCom(Port);
+            }
+            Assert.Equal(125, on);
         }
 
         [Fact]
