@@ -302,7 +302,7 @@ namespace EASYBUS_XML_Parser
 			}
 
 			// The version is written no matter what the IsRead check above found.
-			tmpParameter = ((cl_SubModule)param_EBStruktur.ComPorts[param_i16_ComPortNumber].Modules[ param_i16_ModuleIndex ]).ModuleVersion.ToString();
+			tmpParameter = XmlConvert.ToString( ((cl_SubModule)param_EBStruktur.ComPorts[param_i16_ComPortNumber].Modules[ param_i16_ModuleIndex ]).ModuleVersion );
 
 			param_XmlWriter.WriteElementString( "MODUL_VERSION", tmpParameter );
 
