@@ -2742,6 +2742,7 @@ namespace EasybusKonfigurator
                 {
                     return ret;
                 }
+                return 0;
             }
 
             return -1;
