@@ -169,6 +169,19 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
+        public void J16_EB3000Node_NewNameInMinimalView_TreeShowsTheIDOnly()
+        {
+            Form1 form = Program1.Start(Head + Temp + Node, Program1.Settings.Replace("<VIEW_SETTINGS>1<", "<VIEW_SETTINGS>0<"));
+            Program1.Answering(() => Program1.Get<ToolStripButton>(form, "tbb_ModuleSuchen").PerformClick());
+            Control panel = Select(form, Key("09000001"), "vis_EB3000");
+
+            Enter(Find<MaskedTextBox>(panel, "mtb_DeviceDesignator"), "Halle 2");
+
+            Assert.Contains("      09000001", Program1.Tree(form));
+            Close(form);
+        }
+
+        [Fact]
         public void J16_EB3000Output_DelayOutOfRange_NodeKeepsItsMaximum()
         {
             Form1 form = Start(Head + Temp + Node);
