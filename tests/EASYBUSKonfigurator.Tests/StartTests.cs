@@ -131,5 +131,20 @@ namespace EASYBUSKonfigurator.Tests
                 Restore(form);
             }
         }
+
+        [Fact]
+        public void Start_StoredTransformerOfWholeVersion_KeepsItsVersion()
+        {
+            Form1 form = Start("", "<UMWANDLER_VORHANDEN>JA</UMWANDLER_VORHANDEN><UMWANDLER_NAME>EBUW232A</UMWANDLER_NAME>" +
+                                   "<UMWANDLER_VERSION>2</UMWANDLER_VERSION><UMWANDLER_KEY>EBUW</UMWANDLER_KEY>");
+            try
+            {
+                Assert.Equal(2, Program1.Get<cl_EasyBusStruktur>(form, "EasyBusStruktur").ComPorts[0].TransformerVersion);
+            }
+            finally
+            {
+                Restore(form);
+            }
+        }
     }
 }
