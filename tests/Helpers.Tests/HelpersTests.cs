@@ -20,9 +20,9 @@ namespace Helpers.Tests
         private static string FindXMLPath()
         {
             DirectoryInfo l_Dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(l_Dir.FullName, "003_EASYBUSKonfigurator")))
+            while (!Directory.Exists(Path.Combine(l_Dir.FullName, "EASYBUSKonfigurator")))
                 l_Dir = l_Dir.Parent;
-            return Path.Combine(l_Dir.FullName, "003_EASYBUSKonfigurator", "XML_DATA") + Path.DirectorySeparatorChar;
+            return Path.Combine(l_Dir.FullName, "EASYBUSKonfigurator", "XML_DATA") + Path.DirectorySeparatorChar;
         }
 
         [Fact]

@@ -1,9 +1,9 @@
 #!/bin/sh
-# Starts the configurator built by `dotnet build 003_EASYBUSKonfigurator` (it builds nothing) against the
+# Starts the configurator built by `dotnet build EASYBUSKonfigurator` (it builds nothing) against the
 # stand-in bus driver (`make -C stubs/EASYB32E`): installs the program data where the program looks for it
 # (CommonApplicationData\{GUID}\EASYBus-Configurator, under Mono /usr/share/...), then runs it in its output
 # folder, where it looks for its own files.
-#   003_EASYBUSKonfigurator/start.sh [device file]    (default: stubs/EASYB32E/easybus-sim.conf)
+#   EASYBUSKonfigurator/start.sh [device file]    (default: stubs/EASYB32E/easybus-sim.conf)
 set -e
 HERE=$(cd "$(dirname "$0")" && pwd)
 STUB=$(dirname "$HERE")/stubs/EASYB32E
