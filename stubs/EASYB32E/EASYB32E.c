@@ -2,8 +2,8 @@
  * libEASYB32E.so - stand-in for the Windows bus driver EASYB32E.dll and for the devices on the bus.
  *
  * The configurator reaches its EASYBUS devices through the native driver EASYB32E.dll (directly in
- * Form1.8.cs, and through EASYBUSFunctions). Neither the driver nor the devices can be had here, so this
- * small library plays both: it holds the state of one simulated bus per port, read from a device file,
+ * Form1.SystemInfoCloseAndAddress.cs, and through EASYBUSFunctions). Neither the driver nor the
+ * devices can be had here, so this small library plays both: it holds the state of one simulated bus per port, read from a device file,
  * and answers every call from that state. Mono loads it for [DllImport("EASYB32E.dll")] when it lies
  * beside the assemblies as libEASYB32E.so. No timing, noise or faults are simulated.
  *

@@ -10,7 +10,7 @@ namespace EASYBUSFunctions.Tests
 {
     public class BackGroundProcessesTests
     {
-        // As Form1.3.cs runs it: started on the UI thread, polled with DoEvents until ProcessFinished.
+        // As Form1.SysInitAndSelection.cs runs it: started on the UI thread, polled with DoEvents until ProcessFinished.
         private static BackGroundProcesses.SystemInitialisation Run(short param_i16_Port, List<cl_ModuleFound> param_Found, int param_i32_UIThread)
         {
             BackGroundProcesses.SystemInitialisation l_SysInit = new BackGroundProcesses.SystemInitialisation();

@@ -61,7 +61,7 @@ namespace Helpers.Tests
             Assert.Equal(new object[] { "Deutsch", "Englisch", "Französisch", "Spanisch", "Tschechisch" }, l_Languages.Items.Cast<object>().ToArray());
             Assert.Equal("Deutsch", selected);
 
-            // Form1 looks the returned name up in the combo (Form1.4.cs:753); other languages list the English names
+            // Form1 looks the returned name up in the combo (Form1.NodeModuleAndLanguage.cs:753); other languages list the English names
             MenuOperations.SetMainMenuNames(ref l_Menu, XMLPath + "HauptMenü.XML", XMLPath, "Czech", out selected);
             Assert.Equal("Nastavení", l_Settings.Text);
             Assert.Equal(4, l_Languages.Items.IndexOf(selected));
