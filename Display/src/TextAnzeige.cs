@@ -50,8 +50,7 @@ namespace Display {
         private void __KeyPress(object sender, KeyPressEventArgs e) {
 
             if (e.KeyChar == '\r') {
-                EventArgs ea = new EventArgs();
-                OnLeave(ea);
+                OnLeave(new EventArgs());
             }
             else {
                 if (ErlaubteZeichen.Contains(e.KeyChar.ToString())) {
@@ -107,8 +106,7 @@ namespace Display {
                 if (Digits > param_int_Digit) {
                     if (param_int_Digit >= 0) {
                         if (Text.Length > param_int_Digit) {
-                            char[] ch_Char = new char[1];
-                            ch_Char = Text.ToCharArray(param_int_Digit, 1);
+                            char[] ch_Char = Text.ToCharArray(param_int_Digit, 1);
                             return Convert.ToInt16(ch_Char[0]);
                         }
                     }
@@ -125,8 +123,7 @@ namespace Display {
                 if (Digits > param_int_Digit) {
                     if (param_int_Digit >= 0) {
                         if (Text.Length > param_int_Digit) {
-                            char[] ch_Char = new char[1];
-                            ch_Char = Text.ToCharArray(param_int_Digit, 1);
+                            char[] ch_Char = Text.ToCharArray(param_int_Digit, 1);
                             return ch_Char[0];
                         }
                     }
@@ -149,8 +146,7 @@ namespace Display {
                     // low byte. Example: "AB" is 0x41, 0x42, which gives "4241" and 0x4241. Each
                     // code is padded to two hex digits, as SetDecimalValueOfText splits them.
                     string str_Hex = i16_Char2.ToString("x2") + i16_Char1.ToString("x2");
-                    short i16_Temp = short.Parse(str_Hex, System.Globalization.NumberStyles.HexNumber);
-                    return i16_Temp;
+                    return short.Parse(str_Hex, System.Globalization.NumberStyles.HexNumber);
 
                 }
             }
