@@ -150,7 +150,7 @@ namespace Display {
 
                 }
             }
-            return (Int16)(-1);
+            return -1;
         }
 
         /// <summary>
