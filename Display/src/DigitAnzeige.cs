@@ -65,8 +65,7 @@ namespace Display
         {
             get
             {
-                Guid guid = new Guid("{ea12c3ff-6f14-4f68-884a-68c564ea54e7}");
-                return guid;
+                return new Guid("{ea12c3ff-6f14-4f68-884a-68c564ea54e7}");
             }
         }
 
@@ -280,8 +279,6 @@ namespace Display
                 i32_MaxTextboxLength++;
             }
 
-            EventArgs eventfluss;
-
             //Validieren 
             if (ErlaubteZeichen.Contains(e.KeyChar.ToString()))
             {
@@ -291,10 +288,9 @@ namespace Display
                         break;
                     case '\r': //Enter     
                         //LeaveEvent auslösen
-                        eventfluss = new EventArgs();
                         // Enter commits the input through the same formatting and maximum check
                         // that runs when focus leaves.
-                        this.OnLeave(eventfluss);
+                        this.OnLeave(new EventArgs());
                         break;
                     case '-': //Negativ
                         if (!b_AllowNegativeValues)
@@ -462,8 +458,7 @@ namespace Display
             //ersetzen nach DecimalPointSeparator
             if ((param_str_Text.Contains(",")) || (param_str_Text.Contains(".")))
             {
-                String sWork = param_str_Text;
-                sWork = param_str_Text.Replace(".", str_DecimalPointSeparator);
+                String sWork = param_str_Text.Replace(".", str_DecimalPointSeparator);
                 sWork = sWork.Replace(",", str_DecimalPointSeparator);
                 sWork = sWork.Replace("-", "");
                 int_DecimalPointPosition = (Int16)(sWork.IndexOf(str_DecimalPointSeparator));
