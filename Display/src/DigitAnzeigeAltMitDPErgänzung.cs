@@ -197,8 +197,7 @@ namespace Display {
 
                         if (ErlaubteZeichen.Contains(e.KeyChar.ToString())) {
 
-                            string str = SonderZeichen;
-                            if (!str.Contains(e.KeyChar.ToString())) {
+                            if (!SonderZeichen.Contains(e.KeyChar.ToString())) {
                                 i_SelStart = SelectionStart;
 
                                 // With a leading minus, the caret index is shifted so it counts
@@ -325,8 +324,7 @@ namespace Display {
 
                                 }
                                 else {
-                                    string str1 = SonderZeichen;
-                                    if (!str1.Contains(e.KeyChar.ToString())) {
+                                    if (!SonderZeichen.Contains(e.KeyChar.ToString())) {
                                         // At the length limit a key is refused unless the whole
                                         // text is selected. In that case the box is cleared so the
                                         // key starts new input.
@@ -368,8 +366,7 @@ namespace Display {
                 else {
                     // Enter is treated like leaving the field, so the text is normalised and
                     // parsed at once.
-                    EventArgs ea = new EventArgs();
-                    OnLeave(ea);
+                    OnLeave(new EventArgs());
                 }
             }
             else {
@@ -387,14 +384,12 @@ namespace Display {
                 SetVorkomma();
                 SetNachkomma();
 
-                string i16_StringVorKomma = "0000";
-                i16_StringVorKomma = int_Vorkomma.ToString();
+                string i16_StringVorKomma = int_Vorkomma.ToString();
 
-                int i16_DigitsOnRightSide = 0;
                 // The number of places right of the separator is Digits minus the string position,
                 // which equals DecimalPointPosition when one is set. With no mask it equals
                 // Digits, and the text is then the integer part only.
-                i16_DigitsOnRightSide = int_Digits - DecimalPointPositionInString;
+                int i16_DigitsOnRightSide = int_Digits - DecimalPointPositionInString;
                 string i16_StringNachKomma = int_Nachkomma.ToString();
                 if (i16_DigitsOnRightSide < int_Digits) {
                     // The fractional part is padded with trailing zeros to the masked width.
@@ -428,8 +423,7 @@ namespace Display {
 
         int SetDecimalPointMaskFromString(string param_str_Text) {
             if (param_str_Text.Contains(",") || param_str_Text.Contains(".")) {
-                string str1 = param_str_Text;
-                str1 = param_str_Text.Replace(".", str_DecimalPointSeparator);
+                string str1 = param_str_Text.Replace(".", str_DecimalPointSeparator);
                 str1 = str1.Replace(",", str_DecimalPointSeparator);
                 str1 = str1.Replace("-", "");
                 int_DecimalPointPosition = (short)str1.IndexOf(str_DecimalPointSeparator);
@@ -831,8 +825,7 @@ namespace Display {
             string str;
             if (DecimalPointPosition > 0) {
                 str = new string('0', Digits);
-                string str1 = ".";
-                str = str.Insert(DecimalPointPosition, str1);
+                str = str.Insert(DecimalPointPosition, ".");
                 str = param_dbl_Value.ToString(str);
             }
             else {
