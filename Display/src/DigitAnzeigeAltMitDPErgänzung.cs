@@ -607,7 +607,7 @@ namespace Display {
                         str1 = Text.Replace(DecimalPointSeperatorString, "");
                     }
                     try {
-                        i16_Value = (short)Convert.ToInt16(str1);
+                        i16_Value = Convert.ToInt16(str1);
                     } catch {
                         i16_Value = 0;
                     }
