@@ -351,12 +351,9 @@ namespace DragAndDropHelper
   //Drag to caller
   static public bool StopDragging(System.Windows.Forms.DragEventArgs e, out object out_Data)
   {
-    bool b_return;
     // Do anything here we like,
     // e.x. Get the component dropped info
-    b_return = GetData(e, out out_Data);
-
-    return b_return;
+    return GetData(e, out out_Data);
   }
 
   static public bool GetData(System.Windows.Forms.DragEventArgs e, out object out_Data)
