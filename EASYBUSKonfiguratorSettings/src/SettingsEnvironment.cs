@@ -82,8 +82,7 @@ namespace EASYBUSKonfiguratorSettings
         {
             // Relies on the returned name ending in "List.XML" with that exact case; if
             // GetXMLListPathAndName returns "", this returns "" as well.
-            string currentfile = GetXMLListPathAndName();
-            return currentfile.Replace("List.XML","temp.XML");
+            return GetXMLListPathAndName().Replace("List.XML","temp.XML");
         }
 
         public static string GetXMLListPathAndName()
