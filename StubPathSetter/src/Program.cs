@@ -44,10 +44,9 @@ namespace StubPathSetter
                                     registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
                                     RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY, true);
                                     string[] valueNames = registryKey.GetValueNames();
-                                    string[] array = valueNames;
-                                    for (int i = 0; i < array.Length; i++)
+                                    for (int i = 0; i < valueNames.Length; i++)
                                     {
-                                        string name = array[i];
+                                        string name = valueNames[i];
                                         registryKey2.SetValue(name, registryKey.GetValue(name));
                                     }
                                     registryKey.Close();
@@ -72,10 +71,9 @@ namespace StubPathSetter
                                     registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
                                     RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY, true);
                                     string[] valueNames = registryKey.GetValueNames();
-                                    string[] array = valueNames;
-                                    for (int i = 0; i < array.Length; i++)
+                                    for (int i = 0; i < valueNames.Length; i++)
                                     {
-                                        string name2 = array[i];
+                                        string name2 = valueNames[i];
                                         registryKey2.SetValue(name2, registryKey.GetValue(name2));
                                     }
                                     registryKey.Close();
@@ -92,10 +90,9 @@ namespace StubPathSetter
                                 if (Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA"))
                                 {
                                     string[] files = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA");
-                                    string[] array = files;
-                                    for (int i = 0; i < array.Length; i++)
+                                    for (int i = 0; i < files.Length; i++)
                                     {
-                                        string text6 = array[i];
+                                        string text6 = files[i];
                                         // The user target keeps the same relative path, with only
                                         // the common application data root swapped for the local
                                         // one.
@@ -133,10 +130,9 @@ namespace StubPathSetter
                             if (Directory.Exists(text5))
                             {
                                 string[] files2 = Directory.GetFiles(text5);
-                                string[] array = files2;
-                                for (int i = 0; i < array.Length; i++)
+                                for (int i = 0; i < files2.Length; i++)
                                 {
-                                    string text8 = array[i];
+                                    string text8 = files2[i];
                                     // The match is case-sensitive. Files with a lowercase ".xml"
                                     // extension or other names remain, and that keeps the folder
                                     // from being deleted.
