@@ -26,8 +26,8 @@ namespace StubPathSetter
                         // A missing IsInstalled value converts to false and leads to the removal
                         // branch. A string that is neither "True" nor "False" throws, and the
                         // outer handler catches it.
-                        bool flag = Convert.ToBoolean(subKey.GetValue("IsInstalled"));
-                        if (flag)
+                        bool isInstalled = Convert.ToBoolean(subKey.GetValue("IsInstalled"));
+                        if (isInstalled)
                         {
                             try
                             {
