@@ -56,17 +56,17 @@ namespace StubPathSetter
                                 // missing, ToString throws on null and the remaining steps are
                                 // skipped.
                                 registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
-                                string text = registryKey.GetValue("Installed").ToString();
-                                string text2 = registryKey.GetValue("Version").ToString();
+                                string commonInstalled = registryKey.GetValue("Installed").ToString();
+                                string commonVersion = registryKey.GetValue("Version").ToString();
                                 registryKey.Close();
                                 RegistryKey registryKey3 = Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY);
-                                string text3 = registryKey3.GetValue("Installed").ToString();
-                                string text4 = registryKey3.GetValue("Version").ToString();
+                                string localInstalled = registryKey3.GetValue("Installed").ToString();
+                                string localVersion = registryKey3.GetValue("Version").ToString();
                                 registryKey3.Close();
                                 // When either value differs from the machine copy, all values are
                                 // copied again. For example, Version "2.1" against a user value of
                                 // "2.0" triggers the refresh.
-                                if (text != text3 || text2 != text4)
+                                if (commonInstalled != localInstalled || commonVersion != localVersion)
                                 {
                                     registryKey = Registry.LocalMachine.OpenSubKey(INFO.COMMONREGISTRYENTRY);
                                     RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(INFO.LOCALREGISTRYENTRY, true);
