@@ -81,11 +81,11 @@ namespace StubPathSetter
                                 }
                                 // The user data folder is created even when there is no shared
                                 // folder to copy from.
-                                string text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                                text5 = text5 + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA";
-                                if (!Directory.Exists(text5))
+                                string localFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                                localFolder = localFolder + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA";
+                                if (!Directory.Exists(localFolder))
                                 {
-                                    Directory.CreateDirectory(text5);
+                                    Directory.CreateDirectory(localFolder);
                                 }
                                 if (Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA"))
                                 {
@@ -125,11 +125,11 @@ namespace StubPathSetter
                             {
                                 Registry.CurrentUser.DeleteSubKeyTree(INFO.MANUFACTURERENTRY + INFO.GUID);
                             }
-                            string text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                            text5 = text5 + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA";
-                            if (Directory.Exists(text5))
+                            string localFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                            localFolder = localFolder + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA";
+                            if (Directory.Exists(localFolder))
                             {
-                                string[] files2 = Directory.GetFiles(text5);
+                                string[] files2 = Directory.GetFiles(localFolder);
                                 for (int i = 0; i < files2.Length; i++)
                                 {
                                     string text8 = files2[i];
@@ -143,32 +143,32 @@ namespace StubPathSetter
                                 }
                                 // The folder is listed again after the deletions. It is removed
                                 // only if it holds no files and no subfolders.
-                                files2 = Directory.GetFileSystemEntries(text5);
+                                files2 = Directory.GetFileSystemEntries(localFolder);
                                 if (files2.Length == 0)
                                 {
-                                    Directory.Delete(text5, true);
+                                    Directory.Delete(localFolder, true);
                                 }
                                 // The parent folder and the GUID folder are checked only when
                                 // XML_DATA existed. Each is removed only if it holds no files
                                 // and no subfolders.
-                                text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                                text5 = text5 + "\\" + DIRECTORYINFOS.GetLocalApplicationPath;
-                                if (Directory.Exists(text5))
+                                localFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                                localFolder = localFolder + "\\" + DIRECTORYINFOS.GetLocalApplicationPath;
+                                if (Directory.Exists(localFolder))
                                 {
-                                    files2 = Directory.GetFileSystemEntries(text5);
+                                    files2 = Directory.GetFileSystemEntries(localFolder);
                                     if (files2.Length == 0)
                                     {
-                                        Directory.Delete(text5, true);
+                                        Directory.Delete(localFolder, true);
                                     }
                                 }
-                                text5 = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                                text5 = text5 + "\\" + INFO.GUID;
-                                if (Directory.Exists(text5))
+                                localFolder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                                localFolder = localFolder + "\\" + INFO.GUID;
+                                if (Directory.Exists(localFolder))
                                 {
-                                    files2 = Directory.GetFileSystemEntries(text5);
+                                    files2 = Directory.GetFileSystemEntries(localFolder);
                                     if (files2.Length == 0)
                                     {
-                                        Directory.Delete(text5, true);
+                                        Directory.Delete(localFolder, true);
                                     }
                                 }
                             }
