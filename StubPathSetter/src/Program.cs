@@ -92,22 +92,22 @@ namespace StubPathSetter
                                     string[] files = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + DIRECTORYINFOS.GetLocalApplicationPath + "\\XML_DATA");
                                     for (int i = 0; i < files.Length; i++)
                                     {
-                                        string text6 = files[i];
+                                        string sourceFile = files[i];
                                         // The user target keeps the same relative path, with only
                                         // the common application data root swapped for the local
                                         // one.
-                                        string text7 = text6.Replace(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
+                                        string targetFile = sourceFile.Replace(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
                                         // The tooltip file is never overwritten, so an existing
                                         // user copy is kept. The match is case-sensitive.
-                                        if (!text7.Contains("GERMAN_TOOLTIPS.XML"))
+                                        if (!targetFile.Contains("GERMAN_TOOLTIPS.XML"))
                                         {
                                             // File.Copy without overwrite throws if the target
                                             // exists, so the old file is removed first.
-                                            if (File.Exists(text7))
+                                            if (File.Exists(targetFile))
                                             {
-                                                File.Delete(text7);
+                                                File.Delete(targetFile);
                                             }
-                                            File.Copy(text6, text7);
+                                            File.Copy(sourceFile, targetFile);
                                         }
                                     }
                                 }
