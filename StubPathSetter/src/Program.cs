@@ -132,13 +132,13 @@ namespace StubPathSetter
                                 string[] files2 = Directory.GetFiles(localFolder);
                                 for (int i = 0; i < files2.Length; i++)
                                 {
-                                    string text8 = files2[i];
+                                    string file = files2[i];
                                     // The match is case-sensitive. Files with a lowercase ".xml"
                                     // extension or other names remain, and that keeps the folder
                                     // from being deleted.
-                                    if (text8.Contains(".XML") && File.Exists(text8))
+                                    if (file.Contains(".XML") && File.Exists(file))
                                     {
-                                        File.Delete(text8);
+                                        File.Delete(file);
                                     }
                                 }
                                 // The folder is listed again after the deletions. It is removed
