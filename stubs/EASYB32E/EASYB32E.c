@@ -16,7 +16,7 @@
  *   EBEnumComPorts(ports, capacity)                           ports of the device file, returns the count
  * Status codes: -1 port not open, -23 no answer, -14 two devices on one address, -29 not an EBW64E,
  * -38 code not supported by the device, -44 value out of range (the stored value is handed back).
- * Codes and selectors are those of EASYBUSCommands.EBTransmitFunktion (design: BUS.md §2, Appendix A).
+ * Codes and selectors are those of EASYBUSCommands.EBTransmitFunktion.
  * EB3000 code 208 also keeps the two virtual channels v = 0..1 (write selector = read selector + 0x10000):
  *   0x1700+v       function number: 0 none, 1 difference of two channels; any other is refused with -44
  *   0x1800+8v+p    parameter p = 0..7 of the function, 0..0xFFFFF (20 bits)
