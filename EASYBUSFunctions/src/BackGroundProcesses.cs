@@ -162,7 +162,7 @@ namespace EASYBUSFunctions
                 {
                     Functions.SetAdditionalDelayTime(i16_AdditionalDelay);
                 }
-                short l_i16_Result = OpenPort(i16_ComPortNumber, 4800, i16_Converter);
+                short l_i16_Result = OpenPort(i16_ComPortNumber, (short)EasyBusBaseBand.BB4800, i16_Converter);
                 if (l_i16_Result < 0)
                 {
                     i16_Error = l_i16_Result;
@@ -281,7 +281,7 @@ namespace EASYBUSFunctions
             private void DoWork(object sender, DoWorkEventArgs e)
             {
                 BackgroundWorker l_Worker = (BackgroundWorker)sender;
-                short l_i16_Result = OpenPort(i16_ComPortNumber, 4800, i16_Converter);
+                short l_i16_Result = OpenPort(i16_ComPortNumber, (short)EasyBusBaseBand.BB4800, i16_Converter);
                 if (l_i16_Result < 0)
                 {
                     i16_Error = l_i16_Result;
