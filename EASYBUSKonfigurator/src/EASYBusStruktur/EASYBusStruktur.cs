@@ -513,11 +513,11 @@ namespace EASYBusStruktur
             _out_ListeDerNichtGefundenenIDNummern = null;
             if (Knoten.Length != 0)
             {
-                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, 4800, 1);
+                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, (short)EasyBusBaseBand.BB4800, 1);
             }
             else
             {
-                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, 4800, 6);
+                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, (short)EasyBusBaseBand.BB4800, 6);
             }
 
             try
@@ -572,11 +572,11 @@ namespace EASYBusStruktur
 
             if (Knoten.Length != 0)
             {
-                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, 4800, 1);
+                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, (short)EasyBusBaseBand.BB4800, 1);
             }
             else
             {
-                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, 4800, 6);
+                ret = EASYBUSFunctions.Functions.OpenCom(in_i16_ComPortNummer, (short)EasyBusBaseBand.BB4800, 6);
             }
             
             #endregion
