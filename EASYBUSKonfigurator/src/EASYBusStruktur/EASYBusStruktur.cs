@@ -488,7 +488,7 @@ namespace EASYBusStruktur
             //Repeater muss nach den anderen Modulen gesetzt werden.
             foreach (cl_EASYBusKnoten mEASYBusKnoten in Knoten)
             {
-                i16_Antwort = (short)mEASYBusKnoten.AlleRepeaterAdressenÜberEASYBusProgrammieren();
+                i16_Antwort = mEASYBusKnoten.AlleRepeaterAdressenÜberEASYBusProgrammieren();
             }
 
             //Module Daten
