@@ -557,11 +557,11 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
 	{
     // At most two ASCII bytes are sent, with the first character in the low byte. If there are any
     // other number of bytes, 0 is sent.
-    byte[] aui8_Adresse = NeedfulThings.Conversions.GetASCIIByteFromString(ref_str_HilfsAnzeige);
+    byte[] aui8_HilfsAnzeige = NeedfulThings.Conversions.GetASCIIByteFromString(ref_str_HilfsAnzeige);
     short s16_Fehler=0;
 	  int int_HilfsAnzeige = 0;
-	  if (aui8_Adresse.Length == 2) int_HilfsAnzeige = aui8_Adresse[0] | aui8_Adresse[1]<<8;
-	  if (aui8_Adresse.Length == 1) int_HilfsAnzeige = aui8_Adresse[0] | 0<<8;
+	  if (aui8_HilfsAnzeige.Length == 2) int_HilfsAnzeige = aui8_HilfsAnzeige[0] | aui8_HilfsAnzeige[1]<<8;
+	  if (aui8_HilfsAnzeige.Length == 1) int_HilfsAnzeige = aui8_HilfsAnzeige[0] | 0<<8;
 	  double dbl_Value = Convert.ToInt32(GerätespezifischeCodes.EB3000.ADR_SetzeKanalHilfsDisplayAndLED1 + param_ui16_KanalIndex);
 	  short s16_Erg = EASYBUSFunctions.Functions.Transmit(Convert.ToInt16(this.PhysikalischeAdresse), EBTransmitFunktion.ProduktspezifischeFunktionen, ref s16_Fehler, ref dbl_Value, ref int_HilfsAnzeige);
 	  if (s16_Erg >= (short)Fehlermeldungen.FelhlerCodes.Bereich.OK  )
