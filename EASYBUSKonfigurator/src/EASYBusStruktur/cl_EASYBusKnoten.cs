@@ -1116,7 +1116,7 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
     {
     	// The low and high words are stored separately. The combined value is built from them on
     	// demand as high<<16 | low.
-    	get {return (uint)(((uint)priv_ui16_SerienNummerHigh)<<16 | priv_ui16_SerienNummerLow);}
+    	get {return ((uint)priv_ui16_SerienNummerHigh)<<16 | priv_ui16_SerienNummerLow;}
     	set {priv_ui16_SerienNummerHigh = (ushort)(value>>16); priv_ui16_SerienNummerLow  = (ushort)(value & 0xFFFF); }
     }
     
