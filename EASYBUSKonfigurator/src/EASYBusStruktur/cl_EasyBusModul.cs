@@ -155,7 +155,7 @@ namespace EASYBusStruktur
                 // A missing attribute turns into 0 and does not count as an error. Text that
                 // cannot be parsed returns false and changes nothing, because all fields are
                 // assigned only after every attribute has been parsed.
-                double UInt32_Version = Convert.ToDouble(ref_XMLReader.GetAttribute("Version"));
+                double double_Version = Convert.ToDouble(ref_XMLReader.GetAttribute("Version"));
                 Int16 UInt16_KanalZahl = Convert.ToInt16(ref_XMLReader.GetAttribute("KanalZahl"));
                 UInt16 UInt16_Adresse = Convert.ToUInt16(ref_XMLReader.GetAttribute("Adresse"));
                 UInt16 UInt16_AnzeigeEinheit = Convert.ToUInt16(ref_XMLReader.GetAttribute("AnzeigeEinheit"));
@@ -168,7 +168,7 @@ namespace EASYBusStruktur
                 Adresse = UInt16_Adresse;
                 Bezeichner = string_Bezeichner;
                 AnzeigeEinheit = (Int16)UInt16_AnzeigeEinheit;
-                VersionsNummer = UInt32_Version;
+                VersionsNummer = double_Version;
 
                 return true;
             }
