@@ -156,7 +156,7 @@ namespace EASYBusStruktur
                 // cannot be parsed returns false and changes nothing, because all fields are
                 // assigned only after every attribute has been parsed.
                 double double_Version = Convert.ToDouble(ref_XMLReader.GetAttribute("Version"));
-                Int16 UInt16_KanalZahl = Convert.ToInt16(ref_XMLReader.GetAttribute("KanalZahl"));
+                Int16 Int16_KanalZahl = Convert.ToInt16(ref_XMLReader.GetAttribute("KanalZahl"));
                 UInt16 UInt16_Adresse = Convert.ToUInt16(ref_XMLReader.GetAttribute("Adresse"));
                 UInt16 UInt16_AnzeigeEinheit = Convert.ToUInt16(ref_XMLReader.GetAttribute("AnzeigeEinheit"));
                 string string_SerienNummer = ref_XMLReader.GetAttribute("Seriennummer");
@@ -164,7 +164,7 @@ namespace EASYBusStruktur
                 string string_Bezeichner = ref_XMLReader.GetAttribute("Bezeichner");
                 
                 SerienNummer = UInt32_SerienNummer;
-                KanalZahl = UInt16_KanalZahl;
+                KanalZahl = Int16_KanalZahl;
                 Adresse = UInt16_Adresse;
                 Bezeichner = string_Bezeichner;
                 AnzeigeEinheit = (Int16)UInt16_AnzeigeEinheit;
