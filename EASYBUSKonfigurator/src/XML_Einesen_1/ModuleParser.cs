@@ -458,8 +458,6 @@ namespace XML_Einesen_1
 
                     if (_reader.ReadToFollowing(FileInformation))
                     {
-                        bool isEmptyElement = _reader.IsEmptyElement;
-
                         _reader.ReadStartElement(FileInformation);
                         if (_reader.ReadToFollowing(ProgrammInformation))
                         {
