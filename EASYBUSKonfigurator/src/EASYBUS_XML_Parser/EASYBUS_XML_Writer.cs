@@ -579,10 +579,10 @@ namespace EASYBUS_XML_Parser
 						// Drops everything up to and including the first comma, leaving only the
 						// fractional digits; with "1,25" this keeps "25". If there is no comma,
 						// no digits are kept.
-						String sTmpFarkus = tmpString.Contains( "," ) ? tmpString.Remove( 0, 1 + tmpString.IndexOf( "," )) : "";
+						String sTmpNachkommastellen = tmpString.Contains( "," ) ? tmpString.Remove( 0, 1 + tmpString.IndexOf( "," )) : "";
 						// Ten to the power of the fractional digit count, so "25" gives 100 and
 						// "5" gives 10.
-						Int16 tmpFarkus = (Int16)(Math.Pow( 10, sTmpFarkus.Length ));
+						Int16 tmpFarkus = (Int16)(Math.Pow( 10, sTmpNachkommastellen.Length ));
 						// The version is read as an integer with its separator removed and then
 						// scaled back down: "1,25" becomes 125, and 125 / 100 gives 1.25. Values
 						// above the Int16 range make Convert throw.
