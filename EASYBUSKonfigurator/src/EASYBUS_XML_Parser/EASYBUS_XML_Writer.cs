@@ -582,12 +582,12 @@ namespace EASYBUS_XML_Parser
 						String sTmpNachkommastellen = tmpString.Contains( "," ) ? tmpString.Remove( 0, 1 + tmpString.IndexOf( "," )) : "";
 						// Ten to the power of the fractional digit count, so "25" gives 100 and
 						// "5" gives 10.
-						Int16 tmpFarkus = (Int16)(Math.Pow( 10, sTmpNachkommastellen.Length ));
+						Int16 tmpFaktor = (Int16)(Math.Pow( 10, sTmpNachkommastellen.Length ));
 						// The version is read as an integer with its separator removed and then
 						// scaled back down: "1,25" becomes 125, and 125 / 100 gives 1.25. Values
 						// above the Int16 range make Convert throw.
 						tmpCurrentEBUWVersion = Convert.ToInt16(tmpString.Replace( ",", "" ));
-						tmpCurrentEBUWVersion /= tmpFarkus;
+						tmpCurrentEBUWVersion /= tmpFaktor;
 						XmlReader.ReadEndElement();
 
 						XmlReader.ReadStartElement( "UMWANDLER_KEY" );
