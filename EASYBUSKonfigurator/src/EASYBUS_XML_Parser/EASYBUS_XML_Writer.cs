@@ -537,13 +537,13 @@ namespace EASYBUS_XML_Parser
 					XmlReader.ReadStartElement( "SCHNITTSTELLEN_INDEX" );
 					// The stored index is read only to move past it; the port's position comes
 					// from AddComPort and GetComPortIndex instead.
-					Int32 tmpi32 = XmlReader.ReadContentAsInt();				// wird nicht verwendet
+					XmlReader.ReadContentAsInt();				// wird nicht verwendet
 					XmlReader.ReadEndElement();
 
 					XmlReader.ReadStartElement( "SCHNITTSTELLEN_NUMMER" );
 					// The port number is read only to move past it and is overwritten without
 					// being used.
-					tmpi32 = XmlReader.ReadContentAsInt();
+					XmlReader.ReadContentAsInt();
 					XmlReader.ReadEndElement();
 
 					XmlReader.ReadStartElement( "SCHNITTSTELLEN_BAUDRATE" );
