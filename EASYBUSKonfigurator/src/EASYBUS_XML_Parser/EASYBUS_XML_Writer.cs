@@ -1357,9 +1357,7 @@ namespace EASYBUS_XML_Parser
 					String elementValue = tmpProgrammInformationStrings[i].Remove(0,
 						                 tmpProgrammInformationStrings[i].IndexOf( "\t" )+1 );
 
-					elementName = (tmpProgrammInformationStrings[i].Remove(
-						                  tmpProgrammInformationStrings[i].
-						                  IndexOf( "\t" ) ).Replace( ".dll", "" )).Replace( ".DLL", "" );
+					elementName = elementName.Replace( ".dll", "" ).Replace( ".DLL", "" );
 
 					param_XmlReader.ReadStartElement( elementName );
 					// The stored value is read only to move past it and is not compared with
