@@ -302,7 +302,7 @@ namespace EasybusKonfigurator
             AfterSelect += new TreeViewEventHandler(__AfterSelect);
             MouseUp += new MouseEventHandler(__MouseButtonRelease);
             MouseClick += new MouseEventHandler(__MouseButtonClick);
-            MouseDoubleClick += new MouseEventHandler(__MouseButtonfloatClick);
+            MouseDoubleClick += new MouseEventHandler(__MouseButtonDoubleClick);
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace EasybusKonfigurator
             AfterSelect -= new TreeViewEventHandler(__AfterSelect);
             MouseUp -= new MouseEventHandler(__MouseButtonRelease);
             MouseClick -= new MouseEventHandler(__MouseButtonClick);
-            MouseDoubleClick -= new MouseEventHandler(__MouseButtonfloatClick);
+            MouseDoubleClick -= new MouseEventHandler(__MouseButtonDoubleClick);
         }
 
         /// <summary>
@@ -1961,7 +1961,7 @@ namespace EasybusKonfigurator
         /// A left double click cancels the pending single click, so the following mouse-up does not
         /// report a selection.
         /// </summary>
-        private void __MouseButtonfloatClick(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void __MouseButtonDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
