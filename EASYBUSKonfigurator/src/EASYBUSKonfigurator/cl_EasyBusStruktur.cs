@@ -1612,8 +1612,7 @@ namespace EasybusKonfigurator
             if (Event != null)
             {
                 var e = new System.EventArgs();
-                object sender = new object();
-                sender = (int)_i32_IDNumber;
+                object sender = _i32_IDNumber;
                 Event(sender, e);
             }
         }
@@ -2000,10 +1999,9 @@ namespace EasybusKonfigurator
                     b_AlreadyRaisedEvent = false;
                     var x = System.Windows.Forms.Cursor.Position.X;
                     var y = System.Windows.Forms.Cursor.Position.Y;
-                    TreeNode tempNode = new TreeNode();
                     // The hit test uses the event's client coordinates. The screen coordinates x
                     // and y read above are not used.
-                    tempNode = GetNodeAt(e.X, e.Y);
+                    TreeNode tempNode = GetNodeAt(e.X, e.Y);
                     if (SelectedNode != null && tempNode == SelectedNode)
                     {
                         try
