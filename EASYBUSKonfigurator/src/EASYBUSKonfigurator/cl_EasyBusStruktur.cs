@@ -1932,7 +1932,6 @@ namespace EasybusKonfigurator
                 // leaves the previous Selected in place and stays silent.
                 if (b_Untergrenze && SelectedItemChanged != null)
                 {
-                    object sender1 = new object();
                     // For "EBB-OUT" and "GIA20EB" items, Device is set to the type name, so receivers
                     // can tell them apart from ordinary modules.
                     if (Selected.ItemType == "EBB-OUT" || Selected.ItemType == "GIA20EB")
@@ -1997,10 +1996,7 @@ namespace EasybusKonfigurator
                     // The latch is cleared before the check, so the AfterSelect fired by a new
                     // selection can still report it.
                     b_AlreadyRaisedEvent = false;
-                    var x = System.Windows.Forms.Cursor.Position.X;
-                    var y = System.Windows.Forms.Cursor.Position.Y;
-                    // The hit test uses the event's client coordinates. The screen coordinates x
-                    // and y read above are not used.
+                    // The hit test uses the event's client coordinates.
                     TreeNode tempNode = GetNodeAt(e.X, e.Y);
                     if (SelectedNode != null && tempNode == SelectedNode)
                     {
