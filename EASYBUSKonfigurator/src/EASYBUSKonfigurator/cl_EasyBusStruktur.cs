@@ -1273,8 +1273,7 @@ namespace EasybusKonfigurator
         {
             if (!this.InvokeRequired)
             {
-                StringToInvoke = ReplacementString;
-                return StringToInvoke;
+                return ReplacementString;
             }
             IAsyncResult AsyncResult = this.BeginInvoke(new ChangeStringInvoker(ChangeString), new object[] { StringToInvoke, ReplacementString });
             while (!AsyncResult.IsCompleted)
