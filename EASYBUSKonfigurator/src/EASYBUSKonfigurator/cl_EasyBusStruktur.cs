@@ -334,7 +334,7 @@ namespace EasybusKonfigurator
             // stack subscriptions.
             ReleaseEventHandlers();
             i16_ComPortCount = 0;
-            i = 0;
+            i32_Clicks = 0;
             // With the count just reset to zero, this creates an empty port array, which
             // AddComPort then grows one slot at a time.
             ComPorts = new cl_COMPort[i16_ComPortCount];
@@ -1953,7 +1953,7 @@ namespace EasybusKonfigurator
         }
 
         #region Clickevents
-        private int i;
+        private int i32_Clicks;
         /// <summary>
         /// A left double click cancels the pending single click, so the following mouse-up does not
         /// report a selection.
@@ -1967,11 +1967,11 @@ namespace EasybusKonfigurator
         }
 
         /// <summary>
-        /// e.Clicks is stored in the field i, which InitializeComponents resets to 0.
+        /// e.Clicks is stored in the field i32_Clicks, which InitializeComponents resets to 0.
         /// </summary>
         private void __MouseButtonClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            i = e.Clicks;
+            i32_Clicks = e.Clicks;
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 b_MouseButtonClicked = true;
