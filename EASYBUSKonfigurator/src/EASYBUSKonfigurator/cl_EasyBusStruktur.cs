@@ -1802,8 +1802,8 @@ namespace EasybusKonfigurator
                 string Node_Name = e.Node.Name;
                 // Holds whether a branch below has already filled Selected. Each later branch runs
                 // only while it is still false, so the checks below act in priority order.
-                bool b_Untergrenze = false;
-                if (!b_Untergrenze)
+                bool b_SelectedFilled = false;
+                if (!b_SelectedFilled)
                 {
                     try
                     {
@@ -1832,7 +1832,7 @@ namespace EasybusKonfigurator
                                 Selected.ItemType = "MODULE";
                             }
                             Selected.Device = "MODULE";
-                            b_Untergrenze = true;
+                            b_SelectedFilled = true;
                         }
                         else if (ComPorts[ComPortIndex].IsNodeAttached(BusID) >= 0)
                         {
@@ -1852,7 +1852,7 @@ namespace EasybusKonfigurator
                                 Selected.ItemType = "NODE";
                             }
                             Selected.Device = "NODE";
-                            b_Untergrenze = true;
+                            b_SelectedFilled = true;
                         }
                     }
                     catch
@@ -1867,16 +1867,16 @@ namespace EasybusKonfigurator
                             Selected.ItemAddress = -1;
                             Selected.ItemName = e.Node.Text;
                             Selected.ItemType = "HAUPTMODUL";
-                            b_Untergrenze = true;
+                            b_SelectedFilled = true;
                             Selected.Device = "HAUPTMODUL";
                         }
                         else
                         {
-                            b_Untergrenze = false;
+                            b_SelectedFilled = false;
                         }
                     }
                 }
-                if (!b_Untergrenze)
+                if (!b_SelectedFilled)
                 {
                     // Transformer nodes are keyed "<port>Transformer" in the build methods.
                     if (Node_Name.Contains("EBUW232") || Node_Name.Contains("Transformer"))
@@ -1887,11 +1887,11 @@ namespace EasybusKonfigurator
                         Selected.ItemAddress = -1;
                         Selected.ItemName = e.Node.Text;
                         Selected.ItemType = "EBUW";
-                        b_Untergrenze = true;
+                        b_SelectedFilled = true;
                         Selected.Device = "EBUW";
                     }
                 }
-                if (!b_Untergrenze)
+                if (!b_SelectedFilled)
                 {
                     // Converter nodes are keyed "<port>Converter". The converter's type is taken
                     // from the node's display text.
@@ -1911,12 +1911,12 @@ namespace EasybusKonfigurator
                         }
                         Selected.Device = "EBW";
                         Selected.ItemType = e.Node.Text;
-                        b_Untergrenze = true;
+                        b_SelectedFilled = true;
                     }
                 }
                 // The COM check comes last because transformer and converter keys also contain
                 // "COM", and those must be matched first.
-                if (!b_Untergrenze && Node_Name.Contains("COM"))
+                if (!b_SelectedFilled && Node_Name.Contains("COM"))
                 {
                     Selected = new cl_SelectedItem();
                     Selected.ItemIndex = -1;
@@ -1925,11 +1925,11 @@ namespace EasybusKonfigurator
                     Selected.ItemName = Node_Name;
                     Selected.ItemType = "COM";
                     Selected.Device = "COM";
-                    b_Untergrenze = true;
+                    b_SelectedFilled = true;
                 }
                 // The event is raised only when some branch classified the node. An unknown key
                 // leaves the previous Selected in place and stays silent.
-                if (b_Untergrenze && SelectedItemChanged != null)
+                if (b_SelectedFilled && SelectedItemChanged != null)
                 {
                     // For "EBB-OUT" and "GIA20EB" items, Device is set to the type name, so receivers
                     // can tell them apart from ordinary modules.
