@@ -533,7 +533,7 @@ namespace EasybusKonfigurator
             // 6. The number 6 is passed as given.
             ComPorts[i16_ComPortCount].Number = (short)param_i16_ComPortNumber;
             ComPorts[i16_ComPortCount].Name = "COM" + param_i16_ComPortNumber.ToString();
-            ComPorts[i16_ComPortCount].BaudRate = 4800;
+            ComPorts[i16_ComPortCount].BaudRate = (short)EasyBusBaseBand.BB4800;
             ComPorts[i16_ComPortCount].ChangeConverter((short)6);
             // Name changes reported by the port update the matching tree node through
             // OnModuleChangedName.
