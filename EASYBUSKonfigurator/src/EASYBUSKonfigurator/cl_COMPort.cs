@@ -1770,7 +1770,7 @@ namespace EasybusKonfigurator
             SysInitFinished.Set();
         }
 
-        private void SysInitInBackground_efwsefRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void SysInitInBackground_ReleaseRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             SysInitInBackground.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(SysInitInBackground_RunWorkerCompleted);
         }
