@@ -40,12 +40,9 @@ namespace EasybusKonfigurator
 
         private void RaiseProgressEvent(EventHandler e, cl_SystemProgress param_sp_Progress)
         {
-            object o = new object();
-            o = param_sp_Progress;
-
             if (e != null)
             {
-                e(o, null);
+                e(param_sp_Progress, null);
             }
         }
         #endregion
@@ -1764,9 +1761,7 @@ namespace EasybusKonfigurator
             short Ret = EASYBUSFunctions.Functions.Sysinit(255);
             CloseCom();
             // The bus result is handed back through e.Result. The public method always returns 0.
-            object o = new object();
-            o = (object)Ret;
-            e.Result = o;
+            e.Result = Ret;
             SysInitFinished.Set();
         }
 
@@ -3185,8 +3180,7 @@ namespace EasybusKonfigurator
             // missing address.
             for (; i < 239 && AddressNotAttached < AdressNotAttachedLimit; i++)
             {
-                Int32 NewID = new Int32();
-                NewID = Functions.GetIDNumber(i);
+                Int32 NewID = Functions.GetIDNumber(i);
                 if (NewID >= 0)
                 {
                     Progress_Update(sRes2 + " " + Conversions.GetIDNumberAsString(NewID) + " " + sRes +
@@ -3261,11 +3255,10 @@ namespace EasybusKonfigurator
             while (Index < 14)
             {
                 Index++;
-                Int32 NewID = new Int32();
                 // Here the node address is Index + 507. Index is incremented before use, so the
                 // first probe goes to 508 and the loop stops after 521. The ScanForNodes
                 // background worker uses a different formula.
-                NewID = Functions.GetIDNumber((short)(Index + 507));
+                Int32 NewID = Functions.GetIDNumber((short)(Index + 507));
                 if (NewID >= 0)
                 {   
                     Progress_Update(sRes2 + " " + Conversions.GetIDNumberAsString(NewID) + " " + sRes + 
@@ -3769,8 +3762,7 @@ namespace EasybusKonfigurator
                              * das interessierende Modul wurde gefunden, Ebene wird nachgetragen
                              * und nicht weiter bearbeitet.  */
 
-                            int forID = 0;
-                            forID = EASYBUSFunctions.Functions.GetIDNumber(Addr);                            
+                            int forID = EASYBUSFunctions.Functions.GetIDNumber(Addr);                            
                             if (forID != -23)
                             {
                                 Progress_Update(sRes + " ID:" + Conversions.GetIDNumberAsString(Modules[ArrayPosition].ID_Number), (Int16)(i / ModuleCount * 100));
@@ -4856,11 +4848,10 @@ namespace EasybusKonfigurator
                     System.Threading.Thread.Sleep(500);
                     for (; AddressIndex < 14; AddressIndex++)
                     {
-                        Int32 NewID = new Int32();
                         // The node address is 252 + ((index + 1) << 8). Index 0 gives 508, index 1
                         // gives 764, and index 13 gives 3836. The same value is reported and
                         // stored as the node address.
-                        NewID = EASYBUSFunctions.Functions.GetIDNumber((Int16)(252 + ((AddressIndex + 1) << 8)));
+                        Int32 NewID = EASYBUSFunctions.Functions.GetIDNumber((Int16)(252 + ((AddressIndex + 1) << 8)));
                         if (NewID >= 0)
                         {
                             AddressCounter++;
