@@ -2206,7 +2206,7 @@ namespace EasybusKonfigurator
             // -9999 stays in the output unless the read succeeds.
             DecimalPointPosition = -9999;
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 short Adresse = Modules[ModuleIndex].Address;
@@ -2312,7 +2312,7 @@ namespace EasybusKonfigurator
                 DecimalPointPosition = (short)(4 - DecimalPointPosition);
 
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 short Adresse = Modules[ModuleIndex].Address;
@@ -2398,7 +2398,7 @@ namespace EasybusKonfigurator
         private short __SetModuleMaxMeasurment(int param_i32_IDNumber)
         {
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 short Adresse = Modules[ModuleIndex].Address;
@@ -2440,7 +2440,7 @@ namespace EasybusKonfigurator
         private short __SetModuleMinMeasurment(int param_i32_IDNumber)
         {
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 short Adresse = Modules[ModuleIndex].Address;
@@ -2618,7 +2618,7 @@ namespace EasybusKonfigurator
         private short __SetModuleVersion(int param_i32_IDNumber)
         {
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 short Adresse = Modules[ModuleIndex].Address;
@@ -2649,7 +2649,7 @@ namespace EasybusKonfigurator
         {
             param_str_DisplayString = "";
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 short i16_Adresse = Modules[ModuleIndex].Address;
@@ -2701,7 +2701,7 @@ namespace EasybusKonfigurator
         {
             param_str_MeasuringUnit = "";
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 short Adresse = Modules[ModuleIndex].Address;
@@ -2753,7 +2753,7 @@ namespace EasybusKonfigurator
         {
             param_str_ModuleType = "";
             short ret = -1;
-            short ModuleIndex = (short)IsModuleAttached(param_i32_IDNumber);
+            short ModuleIndex = IsModuleAttached(param_i32_IDNumber);
             if (ModuleIndex >= 0)
             {
                 param_str_ModuleType = Modules[ModuleIndex].ModuleType;
@@ -3919,8 +3919,8 @@ namespace EasybusKonfigurator
                                 }
                                 else
                                 {
-                                    sRes = "EB2000 MC Version " + ((Int16)((double)(dbl_dummy) / 10)).ToString()
-                                                      + "." + ((Int16)((double)(dbl_dummy) - ((Int16)((double)(dbl_dummy) / 10) * 10))).ToString();
+                                    sRes = "EB2000 MC Version " + ((Int16)(dbl_dummy / 10)).ToString()
+                                                      + "." + ((Int16)(dbl_dummy - ((Int16)(dbl_dummy / 10) * 10))).ToString();
 
                                     Rest_Prog_AH = true;
                                     Rest_Prog_AL = true;
@@ -4090,7 +4090,7 @@ namespace EasybusKonfigurator
                             // Status is reused as the bus address, counting from 1 up to
                             // ModuleCount inclusive. Each module found is reset after its ID is
                             // read.
-                            for (Status = 1; (Int16)Status <= ModuleCount; Status++)
+                            for (Status = 1; Status <= ModuleCount; Status++)
                             {
                                 TransmitResult = Functions.Transmit(Status, EBTransmitFunktion.EB_GetID, ref ret, ref dbl_dummy, ref Integer);
 
@@ -4294,7 +4294,7 @@ namespace EasybusKonfigurator
 
                             /* Kanal füllung mit Daten stattfinden. */
                             int channel = 1;
-                            for (Int16 i = 0; i < (Int16)ModuleCount; i++)
+                            for (Int16 i = 0; i < ModuleCount; i++)
                             {                                
                                 TransmitResult = Functions.Transmit((Int16)(i + 1), (short)EBTransmitFunktion.EB_GetID, ref ret, ref dbl_dummy, ref Integer);
                                 // A result of -26 gets exactly one retry, after four 50 ms pauses
@@ -4855,7 +4855,7 @@ namespace EasybusKonfigurator
                         if (NewID >= 0)
                         {
                             AddressCounter++;
-                            e.Result = (Int16)(AddressCounter);
+                            e.Result = AddressCounter;
                             bgw.ReportProgress(0, new ModuleFound(NewID, (Int16)(252 + ((AddressIndex + 1) << 8))));                            
                         }
                         else
@@ -4899,7 +4899,7 @@ namespace EasybusKonfigurator
                         // -23 is only the starting value. If it is still set, the number of nodes
                         // found is returned instead.
                         if (Convert.ToInt16(e.Result) == -23)
-                            e.Result = (Int16)AddressCounter;
+                            e.Result = AddressCounter;
 
                     }
                     catch (Exception)
@@ -5106,14 +5106,14 @@ namespace EasybusKonfigurator
                     {
                         Progress_Update(sRes + " " + Conversions.GetIDNumberAsString(
                                                                 (e.UserState as ModuleFound).ID) + " (" + sRes2 + " " +
-                                                                ((Int16)((e.UserState as ModuleFound).Address)).ToString() +
+                                                                (e.UserState as ModuleFound).Address.ToString() +
                                                                 ")", 3);
                         AddModule((e.UserState as ModuleFound).ID, (e.UserState as ModuleFound).Address);
                     }
                     else
                     {
                         Progress_Update(sRes + " --- ----- (" + sRes2 + " " +
-                            ((Int16)((e.UserState as ModuleFound).Address)).ToString() +
+                            (e.UserState as ModuleFound).Address.ToString() +
                             ")", 3);
                     }
                 }
