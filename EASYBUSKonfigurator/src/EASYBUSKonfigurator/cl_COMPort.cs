@@ -3042,7 +3042,7 @@ namespace EasybusKonfigurator
                 int integer = 0;
                 // The float carries a command offset plus the channel number. Offset 0x1000 reads
                 // the channel, so channel 3 gives 4099.
-                double Float = 0x1000 + param_i16_ChannelNumber;
+                double Float = GerätespezifischeCodes.EB3000.ADR_LeseAdresseKanal1 + param_i16_ChannelNumber;
 
                 short Error = OpenCom();
                 short KnotenIndex = IsNodeAttached(param_i32_IDNumber);
@@ -3093,7 +3093,7 @@ namespace EasybusKonfigurator
                 int integer = ref_param_AddressOfAttachedModule;
                 // Offset 0x11000 writes the channel. The same channel is then read back with
                 // 0x1000 to confirm the address.
-                double Float = 0x11000 + param_i16_ChannelNumber;
+                double Float = GerätespezifischeCodes.EB3000.ADR_SetzeAdresseKanal1 + param_i16_ChannelNumber;
 
                 // The port is not opened in this method, so the caller must have it open.
                 short Error = -61;
@@ -3110,7 +3110,7 @@ namespace EasybusKonfigurator
                         {
                             priority = 0;
                             integer = ref_param_AddressOfAttachedModule;
-                            Float = 0x1000 + param_i16_ChannelNumber;
+                            Float = GerätespezifischeCodes.EB3000.ADR_LeseAdresseKanal1 + param_i16_ChannelNumber;
 
                             Error = Functions.Transmit(KnotenAdresse, EBTransmitFunktion.EB_208,
                                                        ref priority, ref Float, ref integer);
