@@ -2807,9 +2807,9 @@ namespace EasybusKonfigurator
                     for (short i = 0; i <= Anzahl; i++)
                     {
                         int Module_ID = Conversions.GetFollowingIDNumber(ID, i);
-                        short Module_Address = IsModuleAttached(Module_ID);
-                        Adresse = Modules[Module_Address].Address;
-                        Modules[Module_Address].NeedsRefresh = true;
+                        short Module_Index = IsModuleAttached(Module_ID);
+                        Adresse = Modules[Module_Index].Address;
+                        Modules[Module_Index].NeedsRefresh = true;
                     }
                 }
             }
