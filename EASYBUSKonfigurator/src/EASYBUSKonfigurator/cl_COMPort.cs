@@ -3668,10 +3668,10 @@ namespace EasybusKonfigurator
                     /* I) Falls das Modul immer noch auf der Ebene 1 liegt, haben wir ein EASYBUS-Subsystem gefunden!*/
                     Int16 ModulAdresse = (Int16)(i + 1);
                     int ModulNummer = Modules[i].ID_Number;
-                    short AnzahlAsTunneltrick = IsModuleAttached(ModulNummer);
-                    if (!Modules[AnzahlAsTunneltrick].IsMainLevel &&
-                        !Modules[AnzahlAsTunneltrick].IsKnotenMember &&
-                        ModulAdresse == Modules[AnzahlAsTunneltrick].Address)
+                    short ModulIndex = IsModuleAttached(ModulNummer);
+                    if (!Modules[ModulIndex].IsMainLevel &&
+                        !Modules[ModulIndex].IsKnotenMember &&
+                        ModulAdresse == Modules[ModulIndex].Address)
                     {
                         /* Hiermit stellen wir fest, ob das zu testende Modul überhaupt noch vorhanden ist                   
                          * das interessierende Modul wurde gefunden, Ebene wird nachgetragen
@@ -3679,13 +3679,13 @@ namespace EasybusKonfigurator
 
                         if(EASYBUSFunctions.Functions.GetIDNumber(ModulAdresse) != -23)
                         {
-                            Progress_Update(sRes + " ID:" + Conversions.GetIDNumberAsString(Modules[AnzahlAsTunneltrick].ID_Number), (Int16)(i / ModuleCount * 100));
+                            Progress_Update(sRes + " ID:" + Conversions.GetIDNumberAsString(Modules[ModulIndex].ID_Number), (Int16)(i / ModuleCount * 100));
                             Application.DoEvents();
 
-                            Modules[AnzahlAsTunneltrick].IsKnotenMember = false;
-                            Modules[AnzahlAsTunneltrick].IsContainer = false;
-                            Modules[AnzahlAsTunneltrick].IsContainerMember = false;
-                            Modules[AnzahlAsTunneltrick].IsMainLevel = true;                            
+                            Modules[ModulIndex].IsKnotenMember = false;
+                            Modules[ModulIndex].IsContainer = false;
+                            Modules[ModulIndex].IsContainerMember = false;
+                            Modules[ModulIndex].IsMainLevel = true;                            
                         }
                         ret = 0;
                     }
