@@ -2105,10 +2105,10 @@ namespace EasybusKonfigurator
             short Index = IsModuleAttached(param_i32_IDNumber);
             if (Index >= 0)
             {                
-                short param_i32_MeasurmentValue;
-                Modules[Index].GetDisplayMeasurementUnit(out param_i32_MeasurmentValue);
+                short i16_MeasurmentValue;
+                Modules[Index].GetDisplayMeasurementUnit(out i16_MeasurmentValue);
                 CloseCom();
-                DisplayUnit = Functions.GetMeasurmentString(param_i32_MeasurmentValue, ecs_Language);
+                DisplayUnit = Functions.GetMeasurmentString(i16_MeasurmentValue, ecs_Language);
                 return ret;
             }
             CloseCom();
