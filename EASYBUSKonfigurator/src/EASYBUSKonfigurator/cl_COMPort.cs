@@ -5261,7 +5261,7 @@ namespace EasybusKonfigurator
                     _b_ProcessFinished = false;
                     if (CloseCom != null && OpenCom != null && AddModule != null)
                         bgw.RunWorkerAsync(param_b_BreakAfterAddressHadNotRespond);
-                    evh_ProgressFinished += new EventHandler(ScanForNodes_evh_ProgressFinished);
+                    evh_ProgressFinished += new EventHandler(ScanForModules_evh_ProgressFinished);
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(10);
 
@@ -5272,9 +5272,9 @@ namespace EasybusKonfigurator
                 /// </summary>
                 /// <param name="sender"></param>
                 /// <param name="e"></param>
-                private void ScanForNodes_evh_ProgressFinished(object sender, EventArgs e)
+                private void ScanForModules_evh_ProgressFinished(object sender, EventArgs e)
                 {
-                    evh_ProgressFinished -= new EventHandler(ScanForNodes_evh_ProgressFinished);
+                    evh_ProgressFinished -= new EventHandler(ScanForModules_evh_ProgressFinished);
                     Modules = Convert.ToInt16(sender);
                 }
 
