@@ -62,10 +62,10 @@ namespace EasybusKonfigurator
         }
 
 
-        private void Progress_Update(string param_str_ProgressText, short param_str_ProgressPercentage)
+        private void Progress_Update(string param_str_ProgressText, short param_i16_ProgressPercentage)
         {
             SystemProgress.Text = param_str_ProgressText;
-            SystemProgress.Percentage = param_str_ProgressPercentage;
+            SystemProgress.Percentage = param_i16_ProgressPercentage;
             RaiseProgressEvent(evh_UpdateLongRunningProgress, SystemProgress);
 
             Application.DoEvents();
@@ -4714,7 +4714,7 @@ namespace EasybusKonfigurator
                 public dlg_CloseCom SetCloseCom { set { CloseCom = value; } }
 
                 /* Darstellung des Prozessfortschritts */
-                public delegate void dlg_Progress_Update(string param_str_ProgressText, Int16 param_str_ProgressPercentage);
+                public delegate void dlg_Progress_Update(string param_str_ProgressText, Int16 param_i16_ProgressPercentage);
                 private dlg_Progress_Update Progress_Update;
                 public dlg_Progress_Update SetProgress_Update { set { Progress_Update = value; } }
 
@@ -5005,7 +5005,7 @@ namespace EasybusKonfigurator
                 public dlg_CloseCom SetCloseCom { set { CloseCom = value; } }
 
                 /* Darstellung des Prozessfortschritts */
-                public delegate void dlg_Progress_Update(string param_str_ProgressText, Int16 param_str_ProgressPercentage);
+                public delegate void dlg_Progress_Update(string param_str_ProgressText, Int16 param_i16_ProgressPercentage);
                 private dlg_Progress_Update Progress_Update;
                 public dlg_Progress_Update SetProgress_Update { set { Progress_Update = value; } }
 
