@@ -135,7 +135,7 @@ namespace EasybusKonfigurator
         {
             str_Name = "";
             IsInUse = false;
-            BaudRate = 4800;
+            BaudRate = (short)EasyBusBaseBand.BB4800;
             InitializeClasses();
         }
         /// <summary>
@@ -145,7 +145,7 @@ namespace EasybusKonfigurator
         public cl_COMPort(string param_str_Name)
         {
             Name = param_str_Name;
-            BaudRate = 4800;
+            BaudRate = (short)EasyBusBaseBand.BB4800;
             IsInUse = false;
             InitializeClasses();
         }
@@ -180,7 +180,7 @@ namespace EasybusKonfigurator
         public cl_COMPort(Int16 param_i16_Number)
         {
             Number = param_i16_Number;
-            BaudRate = 4800;
+            BaudRate = (short)EasyBusBaseBand.BB4800;
             IsInUse = false;
             InitializeClasses();
         }
@@ -346,14 +346,14 @@ namespace EasybusKonfigurator
             set
             {
                 // The bus only runs at 4800 baud, so any other value is forced to 4800.
-                if (value == 4800)
+                if (value == (short)EasyBusBaseBand.BB4800)
                 {
                     i16_BaudRate = value;
                 }
                 else
                 {
-                    i16_BaudRate = 4800;
-                    value = 4800;
+                    i16_BaudRate = (short)EasyBusBaseBand.BB4800;
+                    value = (short)EasyBusBaseBand.BB4800;
                 }
             }
         }
