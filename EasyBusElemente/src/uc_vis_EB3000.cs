@@ -311,7 +311,7 @@ namespace EasyBusElemente {
         }
 
         /// <summary>
-        /// Menu option (J9): a channel that already shows a module takes another one only when this is set.
+        /// Menu option: a channel that already shows a module takes another one only when this is set.
         /// </summary>
         public bool AutomaticallyOverwriteAttachedModule {
             get { return b_AutomaticallyOverwriteAttachedModule; }
@@ -319,7 +319,7 @@ namespace EasyBusElemente {
         }
 
         /// <summary>
-        /// Menu option (J9): before another module replaces the one of a channel the user is asked.
+        /// Menu option: before another module replaces the one of a channel the user is asked.
         /// </summary>
         public bool AskWhenOverwritingAttachedModule {
             get { return b_AskWhenOverwritingAttachedModule; }
@@ -327,7 +327,7 @@ namespace EasyBusElemente {
         }
 
         /// <summary>
-        /// Menu option (J9): removing the module from a channel also sets the channel's display time to 0.
+        /// Menu option: removing the module from a channel also sets the channel's display time to 0.
         /// </summary>
         public bool DeleteDisplayTimeWhenDeletingModule {
             get { return b_DeleteDisplayTimeWhenDeletingModule; }
