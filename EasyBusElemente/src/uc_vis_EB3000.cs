@@ -541,7 +541,7 @@ namespace EasyBusElemente {
                 return;
             Int32 i32_ModuleIDNumber = priv_EB3000.Channels[i16_Channel].ModuleID;
             // 255 tells Form1 that a module is removed
-            RaiseEvent(evh_AddedModuleToChannel, new object[] { (short)i16_NoChannel, EASYBUSFunctions.Conversions.GetIDNumberAsString(i32_ModuleIDNumber) });
+            RaiseEvent(evh_AddedModuleToChannel, new object[] { i16_NoChannel, EASYBUSFunctions.Conversions.GetIDNumberAsString(i32_ModuleIDNumber) });
             OpenCom();
             i16_Error = priv_EB3000.DeleteModuleFromChannel(i32_ModuleIDNumber, i16_Channel);
             if (i16_Error >= 0 && DeleteDisplayTimeWhenDeletingModule) {
