@@ -812,10 +812,10 @@ namespace EasyBusElemente
             // The argument array is: first, second, the handler that was raised, then null.
             object[] args =
                 {
-                        (object)FirstParameter,
-                        (object)SecondParameter,
-                        (object)e,
-                        (object)(object)null
+                        FirstParameter,
+                        SecondParameter,
+                        e,
+                        null
                     };
 
             EventHandler TheEvent = e;
@@ -928,7 +928,7 @@ namespace EasyBusElemente
         private void da_Modul_KeyDown(object sender, KeyEventArgs e)
         {
             // Enter writes the count; the text must convert to an Int16.
-            if (e.KeyValue == (Int32)13)
+            if (e.KeyValue == 13)
                 HighestAddress = Convert.ToInt16(da_Modul.Text);
 
         }
