@@ -563,7 +563,6 @@ namespace EasyBusElemente
 
         private void RaiseEvent(EventHandler e, string param_str_ValueToSend, string param_str_ActorName)
         {
-            object obj = new object();
             // Argument order: ID string, raw value, empty, actor name, "EBUW232A". While the ID
             // label still holds a '%' placeholder, the value must be numeric, because it is parsed
             // to format the ID.
@@ -575,7 +574,6 @@ namespace EasyBusElemente
                         param_str_ActorName,
                         "EBUW232A"
                     };
-            obj = args;
 
             EventHandler TheEvent = e;
 
@@ -584,7 +582,7 @@ namespace EasyBusElemente
             {
                 // Subscribers get the argument array as the sender and null EventArgs. DoEvents
                 // lets queued UI messages run before returning.
-                TheEvent(obj, null);
+                TheEvent(args, null);
                 Application.DoEvents();
             }
         }
@@ -808,7 +806,6 @@ namespace EasyBusElemente
 
         private void RaiseEvent(EventHandler e, object FirstParameter, object SecondParameter)
         {
-            object obj = new object();
             // The argument array is: first, second, the handler that was raised, then null.
             object[] args =
                 {
@@ -823,8 +820,7 @@ namespace EasyBusElemente
             //Raise the event!        
             if (TheEvent != null)
             {
-                obj = args;
-                TheEvent(obj, null);
+                TheEvent(args, null);
                 Application.DoEvents();
             }
         }
@@ -836,7 +832,6 @@ namespace EasyBusElemente
         /// </summary>
         private void ModuleAddressChanged()
         {
-            object ob = new object();
             object[] args =
             {
                 Modul.ID_Number,
@@ -844,14 +839,13 @@ namespace EasyBusElemente
                 da_Address.Text,
                 this.Name
             };
-            ob = args;
 
             EventHandler TheEvent = ev_ModuleAddressChanged;
 
             //Raise the event!        
             if (TheEvent != null)
             {
-                TheEvent(ob, null);
+                TheEvent(args, null);
                 Application.DoEvents();
             }
             // Leave is unhooked while the text is reset, so the reset cannot raise the event a
