@@ -191,7 +191,7 @@ namespace EasyBusElemente {
                         tlp_Relays.Dispose();
                         InitializeComponents();
                         tlp_Relays.ColumnCount = 3;
-                        float fl2_Relativ2 = (float)(100f / tlp_Relays.ColumnCount);
+                        float fl2_Relativ2 = 100f / tlp_Relays.ColumnCount;
                         for(short j = 0; j < tlp_Relays.ColumnCount; j++) {
                             tlp_ModuleInformation.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, fl2_Relativ2));
                         }
@@ -199,7 +199,7 @@ namespace EasyBusElemente {
                         // Row 0 holds the captions and rows 1 to RelaisAnzahl hold the relays. For
                         // example, 4 relays give 6 rows.
                         tlp_Relays.RowCount = (RelaisAnzahl + 2);
-                        float fl1_Relativ = (float)(100f / (float)(RelaisAnzahl + 2));
+                        float fl1_Relativ = 100f / (RelaisAnzahl + 2);
                         for(short j = 0; j < RelaisAnzahl; j++) {
                             tlp_ModuleInformation.RowStyles.Add(new RowStyle(SizeType.Percent, fl1_Relativ));
                         }
