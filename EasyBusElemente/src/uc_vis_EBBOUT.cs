@@ -693,15 +693,13 @@ namespace EasyBusElemente {
         /// </summary>
         /// <param name="e">Das Ereignis, welches gefeuert werden soll</param>
         private void RaiseEvent(EventHandler e, Object FirstParameter, Object SecondParameter) {
-            Object evargs = new Object();
             // Subscribers receive an object array of both parameters, the handler itself and null
             // as sender, with null event arguments.
             Object[] evArgsArray = new Object[] { FirstParameter, SecondParameter, e, null };
 
             EventHandler temp = e;
             if(temp != null) {
-                evargs = evArgsArray;
-                temp(evargs, null);
+                temp(evArgsArray, null);
                 // Pending window messages are processed before the caller continues.
                 Application.DoEvents();
             }
@@ -711,7 +709,6 @@ namespace EasyBusElemente {
         /// Methode zur Auslösung des Ereignisses, wenn sich die Adresse geändert hat
         /// </summary>
         private void ModuleAddressChanged() {
-            object oParameter = new object();
             object[] oParameters = new object[4];
             // The sender is an array of ID number, current address, entered address text and
             // control name, and the event arguments are null. Subscribers must cast the sender to
@@ -720,10 +717,9 @@ namespace EasyBusElemente {
             oParameters[1] = Modul.Address;
             oParameters[2] = da_Address.Text;
             oParameters[3] = this.Name;
-            oParameter = oParameters;
             EventHandler eh_Temp = ev_ModuleAddressChanged;
             if(eh_Temp != null) {
-                eh_Temp(oParameter, null);
+                eh_Temp(oParameters, null);
                 Application.DoEvents();
             }
             // Leave is detached while the text is reset, so restoring the displayed address does
