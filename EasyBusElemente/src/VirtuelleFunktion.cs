@@ -31,10 +31,9 @@ namespace EasyBusElemente
         private void RaiseEvent(EventHandler e)  // <-- Raise the Event and return the current class instance to the parent <--
         {
 
-            Object sender = new Object();
             // Handlers receive the group box caption string as sender, not this control, and null
             // EventArgs.
-            sender = this.gb_VirtualChannel.Text;
+            Object sender = this.gb_VirtualChannel.Text;
             
             EventHandler work = e;
             if (work != null)
