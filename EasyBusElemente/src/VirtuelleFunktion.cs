@@ -426,7 +426,7 @@ namespace EasyBusElemente
             }
             for (short i = 0; i < this.vch_FileHeader.vcp_Parameter.Length; i++)
             {
-                vch_FileHeader.vcp_Parameter[i].Value = (object)ParameterInputBoxes[i].Value;
+                vch_FileHeader.vcp_Parameter[i].Value = ParameterInputBoxes[i].Value;
             }
 
             this.RaiseEvent(this.ev_ProgrammChannelFunction);
