@@ -178,7 +178,7 @@ namespace EasyBusElemente
             // value outside -32768 to 32767.
             if (this.Module.AlarmDelay.Value != this.da_AlarmDelay.Value)
             {
-                this.Module.AlarmDelay.Value = (short)Convert.ToInt16(this.da_AlarmDelay.Value);
+                this.Module.AlarmDelay.Value = Convert.ToInt16(this.da_AlarmDelay.Value);
                 this.Error = this.OpenCom();
                 if (this.Error >= 0)
                 {
