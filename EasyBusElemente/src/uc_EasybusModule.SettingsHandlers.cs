@@ -389,8 +389,7 @@ namespace EasyBusElemente
             // re-enter this handler.
             this.cb_DoNotInterruptActiveLogger.CheckStateChanged -= this.cb_DoNotInterruptActiveLogger_CheckStateChanged;
 
-            bool test = this.cb_DoNotInterruptActiveLogger.Checked;
-            this.Module.DoNotInterruptActiveLogger.Value = test;
+            this.Module.DoNotInterruptActiveLogger.Value = this.cb_DoNotInterruptActiveLogger.Checked;
             Int16 ErrorCode = this.Error = this.OpenCom();
             if (this.Error >= 0)
             {
