@@ -700,7 +700,7 @@ namespace EasyBusElemente
             }
             // Unit_short is reused here to hold the measuring kind code from GetMeasurement.
             cb_DisplayMeasuringKind.Visible = (Module.GetMeasurement(out Unit_short) < 0) ? false : true;
-            cb_DisplayMeasuringKind.SelectedItem = Functions.GetMeasurmentString((Int16)Unit_short,_u_Language); 
+            cb_DisplayMeasuringKind.SelectedItem = Functions.GetMeasurmentString(Unit_short,_u_Language); 
 
             return CloseCom();
 
