@@ -18,7 +18,7 @@ namespace EASYBUSModule
 
         void InitializeComponents()
         {
-            Lesefunktion = (EBTransmitFunktion)254;
+            Lesefunktion = EBTransmitFunktion.EB_Version_US;
             IsWriteable = false;
             // Writing is disabled from the start, so a read never triggers SetValueViaEasyBus.
             IsWritten = true;
