@@ -1150,7 +1150,7 @@ namespace EASYBUSModule
                             IsContainer = true;
                             IsContainerMember = false;
                             //Attatch all following modules; they will be handled after this one;
-                            for (short i = 1; i < (Int32)Response; i++)
+                            for (short i = 1; i < Response; i++)
                             {
                                 AttatchModule(Conversions.GetFollowingIDNumber(ID_Number, i));
                             }
