@@ -1387,7 +1387,6 @@ namespace EASYBUSModule
                 {
                     // The display time starts at 0 rather than null, so Value reads 0 instead of
                     // -9999 before the first read.
-                    this.o_Value = new object();
                     this.o_Value = 0;
                 }
 
