@@ -1225,8 +1225,7 @@ namespace EASYBUSModule
 
                         }
                     }
-                    Int16 i16_Error = Functions.EB3000SetChannelAuxDisplay(i16_Address, i16_ChannelNumber, ref str_AuxDisplay);
-                    return i16_Error;
+                    return Functions.EB3000SetChannelAuxDisplay(i16_Address, i16_ChannelNumber, ref str_AuxDisplay);
                 }
                 #endregion
 
@@ -1331,8 +1330,7 @@ namespace EASYBUSModule
 
                         }
                     }
-                    Int16 i16_Error = Functions.EB3000SetChannelTimeOut(i16_Address, i16_ChannelNumber, ref d_TimeOut);
-                    return i16_Error;
+                    return Functions.EB3000SetChannelTimeOut(i16_Address, i16_ChannelNumber, ref d_TimeOut);
                 }
                 #endregion
 
@@ -1440,8 +1438,7 @@ namespace EASYBUSModule
 
                         }
                     }
-                    Int16 i16_Error = Functions.EB3000SetChannelDisplayTime(i16_Address, i16_ChannelNumber, ref d_DisplayTime);
-                    return i16_Error;
+                    return Functions.EB3000SetChannelDisplayTime(i16_Address, i16_ChannelNumber, ref d_DisplayTime);
                 }
                 #endregion
 
