@@ -2752,9 +2752,9 @@ namespace EASYBUSModule
 
               // Progress over a span of 60 codes. For example, after the first pair the code is
               // 132, giving (2 / 60) * 100 = 3 percent, and it reaches 100 at 190.
-              Int32 i32_Fortschritt = (Int32)(((Double)(_dbl_FloatValue - 130d) / 60d) * 100);
+              Int32 i32_Fortschritt = (Int32)(((_dbl_FloatValue - 130d) / 60d) * 100);
               // The ProgressChanged handler is empty, so this report has no visible effect.
-              bgw.ReportProgress(i32_Fortschritt, new object[] { "ProgressChanged", _i16_ComPort, (Double)_dbl_FloatValue });
+              bgw.ReportProgress(i32_Fortschritt, new object[] { "ProgressChanged", _i16_ComPort, _dbl_FloatValue });
               i32_NumberOfProgrammingSteps++;
             }
           }
@@ -3046,9 +3046,9 @@ namespace EASYBUSModule
                                                    ref integerOutputValue);
                   _dbl_FloatValue = _dbl_FloatValue + 1;
                 }
-                Int32 i32_Fortschritt = (Int32)(((Double)(_dbl_FloatValue - 130d) / 60d) * 100);
+                Int32 i32_Fortschritt = (Int32)(((_dbl_FloatValue - 130d) / 60d) * 100);
 
-                bgw.ReportProgress(i32_Fortschritt, new object[] { "ProgressChanged", _i16_ComPort, (Double)_dbl_FloatValue });
+                bgw.ReportProgress(i32_Fortschritt, new object[] { "ProgressChanged", _i16_ComPort, _dbl_FloatValue });
                 i16_NumberOfProgrammingSteps++;
               }
               // After all slots are written, the accept command and then the output range are
@@ -3383,8 +3383,8 @@ namespace EASYBUSModule
                                                  ref dblValue232);
                   _dbl_FloatValue = _dbl_FloatValue + 1;
                 }
-                Int32 i32_Fortschritt = (Int32)(((Double)(_dbl_FloatValue - 130d) / 60d) * 100);
-                bgw.ReportProgress(i32_Fortschritt, new object[] { "ProgressChanged", _i16_ComPort, (Double)_dbl_FloatValue });
+                Int32 i32_Fortschritt = (Int32)(((_dbl_FloatValue - 130d) / 60d) * 100);
+                bgw.ReportProgress(i32_Fortschritt, new object[] { "ProgressChanged", _i16_ComPort, _dbl_FloatValue });
                 programmingStepCounter++;
               }
               if (ErrorCode >= 0)
@@ -3529,7 +3529,7 @@ namespace EASYBUSModule
         {
           dbl_Funktionswert = Convert.ToDouble((Int16)param_Funktion);
 
-          i16_RueckgabeWert = Functions.Transmit((Int16)param_i16_Address,
+          i16_RueckgabeWert = Functions.Transmit(param_i16_Address,
                                                     EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                                     ref i16_Funktion,
                                                     ref dbl_Funktionswert,
@@ -3555,7 +3555,7 @@ namespace EASYBUSModule
           // The write code is the read code plus 0x100.
           dbl_Funktionswert = dbl_Funktionswert + (Int16)param_Funktion + 0x100;
 
-          i16_Return = Functions.Transmit((Int16)param_i16_Address,
+          i16_Return = Functions.Transmit(param_i16_Address,
                                               EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                               ref i16_Funktion,
                                               ref dbl_Funktionswert,
@@ -3599,7 +3599,7 @@ namespace EASYBUSModule
         //
         if (param_i16_Address >= 0)
         {
-          i16_RueckgabeWert = Functions.Transmit((Int16)param_i16_Address,
+          i16_RueckgabeWert = Functions.Transmit(param_i16_Address,
                                                     EBTransmitFunktion.iArt_EB_Get_Receiver_Configuration,
                                                     ref i16_Funktion,
                                                     ref dbl_Funktionswert,
@@ -3610,7 +3610,7 @@ namespace EASYBUSModule
             Int16 i16_CountDigits = (Int16)i32_Funktionswert;
 
             dbl_Funktionswert = Convert.ToDouble((Int16)param_Funktion);
-            i16_RueckgabeWert = Functions.Transmit((Int16)param_i16_Address,
+            i16_RueckgabeWert = Functions.Transmit(param_i16_Address,
                                                       EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                                       ref i16_Funktion,
                                                       ref dbl_Funktionswert,
@@ -3664,7 +3664,7 @@ namespace EASYBUSModule
 
         if (param_i16_Address >= 0)
         {
-          i16_Return = Functions.Transmit((Int16)param_i16_Address,
+          i16_Return = Functions.Transmit(param_i16_Address,
                                           EBTransmitFunktion.iArt_EB_Get_Receiver_Configuration,
                                           ref i16_Funktion,
                                           ref dbl_Funktionswert,
@@ -3682,7 +3682,7 @@ namespace EASYBUSModule
             //
             i32_Funktionswert = Convert.ToInt32(str_Text);
             //
-            i16_Return = Functions.Transmit((Int16)param_i16_Address,
+            i16_Return = Functions.Transmit(param_i16_Address,
                                               EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                               ref i16_Funktion,
                                               ref dbl_Funktionswert,
