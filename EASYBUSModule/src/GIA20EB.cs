@@ -3345,25 +3345,25 @@ namespace EASYBUSModule
               {
                 Int32 i32_Value = 0;
                 Double dblValue2 = 0;
-                Int32 dblValue232 = 0;
+                Int32 integerOutputValue = 0;
                 // As in the table writer, a short table repeats its last row and an empty one
                 // throws and is logged.
                 if (UserTabelle.Length > programmingStepCounter)
                 {
                   i32_Value = Conversions.CalculateDigitValue(UserTabelle[programmingStepCounter].EingangsWert,
                                                               priv_Sensor);
-                  dblValue232 = Convert.ToInt32((UserTabelle[programmingStepCounter].AusgangsWert / _dbl_AusgangsFaktor));
+                  integerOutputValue = Convert.ToInt32((UserTabelle[programmingStepCounter].AusgangsWert / _dbl_AusgangsFaktor));
                 }
                 else
                 {
                   i32_Value = Conversions.CalculateDigitValue(UserTabelle[UserTabelle.Length - 1].EingangsWert,
                                                               priv_Sensor);
-                  dblValue232 = Convert.ToInt32((UserTabelle[UserTabelle.Length - 1].AusgangsWert / _dbl_AusgangsFaktor));
+                  integerOutputValue = Convert.ToInt32((UserTabelle[UserTabelle.Length - 1].AusgangsWert / _dbl_AusgangsFaktor));
                 }
-                if (minOutputValue > dblValue232)
-                  minOutputValue = dblValue232;
-                if (maxOutputValue < dblValue232)
-                  maxOutputValue = dblValue232;
+                if (minOutputValue > integerOutputValue)
+                  minOutputValue = integerOutputValue;
+                if (maxOutputValue < integerOutputValue)
+                  maxOutputValue = integerOutputValue;
 
                 dblValue2 = 256 + (short) _dbl_FloatValue;
                 ErrorCode = Functions.Transmit(_i16_Address,
@@ -3380,7 +3380,7 @@ namespace EASYBUSModule
                                                  EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                                  ref _i16_Priority,
                                                  ref dblValue2,
-                                                 ref dblValue232);
+                                                 ref integerOutputValue);
                   _dbl_FloatValue = _dbl_FloatValue + 1;
                 }
                 Int32 i32_Fortschritt = (Int32)(((_dbl_FloatValue - 130d) / 60d) * 100);
