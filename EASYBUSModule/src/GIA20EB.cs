@@ -1446,7 +1446,7 @@ namespace EASYBUSModule
 
       if (i16_GetStatus >= 0)
       {
-        priv_dbl_FloatValue = 5;
+        priv_dbl_FloatValue = (Double)e_GIA20EB_GerätespezifischeFunktionen.DecimalPointPosition;
 
         i16_GetStatus = Functions.Transmit(Address,
                                                 EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
@@ -1514,7 +1514,7 @@ namespace EASYBUSModule
 
       if (i16_GetStatus >= 0)
       {
-        priv_dbl_FloatValue = 9;
+        priv_dbl_FloatValue = (Double)e_GIA20EB_GerätespezifischeFunktionen.Filter;
 
         i16_GetStatus = Functions.Transmit(Address,
                                                 EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
@@ -1589,7 +1589,7 @@ namespace EASYBUSModule
 
       if (i16_GetStatus >= 0)
       {
-        priv_dbl_FloatValue = 8;
+        priv_dbl_FloatValue = (Double)e_GIA20EB_GerätespezifischeFunktionen.Limit;
 
         i16_GetStatus = Functions.Transmit(Address,
                                               EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
@@ -1649,7 +1649,7 @@ namespace EASYBUSModule
 
       if (i16_GetStatus >= 0)
       {
-        priv_dbl_FloatValue = 10;
+        priv_dbl_FloatValue = (Double)e_GIA20EB_GerätespezifischeFunktionen.Prescaler;
 
         i16_GetStatus = Functions.Transmit(Address,
                                               EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
@@ -1710,7 +1710,7 @@ namespace EASYBUSModule
 
       if (i16_GetStatus >= 0)
       {
-        priv_dbl_FloatValue = 6;
+        priv_dbl_FloatValue = (Double)e_GIA20EB_GerätespezifischeFunktionen.DisplayLow;
 
         i16_GetStatus = Functions.Transmit(Address,
                                               EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
@@ -1772,7 +1772,7 @@ namespace EASYBUSModule
 
       if (i16_GetStatus >= 0)
       {
-        priv_dbl_FloatValue = 7;
+        priv_dbl_FloatValue = (Double)e_GIA20EB_GerätespezifischeFunktionen.DisplayHigh;
 
         i16_GetStatus = Functions.Transmit(Address,
                                               EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
