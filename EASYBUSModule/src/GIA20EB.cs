@@ -928,7 +928,7 @@ namespace EASYBUSModule
       // Fixed function code and value pair used to store settings. The same pair is sent by
       // cl_ProgrammEverythingInBackground.
       Double dbl_FloatValue = 378;
-      Int32 i32_IntegerValue = 253;
+      Int32 i32_IntegerValue = (Int32)e_FreigabeKennungen.FreigabeKennung;
       Int16 i16_Priority = 0;
 
       Int16 i16_RueckgabeWert = Functions.OpenCom(priv_i16_ComPortNumber,
@@ -2977,7 +2977,7 @@ namespace EASYBUSModule
           if (ErrorCode >= 0)
           {
             _dbl_FloatValue = 496;
-            _i32_IntegerValue = 253;
+            _i32_IntegerValue = (int)e_FreigabeKennungen.FreigabeKennung;
             ErrorCode = Functions.Transmit(_i16_Address,
                                            EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
                                            ref _i16_Priority,
@@ -3316,7 +3316,7 @@ namespace EASYBUSModule
             // These two fixed commands are sent only while every earlier write succeeded, so an
             // earlier failure is kept in ErrorCode.
             double dbl_Value = 378;
-            int i32_Value32 = 253;
+            int i32_Value32 = (int)e_FreigabeKennungen.FreigabeKennung;
             if (ErrorCode >= 0)
             ErrorCode = Functions.Transmit(_i16_Address,
                                             EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
@@ -3325,7 +3325,7 @@ namespace EASYBUSModule
                                             ref i32_Value32);
 
             dbl_Value = 496;
-            i32_Value32 = 253;
+            i32_Value32 = (int)e_FreigabeKennungen.FreigabeKennung;
             if (ErrorCode >= 0)
             ErrorCode = Functions.Transmit(_i16_Address,
                                             EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
