@@ -3057,7 +3057,7 @@ namespace EASYBUSModule
               {
                   // Short pause before the accept command.
                   System.Threading.Thread.Sleep(15);
-                  int i32_DeviceAccept = 39585;
+                  int i32_DeviceAccept = (int)e_FreigabeKennungen.TabellenFreigabeKennung;
                   double dbl_DeviceAccept = 446;
                   ErrorCode = Functions.Transmit(_i16_Address,
                                                   EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
@@ -3389,7 +3389,7 @@ namespace EASYBUSModule
               }
               if (ErrorCode >= 0)
               {
-                int i32_DeviceAccept = 39585;
+                int i32_DeviceAccept = (int)e_FreigabeKennungen.TabellenFreigabeKennung;
                 double dbl_DeviceAccept = 446;
                 ErrorCode = Functions.Transmit(_i16_Address,
                                                EBTransmitFunktion.iArt_EB_Get_Device_and_HW_Information,
