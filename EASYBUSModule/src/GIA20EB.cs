@@ -419,12 +419,9 @@ namespace EASYBUSModule
       public static e_GIA20EB_Sens GetGIA20EBSensFromInputAnsSensor(Int16 param_i16_Input,
                                                                      Int16 param_i16_Sensor)
       {
-        e_GIA20EB_Sens eGIA20EB_Sens = e_GIA20EB_Sens.Normsignal_Spannung_0_10V;
-
         // A sensor value above 255 would spill into the input byte, because the OR does not mask
         // it.
-        eGIA20EB_Sens = NeedfulThings.Conversions.NumToEnum<e_GIA20EB_Sens>(param_i16_Input << 8 | param_i16_Sensor);
-        return eGIA20EB_Sens;
+        return NeedfulThings.Conversions.NumToEnum<e_GIA20EB_Sens>(param_i16_Input << 8 | param_i16_Sensor);
       }
 
       /// <summary>
