@@ -488,7 +488,6 @@ namespace EASYBUSModule
         {
             //Raise an event
             ComboBox control = (ComboBox)sender;
-            string OutputModeString = Conversions.GetOutputConfigurationString(control.SelectedItem.ToString(), XMLPath + @"HauptMenü.XML", ecs_Language).ToString();
             // SelectedItem must be non-null here. The displayed label is turned back into the
             // configuration name through the XML file of the current language, so it must match
             // the language the items were built in.
