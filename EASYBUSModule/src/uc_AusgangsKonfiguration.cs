@@ -494,35 +494,35 @@ namespace EASYBUSModule
                 if (System.IO.Directory.Exists(XMLPath))
                 {
                     String NameOfLabel = "";
-                    String I16_NameOfLanguage = ecs_Language.ToString();
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "Ausgangsart", I16_NameOfLanguage, out NameOfLabel);
+                    String str_NameOfLanguage = ecs_Language.ToString();
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "Ausgangsart", str_NameOfLanguage, out NameOfLabel);
                     this.ls_AusgangsArt.Text = NameOfLabel;
 
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "TurnOffPoint", I16_NameOfLanguage, out NameOfLabel);
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "TurnOffPoint", str_NameOfLanguage, out NameOfLabel);
                     this.ls_AusschaltPunkt.Text = NameOfLabel;
 
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "TurnOnPoint", I16_NameOfLanguage, out NameOfLabel);
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "TurnOnPoint", str_NameOfLanguage, out NameOfLabel);
                     this.ls_EinschaltPunkt.Text = NameOfLabel;
 
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "Delay", I16_NameOfLanguage, out NameOfLabel);
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "Delay", str_NameOfLanguage, out NameOfLabel);
                     this.ls_Verzögerung.Text = NameOfLabel;
 
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "Vorzugslage", I16_NameOfLanguage, out NameOfLabel);
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "Vorzugslage", str_NameOfLanguage, out NameOfLabel);
                     this.ls_VorzugsLage.Text = NameOfLabel;
 
                     // Clearing the list drops the selection to -1. Items are re-added in the order
                     // NPN, PNP, PushPull, so an index means the same output type in every
                     // language. SystemLanguage depends on this when it restores the saved index.
                     this.cb_AusgangsArt.Items.Clear();
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", e_OutputMode.NPN.ToString(), I16_NameOfLanguage, out NameOfLabel);
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", e_OutputMode.NPN.ToString(), str_NameOfLanguage, out NameOfLabel);
                     this.cb_AusgangsArt.Items.Add(NameOfLabel);
                     // Selects the first entry by its text, so after relabeling the list always
                     // stands on NPN until the caller restores an index.
                     cb_AusgangsArt.SelectedItem = NameOfLabel;
 
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", e_OutputMode.PNP.ToString(), I16_NameOfLanguage, out NameOfLabel);
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", e_OutputMode.PNP.ToString(), str_NameOfLanguage, out NameOfLabel);
                     this.cb_AusgangsArt.Items.Add(NameOfLabel);
-                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", e_OutputMode.PushPull.ToString(), I16_NameOfLanguage, out NameOfLabel);
+                    XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", e_OutputMode.PushPull.ToString(), str_NameOfLanguage, out NameOfLabel);
                     this.cb_AusgangsArt.Items.Add(NameOfLabel);
 
                     // Overwrites the generic switch point labels set above with the
