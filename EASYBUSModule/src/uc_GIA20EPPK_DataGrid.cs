@@ -626,7 +626,6 @@ namespace EASYBUSModule
         public Int16 RemoveTabellenWertePaar(Int32 param_i32_Index)
         {
             Int16 int_retVal = -1;
-            int iTabellenWertePaareLength = DataSource.Length;
 
             return int_retVal;
         }
