@@ -21,7 +21,7 @@ namespace EASYBUSCommands
         EB_Abfrage_IDnumLB_Zustand = 15,
         EB_BUS_PRESENCE = 16,
         EBSendTEST_MASTER_FIND = 70,
-        // Float = version * 10; also sent as (EBTransmitFunktion)254
+        // Float = version * 10
         EB_Version_US = 254,
         // node system parameter (Float = parameter number 256/257); also sent as (Int16)256
         WatchDogTime = 256,
