@@ -113,7 +113,7 @@ namespace EASYBUSKonfigurator.Tests
         #endregion
 
         [Fact]
-        public void J16_EB3000Node_ShowsItsChannelAndOutput_LedWrittenToTheNode()
+        public void EB3000Node_ShowsItsChannelAndOutput_LedWrittenToTheNode()
         {
             Form1 form = Start(Head + Temp + Node);
             Control panel = Select(form, Key("09000001"), "vis_EB3000");
@@ -130,7 +130,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J16_EB3000Node_NotAnswering_ErrorShownInsteadOfThePanel()
+        public void EB3000Node_NotAnswering_ErrorShownInsteadOfThePanel()
         {
             Form1 form = Start(Head + Temp + Node);
             Devices(Head + Temp);
@@ -142,7 +142,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J16_EB3000Channel_KeepDisplayTimeTicked_RemovedModuleLeavesTheDisplayTime()
+        public void EB3000Channel_KeepDisplayTimeTicked_RemovedModuleLeavesTheDisplayTime()
         {
             // channel 1 shows the module behind the node, channel 2 Kessel
             Form1 form = Start(Head + Temp + Node.Replace("chan = 2", "chan = 2 1"));
@@ -169,7 +169,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J16_EB3000Node_NewNameInMinimalView_TreeShowsTheIDOnly()
+        public void EB3000Node_NewNameInMinimalView_TreeShowsTheIDOnly()
         {
             Form1 form = Program1.Start(Head + Temp + Node, Program1.Settings.Replace("<VIEW_SETTINGS>1<", "<VIEW_SETTINGS>0<"));
             Program1.Answering(() => Program1.Get<ToolStripButton>(form, "tbb_ModuleSuchen").PerformClick());
@@ -182,7 +182,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J16_EB3000Output_DelayOutOfRange_NodeKeepsItsMaximum()
+        public void EB3000Output_DelayOutOfRange_NodeKeepsItsMaximum()
         {
             Form1 form = Start(Head + Temp + Node);
             Control panel = Select(form, Key("09000001"), "vis_EB3000");
@@ -197,7 +197,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J20_VirtualChannelFunction_ChosenFromItsFile_IsKeptByTheNode()
+        public void VirtualChannelFunction_ChosenFromItsFile_IsKeptByTheNode()
         {
             Form1 form = Start(Head + Temp + Node);
             Control panel = Select(form, Key("09000001"), "vis_EB3000");
@@ -224,7 +224,7 @@ namespace EASYBUSKonfigurator.Tests
         const string Transformer = "[port 1]\nconverter = 1\nmaster = EBUW232A 1.5\n" + Temp + Relay;
 
         [Fact]
-        public void J17_Transformer_RelayDroppedAsAlarmModule_InvertedAndHighestAddressStored()
+        public void Transformer_RelayDroppedAsAlarmModule_InvertedAndHighestAddressStored()
         {
             Form1 form = Start(Transformer);
             Control panel = Select(form, "COM1Transformer", "vis_EBUW232A");
@@ -259,7 +259,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J17_Transformer_NotAnswering_ErrorShown()
+        public void Transformer_NotAnswering_ErrorShown()
         {
             Form1 form = Start(Transformer);
             Devices(Transformer.Replace("EBUW232A 1.5", "none"));
@@ -273,7 +273,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J18_Converter_ShowsPortAndBusPower_ChosenTypeKeptByThePort()
+        public void Converter_ShowsPortAndBusPower_ChosenTypeKeptByThePort()
         {
             Form1 form = Start(Head + Temp + Node);
             Control panel = Select(form, "COM1Converter", "vis_EBW");
@@ -292,7 +292,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J19_RelayModule_AlarmModeAndInvertedRelays_StoredInTheModule()
+        public void RelayModule_AlarmModeAndInvertedRelays_StoredInTheModule()
         {
             Form1 form = Start(Head + Temp + Relay);
             Control panel = Select(form, Key("03000007"), "vis_EBBxOut");
@@ -310,7 +310,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J19_RelayModule_Gone_MismatchShownInsteadOfThePanel()
+        public void RelayModule_Gone_MismatchShownInsteadOfThePanel()
         {
             Form1 form = Start(Head + Temp + Relay);
             Devices(Head + Temp);
@@ -324,7 +324,7 @@ namespace EASYBUSKonfigurator.Tests
         const string Gia = "[device]\nkind = gia20eb id = 0x02000300 address = 2 name = Pegel p = 5:1 6:0 7:1000 11:1 15:250 16:200\n";
 
         [Fact]
-        public void J21_GIA20EB_ShowsItsSettings_NameWrittenToTheModuleAndTheTree()
+        public void GIA20EB_ShowsItsSettings_NameWrittenToTheModuleAndTheTree()
         {
             Form1 form = Start(Head + Temp + Gia);
             Control panel = Select(form, Key("02000300"), "vis_GIA20EB");
@@ -348,7 +348,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J21_GIA20EB_TurnOnPointAboveTheDisplayRange_KeptAtItsEnd()
+        public void GIA20EB_TurnOnPointAboveTheDisplayRange_KeptAtItsEnd()
         {
             Form1 form = Start(Head + Temp + Gia);
             Control panel = Select(form, Key("02000300"), "vis_GIA20EB");
@@ -362,7 +362,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J22_GIA20EB_OutputMode_WrittenToTheModule_SecondOutputShown()
+        public void GIA20EB_OutputMode_WrittenToTheModule_SecondOutputShown()
         {
             Form1 form = Start(Head + Temp + Gia);
             Control panel = Select(form, Key("02000300"), "vis_GIA20EB");
@@ -396,7 +396,7 @@ namespace EASYBUSKonfigurator.Tests
         const string GiaPK = "[device]\nkind = gia20eb-pk id = 0x02000300 address = 2 name = Pegel p = 5:1 6:0 7:1000 11:1 table = 0:0 100:500 200:1000\n";
 
         [Fact]
-        public void J22_GIA20EB_PK_UserTableReadFromTheModule()
+        public void GIA20EB_PK_UserTableReadFromTheModule()
         {
             Form1 form = Start(Head + Temp + GiaPK);
             Control table = Find<Control>(Select(form, Key("02000300"), "vis_GIA20EB"), "uc_UserTabelle");
@@ -408,7 +408,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J22_GIA20EB_PK_EditedOutputValue_ProgrammedIntoTheModule()
+        public void GIA20EB_PK_EditedOutputValue_ProgrammedIntoTheModule()
         {
             Form1 form = Start(Head + Temp + GiaPK);
             Control table = Find<Control>(Select(form, Key("02000300"), "vis_GIA20EB"), "uc_UserTabelle");
@@ -426,7 +426,7 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         [Fact]
-        public void J23_SystemInformation_ShowsTheVersions_LoggingTakenOver()
+        public void SystemInformation_ShowsTheVersions_LoggingTakenOver()
         {
             Form1 form = Program1.Start(Head + Temp);
             string versions = null;
