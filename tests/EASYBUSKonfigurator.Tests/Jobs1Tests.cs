@@ -169,7 +169,7 @@ namespace EASYBUSKonfigurator.Tests
             return id;
         }
 
-        #region J1 System initialisation
+        #region System initialisation
         [Fact]
         public void SystemInit_AssignsAddressesInIdOrder_TreeShowsNodeWithItsModule()
         {
@@ -249,7 +249,7 @@ namespace EASYBUSKonfigurator.Tests
         }
         #endregion
 
-        #region J2, J3 Search modules / the whole bus
+        #region Search modules / the whole bus
         [Fact]
         public void SearchModules_StopsAtFirstGap_TreeShowsTransformer()
         {
@@ -307,7 +307,7 @@ namespace EASYBUSKonfigurator.Tests
         }
         #endregion
 
-        #region J4, J5 COM port and additional delay
+        #region COM port and additional delay
         [Fact]
         public void ComPortChoice_StatusShowsPort_SearchRunsThere()
         {
@@ -348,7 +348,7 @@ namespace EASYBUSKonfigurator.Tests
         }
         #endregion
 
-        #region J6-J9 Language, views, program mode, EB3000 handling
+        #region Language, views, program mode, EB3000 handling
         [Fact]
         public void Language_MenusAndPanelUnitsFollow_FrenchEntryGivesFrench()
         {
