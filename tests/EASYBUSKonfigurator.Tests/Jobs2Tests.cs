@@ -13,7 +13,7 @@ using Functions = EASYBUSFunctions.Functions;
 namespace EASYBUSKonfigurator.Tests
 {
     /// <summary>
-    /// Jobs 10-15 of the main window: save, restore and print the structure, tree selection,
+    /// Jobs of the main window: save, restore and print the structure, tree selection,
     /// module settings and address change.
     /// </summary>
     [Collection("Bus")]
@@ -191,7 +191,7 @@ namespace EASYBUSKonfigurator.Tests
         }
         #endregion
 
-        #region 10-12 Struktur speichern, wiederherstellen, drucken
+        #region Struktur speichern, wiederherstellen, drucken
         [Fact]
         public void Save_WritesTheStructureReadFromTheDevices()
         {
@@ -328,7 +328,7 @@ namespace EASYBUSKonfigurator.Tests
         }
         #endregion
 
-        #region 13-15 Auswahl im Baum, Moduleinstellungen, Adresse
+        #region Auswahl im Baum, Moduleinstellungen, Adresse
         [Fact]
         public void Select_ModuleShowsItsPanel_PortHidesIt()
         {
