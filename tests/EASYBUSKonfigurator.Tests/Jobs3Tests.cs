@@ -12,7 +12,7 @@ using Xunit;
 namespace EASYBUSKonfigurator.Tests
 {
     /// <summary>
-    /// Jobs 16-23: the panels of the EB3000 node, its virtual channels, the transformer, the
+    /// The panels of the EB3000 node, its virtual channels, the transformer, the
     /// converter, the EBB-OUT, the GIA20EB and the system information, reached from the tree
     /// (or the menu) of Form1 on a bus found by "search modules".
     /// </summary>
