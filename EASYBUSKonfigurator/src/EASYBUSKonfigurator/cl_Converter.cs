@@ -49,7 +49,7 @@ namespace EasybusKonfigurator
                 {
                     // A negative delay is never stored, so an unset delay reads as -232, the same
                     // code the setter passes to look up its warning text.
-                    return -232;
+                    return (short)Programmfehler.VerzoegerungszeitNegativ;
                 }
             }
 
@@ -60,7 +60,7 @@ namespace EasybusKonfigurator
                 {
                     MessageBox.Show(
 
-                       (EasyBusFehlerMeldungen.GetProgrammFehlermeldungsText((short)(-232), SystemLanguage, Manufacturer)),
+                       (EasyBusFehlerMeldungen.GetProgrammFehlermeldungsText((short)Programmfehler.VerzoegerungszeitNegativ, SystemLanguage, Manufacturer)),
                        "Warnung",
                        MessageBoxButtons.OK           
                         
