@@ -149,7 +149,7 @@ namespace EasybusKonfigurator
             {
                 // Reading happens only if the port opens, which is signalled by a positive return
                 // value. CloseCom runs in either case, so a partial open is also released.
-                if (EASYBUSFunctions.Functions.OpenCom(priv_i16_ComPortNummer, 4800, 1) > 0)
+                if (EASYBUSFunctions.Functions.OpenCom(priv_i16_ComPortNummer, (short)EASYBUSCommands.EasyBusBaseBand.BB4800, 1) > 0)
                 {
                     priv_EASYBusStrukturAufbau.evh_ProgrammiereModul += new EventHandler(priv_EASYBusStrukturAufbau_evh_ProgrammiereModul);
                     priv_EASYBusStrukturAufbau.AlleDatenÜberEASYBusLesen(priv_i16_ComPortNummer, out priv_out_ListeDerNichtGefundenenIDNummern);
