@@ -593,7 +593,7 @@ namespace EasybusKonfigurator
         private void csi_evh_Finished(object sender, System.EventArgs e)
         {
             // Zuweisung der Adressen an interne Module
-            EASYBUSFunctions.Functions.OpenCom(this.EasyBusStruktur.ComPorts[0].Number, 4800, 1);
+            EASYBUSFunctions.Functions.OpenCom(this.EasyBusStruktur.ComPorts[0].Number, (short)EasyBusBaseBand.BB4800, 1);
 
             this.priv_EASYBusStrukturAufbau.AdressenZuweisen((System.UInt16)this.EasyBusStruktur.ComPorts[0].Number);
             System.UInt32[] i32_error_array;
