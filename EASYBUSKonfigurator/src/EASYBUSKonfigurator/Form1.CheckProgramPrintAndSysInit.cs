@@ -159,7 +159,7 @@ namespace EasybusKonfigurator
                                     // A module on a node is registered in three places: in the
                                     // node's own EB3000 module list, as a module of the port, and
                                     // as linked to the node by serial number.
-                                    EasyBusStruktur.ComPorts[_i16_ComPortIndex].Nodes[i32_Node_Index].AttachModuleToEB3000(new EASYBUSModule.cl_Module((System.Int32)_EasyBus_Modul_an_Knoten.SerienNummer, (System.Int16)_EasyBus_Modul_an_Knoten.Adresse, _EasyBus_Modul_an_Knoten.Bezeichner, _EasyBus_Modul_an_Knoten.str_Type, (System.Int16)0, (System.Int16)0));
+                                    EasyBusStruktur.ComPorts[_i16_ComPortIndex].Nodes[i32_Node_Index].AttachModuleToEB3000(new EASYBUSModule.cl_Module((System.Int32)_EasyBus_Modul_an_Knoten.SerienNummer, (System.Int16)_EasyBus_Modul_an_Knoten.Adresse, _EasyBus_Modul_an_Knoten.Bezeichner, _EasyBus_Modul_an_Knoten.str_Type, 0, 0));
                                     EasyBusStruktur.ComPorts[_i16_ComPortIndex].AddModule((System.Int32)_EasyBus_Modul_an_Knoten.SerienNummer, (System.Int16)_EasyBus_Modul_an_Knoten.Adresse, _EasyBus_Modul_an_Knoten.Bezeichner);
                                     EasyBusStruktur.ComPorts[_i16_ComPortIndex].AttachModuleToNode((System.Int32)_EasyBus_Knoten.SerienNummer, (System.Int32)_EasyBus_Modul_an_Knoten.SerienNummer);
                                     System.Int32 i32_Module_Index = EasyBusStruktur.ComPorts[_i16_ComPortIndex].IsModuleAttached((System.Int32)_EasyBus_Modul_an_Knoten.SerienNummer);
@@ -436,7 +436,7 @@ namespace EasybusKonfigurator
                 {
                     // Columns are padded left-aligned: type 20, serial number 9, name 16 inside
                     // quotes, then the version.
-                    priv_TextZumAusdrucken.Add((System.Object)(string.Format("{0,-20} {1,-9} \"{2,-16}\" V{3}", _EasyBus_Knoten.str_Type, _EasyBus_Knoten.str_SerienNummer, _EasyBus_Knoten.Bezeichner, _EasyBus_Knoten.VersionsNummer)));
+                    priv_TextZumAusdrucken.Add(string.Format("{0,-20} {1,-9} \"{2,-16}\" V{3}", _EasyBus_Knoten.str_Type, _EasyBus_Knoten.str_SerienNummer, _EasyBus_Knoten.Bezeichner, _EasyBus_Knoten.VersionsNummer));
                 }
                 catch (System.Exception ex)
                 {
@@ -460,7 +460,7 @@ namespace EasybusKonfigurator
                     {
                         // The "  | " prefix is 4 characters and the type column is 16 wide, so
                         // node modules line up with the 20-wide type column of top-level lines.
-                        priv_TextZumAusdrucken.Add((System.Object)(string.Format("  | {0,-16} {1,-9} \"{2,-16}\" V{3}", _EasyBus_Modul.str_Type, _EasyBus_Modul.str_SerienNummer, _EasyBus_Modul.Bezeichner, _EasyBus_Modul.VersionsNummer)));
+                        priv_TextZumAusdrucken.Add(string.Format("  | {0,-16} {1,-9} \"{2,-16}\" V{3}", _EasyBus_Modul.str_Type, _EasyBus_Modul.str_SerienNummer, _EasyBus_Modul.Bezeichner, _EasyBus_Modul.VersionsNummer));
                     }
                     catch (System.Exception ex)
                     {
@@ -479,7 +479,7 @@ namespace EasybusKonfigurator
             {
                 try
                 {
-                    priv_TextZumAusdrucken.Add((System.Object)(string.Format("{0,-20} {1,-9} \"{2,-16}\" V{3}", _EasyBus_Busmodul.str_Type, _EasyBus_Busmodul.str_SerienNummer, _EasyBus_Busmodul.Bezeichner, _EasyBus_Busmodul.VersionsNummer)));
+                    priv_TextZumAusdrucken.Add(string.Format("{0,-20} {1,-9} \"{2,-16}\" V{3}", _EasyBus_Busmodul.str_Type, _EasyBus_Busmodul.str_SerienNummer, _EasyBus_Busmodul.Bezeichner, _EasyBus_Busmodul.VersionsNummer));
                 }
                 catch (System.Exception oException)
                 {
