@@ -316,7 +316,7 @@ namespace EasybusKonfigurator
 
                             //# ----------------- Fehler bei der Gerätelesung aufgetreten ---------
 
-                            string ssadr;
+                            string strModuleTyp;
                             string strMessageText;
 
                             XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(XMLPath + "HauptMenü.XML", "EASYBusSystemInkonsistentModuleNichtGefunden", SystemLanguage.ToString(),out strMessageText);
@@ -329,9 +329,9 @@ namespace EasybusKonfigurator
                                 // The type name is prefixed only when GetType returns zero or
                                 // more. Each missing ID ends up on its own line under the message
                                 // text.
-                                if ((EASYBUSFunctions.Functions.GetType((System.Int32)i32_ID ,out  ssadr)>=0))
+                                if ((EASYBUSFunctions.Functions.GetType((System.Int32)i32_ID ,out  strModuleTyp)>=0))
                                 {
-                                    strMessageText = strMessageText + ssadr + " ";
+                                    strMessageText = strMessageText + strModuleTyp + " ";
                                 }
                                 strMessageText = strMessageText + EASYBUSFunctions.Conversions.GetIDNumberAsString((System.Int32)i32_ID) + "\r\n";
                             }
