@@ -183,7 +183,7 @@ namespace EasybusKonfigurator
                     // The negative value is mapped onto ErrorReport.ProgrammErrors, so every
                     // negative code passed in needs a matching member in that enum.
                     ErrorReport.SetErrorCode(
-                        NeedfulThings.Conversions.NumToEnum<ErrorReport.ProgrammErrors>((Int32)value),
+                        NeedfulThings.Conversions.NumToEnum<ErrorReport.ProgrammErrors>(value),
                         0,
                         ErrorInCallingFunction.ToString());
                     ErrorReport.ShowMessageBox();
