@@ -333,10 +333,7 @@ namespace EasybusKonfigurator
                     }
 
                     String s_TempString = this.Text.Replace(" ", "");
-                    String s_FileWithPath = XMLPath + "HauptMenü.XML";
-                    // The path built on the line above is overwritten at once. The structure file
-                    // comes from DIRECTORYINFOS, not from the main menu XML file.
-                    s_FileWithPath = DIRECTORYINFOS.GetXMLListPathAndName();
+                    String s_FileWithPath = DIRECTORYINFOS.GetXMLListPathAndName();
                     // If reading the file throws, this value stays in place, so startup is treated
                     // as failed.
                     Programmfehler ec_Error = Programmfehler.IO_DateiNichtGefunden;
@@ -344,7 +341,6 @@ namespace EasybusKonfigurator
                     try
                     {
                         EventLogging.WriteEventLog("Starting to read in XML File", EventLogEntryType.Information);
-                        s_TempString = this.Text.Replace(" ", "");
                         // This fills EasyBusStruktur and ProgrammInformation. The window title
                         // with its spaces removed is passed in to select the entry to read.
                         ec_Error = EASYBUS_XML_Writer.GetInformationFromXMLFile(ref EasyBusStruktur, ref s_FileWithPath, ref s_TempString, out ProgrammInformation);
