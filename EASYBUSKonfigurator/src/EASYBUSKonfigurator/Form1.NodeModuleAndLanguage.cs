@@ -400,7 +400,7 @@ namespace EasybusKonfigurator
             short COMPortsCount = 300;
             short[] ComPortNumbers = new short[COMPortsCount];
 
-            COMPortsCount = (short)(256);
+            COMPortsCount = 256;
             Functions.SearchForComPorts(out ComPortNumbers[0], out COMPortsCount);
 
             for (short ctrn = 0; ctrn < COMPortsCount; ctrn++)
