@@ -217,11 +217,11 @@ namespace EasybusKonfigurator
 
                                 if (Error >= 0)
                                 {
-                                    // DialogResult.Yes has the value 6, so both checks against 6
-                                    // below always pass.
+                                    // ModuleWasAlive is set to DialogResult.Yes, so both checks
+                                    // against it below always pass.
                                     int ModuleWasAlive = (int)DialogResult.Yes;
 
-                                    if (ModuleWasAlive == 6)
+                                    if (ModuleWasAlive == (int)DialogResult.Yes)
                                     {
                                         int CheckAddress;
                                         int deviceID = ((EASYBUSModule.cl_SubModule)(EasyBusStruktur.ComPorts[COMIndex].Modules[ArrayIndexModule])).ID_Number;
@@ -231,7 +231,7 @@ namespace EasybusKonfigurator
 
                                         EasyBusStruktur.ComPorts[COMIndex].CloseCom();
 
-                                        if (ModuleWasAlive == 6)
+                                        if (ModuleWasAlive == (int)DialogResult.Yes)
                                         {
                                             if (CheckAddress >= 0)
                                             {
