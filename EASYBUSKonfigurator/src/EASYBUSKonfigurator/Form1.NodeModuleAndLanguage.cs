@@ -372,8 +372,7 @@ namespace EasybusKonfigurator
                                                                                 tempModuleIDNumberFromDevice ,
                                                                                 tempModuleName, tempModuleNameFromDevice};
 
-                            // -65535 is the error code used for the ID mismatch message.
-                            ErrorReport.ShowMessageBox(NeedfulThings.Conversions.NumToEnum<EASYBUSFunctions.ErrorReport.ProgrammErrors>(-65535), TBBStrings);
+                            ErrorReport.ShowMessageBox(EASYBUSFunctions.ErrorReport.ProgrammErrors.GUI_Submodule_IdMismatch, TBBStrings);
                         }
                     }
                 }
