@@ -767,10 +767,9 @@ namespace EasybusKonfigurator
         private void RaiseEvent(EventHandler e, string param_str_ValueToSend, string param_str_ActorName)
         {
 
-            object FilledMeasuringObject = new object();
             // Payload order: ID as string, raw value, empty string, actor name, fixed tag.
             // param_str_ValueToSend must be numeric for Convert.ToInt32.
-            FilledMeasuringObject = new string[] { EASYBUSFunctions.Conversions.GetIDNumberAsString(Convert.ToInt32(param_str_ValueToSend)), param_str_ValueToSend, "", 
+            object FilledMeasuringObject = new string[] { EASYBUSFunctions.Conversions.GetIDNumberAsString(Convert.ToInt32(param_str_ValueToSend)), param_str_ValueToSend, "", 
                                        param_str_ActorName, "EASYBUS_KONFIGURATOR"};
 
             EventHandler Temp = e;
@@ -823,8 +822,7 @@ namespace EasybusKonfigurator
                     }
                 }
 
-                object FilledMeasuringObject = new object();
-                FilledMeasuringObject = new object[i];
+                object FilledMeasuringObject = new object[i];
                 Array.Copy(arrFilledMeasuringObject, (Array)FilledMeasuringObject, i);
 
                 // The same filtered list is also published to SystemInformation.MeasurmentStrings.
@@ -898,8 +896,7 @@ namespace EasybusKonfigurator
                     }
                 }
 
-                object FilledMeasuringObject = new object();
-                FilledMeasuringObject = new object[i];
+                object FilledMeasuringObject = new object[i];
                 Array.Copy(arrFilledMeasuringObject, (Array)FilledMeasuringObject, i);
 
                 Temp(FilledMeasuringObject, EventArgs.Empty);
