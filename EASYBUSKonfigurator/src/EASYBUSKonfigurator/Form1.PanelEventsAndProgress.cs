@@ -31,11 +31,11 @@ namespace EasybusKonfigurator
             {
                 EasybusKonfigurator.Form1.ChangeAddressInBackground ChangeAddress = new ChangeAddressInBackground();
 
-                // The sender carries an object array: ID number, the highest address, then the new
+                // The sender carries an object array: ID number, the old address, then the new
                 // address.
                 object[] objArray = (object[])sender;
                 int tmp_int_IDNumber_to_change = System.Convert.ToInt32(objArray[0]);
-                short tmp_int_Max_Address = System.Convert.ToInt16(objArray[1]);
+                short tmp_int_Old_Address = System.Convert.ToInt16(objArray[1]);
                 short tmp_int_New_Address = System.Convert.ToInt16(objArray[2]);
 
                 // The port number is read from the menu text by removing "COM", e.g. "COM3" gives
@@ -52,11 +52,11 @@ namespace EasybusKonfigurator
                 this.pb_ProgressBar.Style = ProgressBarStyle.Marquee;
                 this.pb_ProgressBar.Visible = true;
 
-                this.l_Progress.Text = tmp_Label.Replace("%/String1/%", Conversions.GetIDNumberAsString(tmp_int_IDNumber_to_change)).Replace("%/String2/%", tmp_int_Max_Address.ToString()).Replace("%/String3/%", tmp_int_New_Address.ToString());
+                this.l_Progress.Text = tmp_Label.Replace("%/String1/%", Conversions.GetIDNumberAsString(tmp_int_IDNumber_to_change)).Replace("%/String2/%", tmp_int_Old_Address.ToString()).Replace("%/String3/%", tmp_int_New_Address.ToString());
                 this.l_Progress.Visible = true;
 
                 ChangeAddress.StartProcessInBackground(tmp_int_UserSelectedCOMPort, tmp_int_IDNumber_to_change,
-                                            tmp_int_Max_Address, tmp_int_New_Address, this.EasyBusStruktur);
+                                            tmp_int_Old_Address, tmp_int_New_Address, this.EasyBusStruktur);
 
                 ChangeAddress.evh_ProcessUpdate += new EventHandler(this.ChangeAddress_evh_ProcessUpdate);
                 // Keeps the UI thread pumping messages while the address change runs in the
