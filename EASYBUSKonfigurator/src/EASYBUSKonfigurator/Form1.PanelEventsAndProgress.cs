@@ -201,13 +201,13 @@ namespace EasybusKonfigurator
             {
                 if (Directory.Exists(this.XMLPath))
                 {
-                    string tmp_URL;
+                    string tmp_Label;
                     XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML",
                                                              param_FehlerMeldungen.ToString(),
                                                              ecs_Language.ToString(),
-                                                             out tmp_URL);
+                                                             out tmp_Label);
 
-                    return tmp_URL;
+                    return tmp_Label;
                 }
             }
 
@@ -220,11 +220,11 @@ namespace EasybusKonfigurator
             {
                 if (Directory.Exists(this.XMLPath))
                 {
-                    string tmp_URL;
+                    string tmp_Label;
                     XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML",
                                                              "CAPTION" + param_FehlerMeldungen.ToString(),
-                                                             ecs_Language.ToString(), out tmp_URL);
-                    return tmp_URL;
+                                                             ecs_Language.ToString(), out tmp_Label);
+                    return tmp_Label;
                 }
             }
 
@@ -552,8 +552,8 @@ namespace EasybusKonfigurator
             }
 
             //List Modules
-            string tmp_URL;
-            string tmp_URL2;
+            string tmp_Label;
+            string tmp_Label2;
             int tmp_int_ModuleCount = 0;
             short ReceiveLength = 0;
             double tmp_dbl_Difference = 0;
@@ -718,9 +718,9 @@ namespace EasybusKonfigurator
                 pi.IsRunning = true;
                 pi.IsFinished = false;
                 pi.AutoUpdate = false;
-                XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "SeekModules", ecs_Language.ToString(), out tmp_URL);
-                XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "MainLevel", ecs_Language.ToString(), out tmp_URL2);
-                pi.Text = tmp_URL + " (" + tmp_URL2 + ") ...";
+                XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "SeekModules", ecs_Language.ToString(), out tmp_Label);
+                XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "MainLevel", ecs_Language.ToString(), out tmp_Label2);
+                pi.Text = tmp_Label + " (" + tmp_Label2 + ") ...";
                 __evh_ProgressBusy(pi, null);
 
                 for (short i = 0; i < NumberOfDetectedModules; i++)
@@ -755,12 +755,12 @@ namespace EasybusKonfigurator
                 {
                     for (short NodeCounter = 0; NodeCounter < NumberOfDetectedNodes; NodeCounter++)
                     {
-                        XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "SeekModules", ecs_Language.ToString(), out tmp_URL);
+                        XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "SeekModules", ecs_Language.ToString(), out tmp_Label);
                         string tmp_str_ModuleType = "";
                         Functions.GetType(this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Nodes[NodeCounter].ID_Number, out tmp_str_ModuleType);
                         tmp_str_ModuleType = tmp_str_ModuleType + " (" + Conversions.GetIDNumberAsString(this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Nodes[NodeCounter].ID_Number) + ") ";
 
-                        tmp_str_ModuleType += tmp_URL;
+                        tmp_str_ModuleType += tmp_Label;
                         pi.Text = tmp_str_ModuleType;
                         pi.Percentage = 0;
                         __evh_ProgressUpdate(pi, null);
@@ -927,8 +927,8 @@ namespace EasybusKonfigurator
                     for (short EasyBusStructCounter = 0; EasyBusStructCounter < NumberOfDetectedModules; EasyBusStructCounter++)
                     {
                         //ModuleNames
-                        XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "ModulBezeichnerEinlesen", ecs_Language.ToString(), out tmp_URL);
-                        pi.Text = Conversions.GetIDNumberAsString(this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].ID_Number) + " (" + this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].Address.ToString() + ") " + tmp_URL;
+                        XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "ModulBezeichnerEinlesen", ecs_Language.ToString(), out tmp_Label);
+                        pi.Text = Conversions.GetIDNumberAsString(this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].ID_Number) + " (" + this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].Address.ToString() + ") " + tmp_Label;
 
                         pi.Percentage = (short)(100 * EasyBusStructCounter / NumberOfDetectedModules);
                         __evh_ProgressUpdate(pi, null);
