@@ -572,7 +572,7 @@ namespace EasybusKonfigurator
                 // for the bus-master search.
                 if (this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].ConverterType != EasyBusConverter.RS232)
                 {
-                    this.Error = this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].ChangeConverter("EB3000", (short)EasyBusConverter.EB3000);
+                    this.Error = this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].ChangeConverter("EB3000", EasyBusConverter.EB3000);
                 }
                 this.EasyBusStruktur.UpdateStrukt(tmp_UserSelectedComPortIndex);
                 this.Error = this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].OpenCom();
@@ -676,7 +676,7 @@ namespace EasybusKonfigurator
                         }
                         else
                         {
-                            this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].ChangeConverter("EB 3000", (short)EasyBusConverter.EB3000);
+                            this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].ChangeConverter("EB 3000", EasyBusConverter.EB3000);
                             this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].InitializeNodes();
 
                             this.Error = this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].OpenCom();
@@ -882,7 +882,7 @@ namespace EasybusKonfigurator
                             string ModuleType;
 
                             short ModulAddress = EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].Address;
-                            ID = (short)this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].DisplayMeasurementUnit.GetValueViaEasyBus(ModulAddress);
+                            ID = this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].DisplayMeasurementUnit.GetValueViaEasyBus(ModulAddress);
                             // -38: a module without a display unit (EBB-OUT); the property marks itself unreadable.
                             if (ID < 0 && ID != -38)
                             {
