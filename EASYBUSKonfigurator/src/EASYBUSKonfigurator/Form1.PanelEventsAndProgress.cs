@@ -883,8 +883,8 @@ namespace EasybusKonfigurator
 
                             short ModulAddress = EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].Address;
                             ID = this.EasyBusStruktur.ComPorts[tmp_UserSelectedComPortIndex].Modules[EasyBusStructCounter].DisplayMeasurementUnit.GetValueViaEasyBus(ModulAddress);
-                            // -38: a module without a display unit (EBB-OUT); the property marks itself unreadable.
-                            if (ID < 0 && ID != -38)
+                            // A module without a display unit (EBB-OUT) does not support the read; the property marks itself unreadable.
+                            if (ID < 0 && ID != (short)EASYBUSCommands.Programmfehler.FunktionNichtUnterstuetzt)
                             {
                                 return ID;
                             }
