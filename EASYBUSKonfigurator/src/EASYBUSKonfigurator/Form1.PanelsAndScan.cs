@@ -93,7 +93,7 @@ namespace EasybusKonfigurator
                 // Progress is ChannelNumber out of 20, as a percentage: channel 5 gives (5 / 20) *
                 // 100 = 25. A channel number above 20 would give a value over 100, which the
                 // progress bar rejects.
-                this.pb_ProgressBar.Value = ((int)((double)((ChannelNumber / 20d) * 100d)));
+                this.pb_ProgressBar.Value = ((int)((ChannelNumber / 20d) * 100d));
                 string TextForProgressBodyMessage;
                 XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "AlarmEinstellungVonKanalLesen", this.ecs_Language.ToString(), out TextForProgressBodyMessage);
                 this.l_Progress.Text = TextForProgressBodyMessage.Replace("%/String1/%", ChannelString).Replace("%/String2/%", ChannelNumber.ToString());
@@ -107,7 +107,7 @@ namespace EasybusKonfigurator
                 string ChannelString = ((string)TempObject[2]);
                 // Module display progress is out of 22 channels: channel 11 gives (11 / 22) * 100
                 // = 50.
-                this.pb_ProgressBar.Value = ((int)((double)((ChannelNumber / 22d) * 100d)));
+                this.pb_ProgressBar.Value = ((int)((ChannelNumber / 22d) * 100d));
                 string TextForProgressBodyMessage;
                 XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "ModulAnzeigeVonKanalLesen", this.ecs_Language.ToString(), out TextForProgressBodyMessage);
                 this.l_Progress.Text = TextForProgressBodyMessage.Replace("%/String1/%", ChannelString).Replace("%/String2/%", ChannelNumber.ToString());
@@ -120,7 +120,7 @@ namespace EasybusKonfigurator
                 this.pb_ProgressBar.Style = ProgressBarStyle.Continuous;
                 short ChannelNumber = (short)TempObject[1];
                 // Channel settings progress is also out of 22, so channel 22 maps to exactly 100.
-                this.pb_ProgressBar.Value = ((int)((double)((ChannelNumber / 22d) * 100d)));
+                this.pb_ProgressBar.Value = ((int)((ChannelNumber / 22d) * 100d));
                 string TextForProgressBodyMessage;
                 XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "KanalEinstellungLesen", this.ecs_Language.ToString(), out TextForProgressBodyMessage);
                 this.l_Progress.Text = TextForProgressBodyMessage.Replace("%/String1/%", ChannelNumber.ToString());
@@ -133,7 +133,7 @@ namespace EasybusKonfigurator
                 this.pb_ProgressBar.Style = ProgressBarStyle.Continuous;
                 short OutgoingNumber = (short)TempObject[1];
                 // Output progress is out of 4 outputs: output 3 gives (3 / 4) * 100 = 75.
-                this.pb_ProgressBar.Value = ((int)((double)((OutgoingNumber / 4d) * 100d)));
+                this.pb_ProgressBar.Value = ((int)((OutgoingNumber / 4d) * 100d));
                 string TextForProgressBodyMessage;
                 XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "AusgangsEinstellungLesen", this.ecs_Language.ToString(), out TextForProgressBodyMessage);
                 this.l_Progress.Text = TextForProgressBodyMessage.Replace("%/String1/%", OutgoingNumber.ToString());
@@ -153,7 +153,7 @@ namespace EasybusKonfigurator
                 }
                 // Virtual channel progress is out of 2: channel 1 gives 50 and channel 2 gives
                 // 100.
-                this.pb_ProgressBar.Value = ((int)((double)((ChannelNumber / 2d) * 100d)));
+                this.pb_ProgressBar.Value = ((int)((ChannelNumber / 2d) * 100d));
                 string TextForProgressBodyMessage;
                 XML_Helper.XML_Helper_Functions.GetLabelFromXMLFile(this.XMLPath + "HauptMenü.XML", "VirtuellerKanalEinstellungLesen", this.ecs_Language.ToString(), out TextForProgressBodyMessage);
                 this.l_Progress.Text = TextForProgressBodyMessage.Replace("%/String1/%", ChannelNumber.ToString());
@@ -176,7 +176,7 @@ namespace EasybusKonfigurator
             this.vis_EBUW232A.AlarmAusgangsModul = null;
             this.vis_EBUW232A.Name = "vis_EBUW232A";
             this.vis_EBUW232A.TabIndex = 8;
-            this.vis_EBUW232A.VersionNumber = (float)0;
+            this.vis_EBUW232A.VersionNumber = 0;
             this.vis_EBUW232A.XML_Path = this.XMLPath;
             this.vis_EBUW232A.SystemLanguage = this.ecs_Language;
             this.splitContainer2.Panel2.Controls.Add(this.vis_EBUW232A);
@@ -202,7 +202,7 @@ namespace EasybusKonfigurator
             this.vis_EBBOUT.Location = new System.Drawing.Point(7, 7);
             this.vis_EBBOUT.Name = "vis_EBBxOut";
             this.vis_EBBOUT.TabIndex = 8;
-            this.vis_EBBOUT.VersionNumber = (float)0;
+            this.vis_EBBOUT.VersionNumber = 0;
             this.vis_EBBOUT.XML_Path = this.XMLPath;
             this.vis_EBBOUT.SystemLanguage = this.ecs_Language;
             this.splitContainer2.Panel2.Controls.Add(this.vis_EBBOUT);
