@@ -518,7 +518,7 @@ namespace EasybusKonfigurator
                 EasyBusStruktur.ComPorts[COM].CloseCom();
                 // The scan runs only when GetIDNumber on address 0 returns a negative value other
                 // than -25. Any other value is shown as an ID number problem further down.
-                if (retValue < 0 && retValue != -25)
+                if (retValue < 0 && retValue != (int)ProgrammErrors.MastersAndTestMasterFound)
                 {
 
                     this.Cursor = Cursors.WaitCursor;
@@ -539,7 +539,7 @@ namespace EasybusKonfigurator
                     string errorString;
                     int Result = this.ReadInModulesAndNodes(true, out errorString);
 
-                    if (Result == -25)
+                    if (Result == (int)ProgrammErrors.MastersAndTestMasterFound)
                     {
                         
                         // A disabled toolbar means the scan's progress state is still open. A
@@ -557,7 +557,7 @@ namespace EasybusKonfigurator
                         ErrorReport.ShowMessageBox(ProgrammErrors.MastersAndTestMasterFound);
                     }
                     
-                    else if ( ( Result == -14 ) || ( Result == -26 ) )
+                    else if ( ( Result == (int)ProgrammErrors.EB_FrameOrAddressError ) || ( Result == (int)ProgrammErrors.EB_Busy ) )
                     {
                         if (this.toolStrip1.Enabled != true)
                         {
@@ -594,7 +594,7 @@ namespace EasybusKonfigurator
                         // A result of -23 shows the duplicate-module message with the error text
                         // from ReadInModulesAndNodes. Every other code is mapped to a
                         // ProgrammErrors value.
-                        if (Result == -23)
+                        if (Result == (int)ProgrammErrors.EB_NoAnswer)
                         {
                             string[] tempValues = new string[1] { errorString };
                             ErrorReport.ShowMessageBox(ProgrammErrors.SameModulesOnChannel, tempValues);
@@ -731,7 +731,7 @@ namespace EasybusKonfigurator
 
                 retValue = EASYBUSFunctions.Functions.GetIDNumber(0);
 
-                if (retValue < 0 && retValue != -25)
+                if (retValue < 0 && retValue != (int)ProgrammErrors.MastersAndTestMasterFound)
                 {
                     this.Cursor = Cursors.WaitCursor;
                     System.Windows.Forms.Cursor.Show();
@@ -756,7 +756,7 @@ namespace EasybusKonfigurator
                     this.Cursor = Cursors.Default;
                     System.Windows.Forms.Cursor.Show();
 
-                    if (Result == -25)
+                    if (Result == (int)ProgrammErrors.MastersAndTestMasterFound)
                     {
                         if (this.toolStrip1.Enabled != true)
                         {
@@ -771,7 +771,7 @@ namespace EasybusKonfigurator
 
                         ErrorReport.ShowMessageBox(ProgrammErrors.MastersAndTestMasterFound);
                     }
-                    else if ((Result == -14) || (Result == -26))
+                    else if ((Result == (int)ProgrammErrors.EB_FrameOrAddressError) || (Result == (int)ProgrammErrors.EB_Busy))
                     {
                         if (this.toolStrip1.Enabled != true)
                         {
