@@ -56,7 +56,7 @@ namespace EasybusKonfigurator
             if (pb_ProgressBar.Style != ProgressBarStyle.Marquee)
             {
                 pb_ProgressBar.Maximum = (Int32)cl_Report.EndValue;
-                pb_ProgressBar.Value = (Int32)cl_Report.Percentage;
+                pb_ProgressBar.Value = cl_Report.Percentage;
             }
             l_Progress.Visible = true;
             pb_ProgressBar.Visible = true;
@@ -99,7 +99,7 @@ namespace EasybusKonfigurator
         /// </summary>
         private void ModuleNameChanged(Object sender, EventArgs e)
         {
-            Int16 uip_ComPortIndex = EasyBusStruktur.GetComPortIndex((string)HM_EinstellungenCOMPortSelection.Text);
+            Int16 uip_ComPortIndex = EasyBusStruktur.GetComPortIndex(HM_EinstellungenCOMPortSelection.Text);
             Object[] Animal = new Object[2];
             Animal = (Object[])sender;
             // A result of 0 or more means the ID is attached to this port, first checked as a
