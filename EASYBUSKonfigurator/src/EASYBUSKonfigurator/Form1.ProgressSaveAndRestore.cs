@@ -100,8 +100,7 @@ namespace EasybusKonfigurator
         private void ModuleNameChanged(Object sender, EventArgs e)
         {
             Int16 uip_ComPortIndex = EasyBusStruktur.GetComPortIndex(HM_EinstellungenCOMPortSelection.Text);
-            Object[] Animal = new Object[2];
-            Animal = (Object[])sender;
+            Object[] Animal = (Object[])sender;
             // A result of 0 or more means the ID is attached to this port, first checked as a
             // module and then as a node. If it is neither, no name is changed.
             if (EasyBusStruktur.ComPorts[uip_ComPortIndex].IsModuleAttached(Convert.ToInt32(Animal[0])) >= 0)
@@ -123,8 +122,7 @@ namespace EasybusKonfigurator
         {
             try
             {
-                Object[] Animal = new Object[2];
-                Animal = (Object[])sender;
+                Object[] Animal = (Object[])sender;
 
                 pb_ProgressBar.Visible = false;
                 toolStripStatusLabel1.Visible = false;
