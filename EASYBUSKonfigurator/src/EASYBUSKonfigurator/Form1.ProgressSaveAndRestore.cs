@@ -100,17 +100,17 @@ namespace EasybusKonfigurator
         private void ModuleNameChanged(Object sender, EventArgs e)
         {
             Int16 uip_ComPortIndex = EasyBusStruktur.GetComPortIndex(HM_EinstellungenCOMPortSelection.Text);
-            Object[] Animal = (Object[])sender;
+            Object[] MyInformation = (Object[])sender;
             // A result of 0 or more means the ID is attached to this port, first checked as a
             // module and then as a node. If it is neither, no name is changed.
-            if (EasyBusStruktur.ComPorts[uip_ComPortIndex].IsModuleAttached(Convert.ToInt32(Animal[0])) >= 0)
+            if (EasyBusStruktur.ComPorts[uip_ComPortIndex].IsModuleAttached(Convert.ToInt32(MyInformation[0])) >= 0)
             {
-                EasyBusStruktur.ChangeName(uip_ComPortIndex, Convert.ToInt32(Animal[0]), Animal[1].ToString());
+                EasyBusStruktur.ChangeName(uip_ComPortIndex, Convert.ToInt32(MyInformation[0]), MyInformation[1].ToString());
             }
             else
-            if( EasyBusStruktur.ComPorts[uip_ComPortIndex].IsNodeAttached(Convert.ToInt32(Animal[0])) >= 0)
+            if( EasyBusStruktur.ComPorts[uip_ComPortIndex].IsNodeAttached(Convert.ToInt32(MyInformation[0])) >= 0)
             {
-                EasyBusStruktur.ChangeName(uip_ComPortIndex, Convert.ToInt32(Animal[0]), Animal[1].ToString());
+                EasyBusStruktur.ChangeName(uip_ComPortIndex, Convert.ToInt32(MyInformation[0]), MyInformation[1].ToString());
             }
         }
 
@@ -122,13 +122,13 @@ namespace EasybusKonfigurator
         {
             try
             {
-                Object[] Animal = (Object[])sender;
+                Object[] MyInformation = (Object[])sender;
 
                 pb_ProgressBar.Visible = false;
                 toolStripStatusLabel1.Visible = false;
                 toolStripStatusLabel1.Text = "";
                 pb_ProgressBar.Style = ProgressBarStyle.Continuous;
-                switch (Animal[1].ToString())
+                switch (MyInformation[1].ToString())
                 {
                     case "MODUL":
                         try
@@ -136,7 +136,7 @@ namespace EasybusKonfigurator
                             // A negative value hides the module view. A value that cannot be
                             // converted leaves the view as it is, because the inner catch ignores
                             // the error.
-                            if (Convert.ToInt16(Animal[0]) < 0)
+                            if (Convert.ToInt16(MyInformation[0]) < 0)
                             {
                                 vis_EasybusModule.Visible = false;
                             }
