@@ -109,7 +109,7 @@ namespace EasybusKonfigurator
                 // converter type.
                 if ((!this.EasyBusStruktur.ComPorts[Port].IsConverterConnected))
                 {
-                  this.EasyBusStruktur.ComPorts[Port].ChangeConverter((short)(int)(EASYBUSCommands.Pegelwandler.EBU300));
+                  this.EasyBusStruktur.ComPorts[Port].ChangeConverter((short)(EASYBUSCommands.Pegelwandler.EBU300));
                   this.EasyBusStruktur.UpdateStruktur(Port);
                   Application.DoEvents();
                 }
