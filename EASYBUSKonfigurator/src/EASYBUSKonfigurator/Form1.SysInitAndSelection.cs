@@ -604,11 +604,11 @@ namespace EasybusKonfigurator
           this.Error = this.EasyBusStruktur.ComPorts[Port].OpenCom();
           if ((this.Error >= 0))
           {
-            int ModulAdresse = EASYBUSFunctions.Functions.GetIDNumber(this.EasyBusStruktur.Selected.ItemAddress);
+            int ModulID = EASYBUSFunctions.Functions.GetIDNumber(this.EasyBusStruktur.Selected.ItemAddress);
             this.Error = this.EasyBusStruktur.ComPorts[Port].CloseCom();
             // Compares the ID read from the device at the selected address with the ID in the
             // tree. On a mismatch all four values are reported instead of showing the panel.
-            if ((this.EasyBusStruktur.Selected.ItemID == ModulAdresse))
+            if ((this.EasyBusStruktur.Selected.ItemID == ModulID))
             {
               short Module = this.EasyBusStruktur.ComPorts[Port].IsModuleAttached(this.EasyBusStruktur.Selected.ItemID);
               // Reuses the existing panel when it already shows this module, only rebinding the
@@ -635,7 +635,7 @@ namespace EasybusKonfigurator
             }
             else
             {
-              string[] arr = new string[] {EASYBUSFunctions.Conversions.GetIDNumberAsString(this.EasyBusStruktur.Selected.ItemID), this.EasyBusStruktur.Selected.ItemAddress.ToString(), EASYBUSFunctions.Conversions.GetIDNumberAsString(ModulAdresse), this.EasyBusStruktur.Selected.ItemType};
+              string[] arr = new string[] {EASYBUSFunctions.Conversions.GetIDNumberAsString(this.EasyBusStruktur.Selected.ItemID), this.EasyBusStruktur.Selected.ItemAddress.ToString(), EASYBUSFunctions.Conversions.GetIDNumberAsString(ModulID), this.EasyBusStruktur.Selected.ItemType};
               EASYBUSFunctions.ErrorReport.ShowMessageBox(ErrorReport.ProgrammErrors.GUI_Submodule_IdMismatch, arr);
             }
           }
