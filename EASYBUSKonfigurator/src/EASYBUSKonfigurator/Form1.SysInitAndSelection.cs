@@ -203,7 +203,7 @@ namespace EasybusKonfigurator
                             // -23 gets its own message, carrying the module text returned by
                             // ReadInModulesAndNodes. A user abort shows nothing, and every other
                             // negative code is mapped to ProgrammErrors and shown.
-                            if (Error == -23)
+                            if (Error == (int)ErrorReport.ProgrammErrors.EB_NoAnswer)
                             {
                               string[] arr = new string[] { str_Message };
                               EASYBUSFunctions.ErrorReport.ShowMessageBox(ErrorReport.ProgrammErrors.GUI_SubModule_Address_To_Low_So_Deleting, arr);
