@@ -1381,23 +1381,14 @@ namespace EASYBUS_XML_Parser
 				}
 			}
 
-			// On the path that this code expects, the reader stands at the end tag of
-			// PROGRAMM_INFORMATION, which is consumed here, and -1 is returned.
+			// Entries of libraries this installation does not have are skipped, so the reader
+			// stands at the end tag of PROGRAMM_INFORMATION, which is consumed here, and -1 is
+			// returned.
 			while ( param_XmlReader.IsStartElement() )
 			{
 				param_XmlReader.Skip();
 			}
-			if ( param_XmlReader.IsStartElement() )
-			{
-				// aktuell aktive COM-Schnittstelle
-				param_XmlReader.ReadToFollowing( "SELECTED_COM_PORT" );
-
-				COM_PortNumber = (Int16)param_XmlReader.ReadContentAsInt();
-			}
-			else
-			{
-				param_XmlReader.ReadEndElement();
-			}
+			param_XmlReader.ReadEndElement();
 
 			return COM_PortNumber;
 		}	// private static Int16 ReadProgrammInformationFromXMLFile(XmlReader ...)
