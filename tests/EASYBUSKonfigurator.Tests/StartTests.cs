@@ -17,32 +17,10 @@ namespace EASYBUSKonfigurator.Tests
         [Fact]
         public void Start_TakesLanguagePortAndLayoutFromTheStoredList()
         {
-            Program1.Label("Help");
-            string home = Path.Combine(Path.GetTempPath(), "easybus-start-" + Guid.NewGuid());
-            string list = Path.Combine(home, "{08B2EFFD-6CAD-45B8-829F-F5649E195CB0}", "EASYBus-Configurator", "XML_DATA");
-            Directory.CreateDirectory(list);
-            File.WriteAllText(Path.Combine(list, "List.XML"), "<EG_EB><PROGRAMM_INFORMATION></PROGRAMM_INFORMATION><PROGRAMM_SETTINGS>" +
-                Program1.Settings.Replace(">1</SELECTED", ">5</SELECTED").Replace("<LANGUAGE>0", "<LANGUAGE>1") + "</PROGRAMM_SETTINGS>" +
-                "<SCHNITTSTELLE><SCHNITTSTELLEN_NAME>COM5</SCHNITTSTELLEN_NAME><SCHNITTSTELLEN_INDEX>0</SCHNITTSTELLEN_INDEX>" +
-                "<SCHNITTSTELLEN_NUMMER>5</SCHNITTSTELLEN_NUMMER><SCHNITTSTELLEN_BAUDRATE>4800</SCHNITTSTELLEN_BAUDRATE>" +
-                "<UMWANDLER><UMWANDLER_VORHANDEN>NEIN</UMWANDLER_VORHANDEN><PEGELWANDLER><PEGELWANDLER_NAME>EBW1/2/3/64/240</PEGELWANDLER_NAME>" +
-                "<PEGELWANDLER_TYPE>6</PEGELWANDLER_TYPE><PEGELWANDLER_DELAYTIME>0</PEGELWANDLER_DELAYTIME><PEGELWANDLER_KEY>CONVERTER</PEGELWANDLER_KEY>" +
-                "<BUSSTRUKTUR><KNOTEN_ANZAHL>0</KNOTEN_ANZAHL><MODUL_ANZAHL>1</MODUL_ANZAHL><MODUL><MODUL_ID>16777507</MODUL_ID>" +
-                "<MODUL_ADRESSE>1</MODUL_ADRESSE><MODUL_TYPE>EB-T</MODUL_TYPE><MODUL_KEY>T</MODUL_KEY><MODUL_NAME>Kessel</MODUL_NAME>" +
-                "<MODUL_VERSION>1.0</MODUL_VERSION><MODUL_MESSART>1</MODUL_MESSART><MODUL_MESSEINHEIT>1</MODUL_MESSEINHEIT></MODUL>" +
-                "</BUSSTRUKTUR></PEGELWANDLER></UMWANDLER></SCHNITTSTELLE></EG_EB>");
-            File.WriteAllText(Path.Combine(home, "devices.conf"),
-                "[port 2]\nconverter = 6\n[device]\nkind = rh id = 0x01100201 address = 1\n" +
-                "[port 5]\nconverter = 6\n[device]\nkind = temp id = 0x01000123 address = 1 name = Kessel\n");
-            Environment.SetEnvironmentVariable("EASYBUS_SIM_CONFIG", Path.Combine(home, "devices.conf"));
-            string jobsHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-            Form1 form = new Form1();
+            Form1 form = Start("", "<UMWANDLER_VORHANDEN>NEIN</UMWANDLER_VORHANDEN>", Program1.Settings.Replace("<LANGUAGE>0", "<LANGUAGE>1"),
+                               "[port 2]\nconverter = 6\n[device]\nkind = rh id = 0x01100201 address = 1\n");
             try
             {
-                form.Show();
-                Application.DoEvents();
-
                 Assert.Equal("EASYBus-Configurator", form.Text);
                 Assert.Equal(new[] { "System", "Settings", "View", "Help" },
                              Program1.Get<MenuStrip>(form, "menuStrip1").Items.Cast<ToolStripItem>().Where(i => i.Available).Select(i => i.Text));
@@ -53,9 +31,7 @@ namespace EASYBUSKonfigurator.Tests
             }
             finally
             {
-                // Dispose, not Close: closing saves the list and ends the process.
-                form.Dispose();
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", jobsHome);
+                Restore(form);
             }
         }
 
@@ -80,17 +56,18 @@ namespace EASYBUSKonfigurator.Tests
         }
 
         /// <summary>
-        /// Form1 started on a stored list of one port (COM5 with Kessel) whose program information
-        /// and transformer part are given; the caller disposes it and calls Restore.
+        /// Form1 started on a stored list of one port (COM5 with Kessel) whose program information,
+        /// transformer part and settings are given, with the devices of other ports before COM5's;
+        /// the caller calls Restore.
         /// </summary>
-        static Form1 Start(string param_str_Information, string param_str_Transformer)
+        static Form1 Start(string param_str_Information, string param_str_Transformer, string param_str_Settings = Program1.Settings, string param_str_OtherPorts = "")
         {
             Program1.Label("Help");
             string home = Path.Combine(Path.GetTempPath(), "easybus-start-" + Guid.NewGuid());
             string list = Path.Combine(home, "{08B2EFFD-6CAD-45B8-829F-F5649E195CB0}", "EASYBus-Configurator", "XML_DATA");
             Directory.CreateDirectory(list);
             File.WriteAllText(Path.Combine(list, "List.XML"), "<EG_EB><PROGRAMM_INFORMATION>" + param_str_Information + "</PROGRAMM_INFORMATION><PROGRAMM_SETTINGS>" +
-                Program1.Settings.Replace(">1</SELECTED", ">5</SELECTED") + "</PROGRAMM_SETTINGS>" +
+                param_str_Settings.Replace(">1</SELECTED", ">5</SELECTED") + "</PROGRAMM_SETTINGS>" +
                 "<SCHNITTSTELLE><SCHNITTSTELLEN_NAME>COM5</SCHNITTSTELLEN_NAME><SCHNITTSTELLEN_INDEX>0</SCHNITTSTELLEN_INDEX>" +
                 "<SCHNITTSTELLEN_NUMMER>5</SCHNITTSTELLEN_NUMMER><SCHNITTSTELLEN_BAUDRATE>4800</SCHNITTSTELLEN_BAUDRATE>" +
                 "<UMWANDLER>" + param_str_Transformer + "<PEGELWANDLER><PEGELWANDLER_NAME>EBW1/2/3/64/240</PEGELWANDLER_NAME>" +
@@ -99,7 +76,7 @@ namespace EASYBUSKonfigurator.Tests
                 "<MODUL_ADRESSE>1</MODUL_ADRESSE><MODUL_TYPE>EB-T</MODUL_TYPE><MODUL_KEY>T</MODUL_KEY><MODUL_NAME>Kessel</MODUL_NAME>" +
                 "<MODUL_VERSION>1.0</MODUL_VERSION><MODUL_MESSART>1</MODUL_MESSART><MODUL_MESSEINHEIT>1</MODUL_MESSEINHEIT></MODUL>" +
                 "</BUSSTRUKTUR></PEGELWANDLER></UMWANDLER></SCHNITTSTELLE></EG_EB>");
-            File.WriteAllText(Path.Combine(home, "devices.conf"), "[port 5]\nconverter = 6\n[device]\nkind = temp id = 0x01000123 address = 1 name = Kessel\n");
+            File.WriteAllText(Path.Combine(home, "devices.conf"), param_str_OtherPorts + "[port 5]\nconverter = 6\n[device]\nkind = temp id = 0x01000123 address = 1 name = Kessel\n");
             Environment.SetEnvironmentVariable("EASYBUS_SIM_CONFIG", Path.Combine(home, "devices.conf"));
             priv_str_JobsHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
