@@ -244,7 +244,7 @@ namespace EASYBUSKonfigurator.Tests
             "<Knoten Seriennummer=\"09000001\" Type=\"EB3000\" Version=\"2.00\" Adresse=\"764\" Bezeichner=\"Halle 2\">\n" +
             "\t<RepeaterKanaele>\n\t\t<Kanal00 Adresse=\"007\"/>\n\t</RepeaterKanaele>\n" +
             "\t<AnzeigeKanaele>\n\t\t<Kanal01 ModulSeriennummerHigh=\"0120\" ModulSeriennummerLow=\"0300\" ModulAdresse=\"007\" AnzeigeDauer=\"5\" TimeOut=\"8\" HilfsAnzeige=\"P1\" EinheitenLEDs=\"02\"/>\n\t</AnzeigeKanaele>\n" +
-            "\t<Schaltausgaenge>\n\t</Schaltausgaenge>\n" +
+            "\t<Schaltausgaenge>\n\t\t<Schaltausgang00 KanalIndex=\"01\" EinSchaltPunkt=\"45\" AusSchaltPunkt=\"40\" Verzoegerung=\"2\" SchaltFuntkion=\"2\"/>\n\t</Schaltausgaenge>\n" +
             "\t<Module>\n\t\t<Modul Seriennummer=\"01200300\" KanalZahl=\"0\" Type=\"EB-P\" Version=\"2.00\" Adresse=\"007\" AnzeigeEinheit=\"5\" Bezeichner=\"Druck 2\" />\n\t</Module>\n" +
             "</Knoten>\n</EASYBus>";
 
@@ -269,6 +269,13 @@ namespace EASYBUSKonfigurator.Tests
             Assert.Equal("Halle 2", Name(764));
             Assert.Equal(7, Read(764, EBTransmitFunktion.ProduktspezifischeFunktionen, 0x2000)[1]);
             Assert.Equal(7, Read(764, EBTransmitFunktion.ProduktspezifischeFunktionen, 0x1001)[1]);
+            // the switching output's function is programmed and read back under its own code
+            Assert.Equal(2, Read(764, EBTransmitFunktion.au8_EB3000GetOutputFunction, 0)[1]);
+            EASYBusStruktur.cl_EASYBusKnoten knoten = new EASYBusStruktur.cl_EASYBusKnoten(0x09000001, 764);
+            Functions.OpenCom(1, 4800, 1);
+            knoten.AlleSchaltAusgängeÜberEASYBusLesen();
+            Functions.CloseCom(1);
+            Assert.Equal(2, knoten.Schaltausgänge[0].SchaltFuntkion);
             form.Dispose();
         }
 

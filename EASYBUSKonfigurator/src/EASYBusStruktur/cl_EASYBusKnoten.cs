@@ -974,9 +974,9 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
     short s16_Fehler=0;
     int i32 = ref_ui16_SchaltFunktion;
     double d32 = param_ui16_SchaltAusgangIndex;
-    // The switching function is sent with the switch-off-point command code. The output index goes
-    // in the double slot and the function goes in the int slot.
-    short s16_Erg = EASYBUSFunctions.Functions.Transmit(Convert.ToInt16(this.PhysikalischeAdresse), EBTransmitFunktion.AusSchaltPunkt_setzen, ref s16_Fehler, ref d32, ref i32);
+    // The switching function has its own command code. The output index goes in the double slot
+    // and the function goes in the int slot.
+    short s16_Erg = EASYBUSFunctions.Functions.Transmit(Convert.ToInt16(this.PhysikalischeAdresse), EBTransmitFunktion.au8_EB3000SetOutputFunction, ref s16_Fehler, ref d32, ref i32);
 	  if (s16_Erg >= (short)Fehlermeldungen.FelhlerCodes.Bereich.OK  )
 	  {
       ref_ui16_SchaltFunktion = Convert.ToUInt16(i32);
@@ -998,9 +998,9 @@ public class cl_EASYBusKnoten : cl_EASYBusBasis
     int i32 = 0;
     double d32 = param_ui16_SchaltAusgangIndex;
     out_ui16_SchaltFunktion = 0;
-    // This read also uses the switch-off-point command code, with the output index in the double
-    // slot.
-    short s16_Erg = EASYBUSFunctions.Functions.Transmit(Convert.ToInt16(this.PhysikalischeAdresse), EBTransmitFunktion.AusSchaltPunkt_lesen, ref s16_Fehler, ref d32, ref i32);
+    // This read also uses the switching function's own command code, with the output index in the
+    // double slot.
+    short s16_Erg = EASYBUSFunctions.Functions.Transmit(Convert.ToInt16(this.PhysikalischeAdresse), EBTransmitFunktion.au8_EB3000GetOutputFunction, ref s16_Fehler, ref d32, ref i32);
 	  if (s16_Erg >= (short)Fehlermeldungen.FelhlerCodes.Bereich.OK  )
 	  {
       out_ui16_SchaltFunktion = Convert.ToUInt16(i32);
