@@ -199,6 +199,12 @@ namespace EasybusKonfigurator
             _b_ProcessRunning = false;
             _b_ProcessFinished = true;
 
+            // Programming that threw on the worker thread failed as a whole.
+            if( e.Error != null )
+            {
+               priv_i16_ErrorCode = (Int16)EASYBUSFunctions.ErrorReport.ProgrammErrors.GENERALERROR;
+            }
+
             // Raised even when programming failed; subscribers must check the error code, where 0
             // means no error.
             RaiseEvent( evh_ProcessFinished , priv_i16_ErrorCode );
