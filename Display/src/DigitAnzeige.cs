@@ -414,10 +414,11 @@ namespace Display
                     {
                         if (DecimalPointPosition != 0)
                         {
-                            // Puts the separator into the digits of the maximum at index
-                            // DecimalPointPosition - 1. With a maximum of 1234 and position 2 the
-                            // text becomes "1,234" under a comma culture.
-                            Text = int_MaxValue.ToString().Insert(DecimalPointPosition - 1, DecimalPointSeperatorString);
+                            // Puts the separator before the last DecimalPointPosition digits of the
+                            // maximum, padded with leading zeros. With a maximum of 1234 and
+                            // position 2 the text becomes "12,34" under a comma culture.
+                            String str_MaxValue = int_MaxValue.ToString().PadLeft(DecimalPointPosition + 1, '0');
+                            Text = str_MaxValue.Insert(str_MaxValue.Length - DecimalPointPosition, DecimalPointSeperatorString);
                         }
                         else
                         {

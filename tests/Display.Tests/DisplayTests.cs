@@ -53,6 +53,13 @@ namespace Display.Tests
                 anzeige.Value = 2.5;
                 typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(anzeige, new object[] { System.EventArgs.Empty });
                 Assert.Equal(200, anzeige.DigitValue);
+
+                // a maximum of four digits, two of them decimals: 1234 is 12.34
+                anzeige.MaxValue = 1234;
+                anzeige.Digits = 4;
+                anzeige.Value = 20;
+                typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(anzeige, new object[] { System.EventArgs.Empty });
+                Assert.Equal(12.34, anzeige.Value);
             }
             finally
             {
