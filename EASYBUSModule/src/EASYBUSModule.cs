@@ -351,6 +351,11 @@ namespace EASYBUSModule
                     out_str_ModuleName = _ModuleName.Value.ToString();
                     base.ModuleName = ModuleName;
                 }
+                else if (Result != -44)
+                {
+                    // The name was not written, so the cache keeps the name it held before.
+                    _ModuleName.Value = str_Value;
+                }
                 return Result;
             }
             return 0;
@@ -526,10 +531,9 @@ namespace EASYBUSModule
         public cl_ModuleName _ModuleName;
 
         /// <summary>
-        /// Any assignment writes an empty name, whatever value is given. This reaches the bus when
-        /// the stored name differs.
+        /// Any assignment writes the given name. This reaches the bus when the stored name differs.
         /// </summary>
-        public string _str_ModuleName { set { ModuleName = ""; } }
+        public string _str_ModuleName { set { ModuleName = value; } }
 
         public bool IsInitialized
         {
@@ -811,8 +815,10 @@ namespace EASYBUSModule
                 {
                     if (_ModuleName.Value != value)
                     {
+                        string str_OldName = _ModuleName.Value;
                         _ModuleName.Value = value;
-                        if (_ModuleName.SetValueViaEasyBus(Address) >= 0)
+                        Int16 i16_Result = _ModuleName.SetValueViaEasyBus(Address);
+                        if (i16_Result >= 0)
                         {
                             _ModuleName.WasReadSuccessfully = true; 
                             _ModuleName.IsWritten = true;
@@ -820,6 +826,11 @@ namespace EASYBUSModule
                             _ModuleName.IsReadable = true;
                             _ModuleName.IsRead = true;
                             base.ModuleName = value;
+                        }
+                        else if (i16_Result != -44)
+                        {
+                            // The name was not written, so the cache keeps the name it held before.
+                            _ModuleName.Value = str_OldName;
                         }
                     }
                 }

@@ -157,6 +157,48 @@ namespace EASYBUSModule.Tests
             }
         }
 
+        [Fact]
+        public void Names_AGivenNameIsWritten_AFailedWriteKeepsTheNameBefore()
+        {
+            cl_EB3000 node = new cl_EB3000(0x09000001, 508, "Halle", "EB3000");
+            cl_SubModule module = new cl_SubModule(0x01000123, 1);
+            string name;
+            Assert.True(Functions.OpenCom(Port, 4800, 1) > 0);
+            try
+            {
+                // the name a restored layout hands on
+                node._str_ModuleName = "Halle 3";
+                Functions.GetDeviceDesignator(508, out name);
+                Assert.Equal("Halle 3", name);
+            }
+            finally
+            {
+                Functions.CloseCom(Port);
+            }
+
+            // the port is closed, so neither write reaches the device
+            node.ModuleName = "Halle 4";
+            Assert.Equal("Halle 3", node.ModuleName);
+            name = "Kessel 9";
+            Assert.True(module.SetModuleName(ref name) < 0);
+
+            Assert.True(Functions.OpenCom(Port, 4800, 1) > 0);
+            try
+            {
+                node.ModuleName = "Halle 4";
+                Functions.GetDeviceDesignator(508, out name);
+                Assert.Equal("Halle 4", name);
+                name = "Kessel 9";
+                Assert.Equal(0, module.SetModuleName(ref name));
+                Functions.GetDeviceDesignator(1, out name);
+                Assert.Equal("Kessel 9", name);
+            }
+            finally
+            {
+                Functions.CloseCom(Port);
+            }
+        }
+
         static GIA20EB Gia(int id, short address)
         {
             GIA20EB gia = new GIA20EB(id, address);
