@@ -4045,16 +4045,18 @@ namespace EasybusKonfigurator
                                 XML_Helper_Functions.GetLabelFromXMLFile(SystemInformation.XML_Path + "HauptMenü.XML", "EB2000Sysinit", SystemInformation.SystemLanguage.ToString(), out sRes);
 
                                 Progress_Update(sRes + ": " + NodeAmount.ToString(), ScanningStep);
-                                // This loops until the total count returns exactly 0. There is no
-                                // retry limit, so a master that never answers 0 keeps the loop and
-                                // UI busy. The pause between polls is 250 ms.
+                                // This polls until the total count returns exactly 0, every 250 ms
+                                // and at most 40 times (10 s), so a master that keeps answering
+                                // with an error ends the search with no modules.
+                                short wiederholung = 0;
                                 do
                                 {
+                                    wiederholung++;
                                     System.Threading.Thread.Sleep(250);
                                     Application.DoEvents();
                                     TransmitResult = Functions.Transmit(254, EBTransmitFunktion.EB_GetModuleCountInTotal, ref ret, ref dbl_dummy, ref Integer);                                    
                                 }
-                                while (TransmitResult != 0);
+                                while (TransmitResult != 0 && wiederholung < 40);
 
                                 if (TransmitResult >= 0)
                                 {
